@@ -1,0 +1,14 @@
+namespace Scan2GoogleDocs
+{
+    public class ShowSetting
+    {
+        /// <summary>
+        /// Performs no work and always returns 0.
+        /// </summary>
+        public static int Proc()
+        {
+            int res = 0;
+            return res;
+        }
+    }
+}

@@ -1,0 +1,188 @@
+using System;
+using System.Windows.Forms;
+using System.Resources;
+using TORVIDEX.SharePointPlugin.SPStandardLib;
+using TORVIDEX.SharePointPlugin.SPAccessLib;
+using Microsoft.Win32;
+
+namespace TORVIDEX.SharePointPlugin.SPPlugin
+{
+    class SPPluginDefine
+    {
+        public static Control EmptyControl = new Control();
+
+        public const int EditFieldFormLabelMinWidth = 100;
+        public const int EditFieldFormLabelMaxWidth = 200;
+        public const int EditFieldFormLabelMaxLength = 65535;
+
+        public const int FileNameLabelMaxLength = 100;
+
+        /// <summary>
+        /// Install path
+        /// </summary>
+        public static string InstallDir
+        {
+            get
+            {
+                SPWriteLog.Instance.Debug("Start");
+                string path = string.Empty;
+                try
+                {
+                    // Read-only open under HKLM; if the key is missing, path stays empty and the
+                    // check below turns it into a lone backslash.
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Northwind Scan Corp.\CaptureOnTouch\" + SPPluginDefine.SolutionName, false);
+                    if (key != null)
+                    {
+                        path = (string)key.GetValue("InstallRoot");
+                    }
+
+                    // A null InstallRoot value throws here and the catch returns an empty string,
+                    // so callers get either a path ending in a backslash or empty.
+                    if (!path.EndsWith(@"\"))
+                    {
+                        path = path + @"\";
+                    }
+                }
+                catch
+                {
+                    // Any registry or cast failure yields an empty string rather than an
+                    // exception.
+                    path = string.Empty;
+                }
+
+                SPWriteLog.Instance.Trace("ret:" + (path != null ? path : "null"));
+                SPWriteLog.Instance.Debug("End");
+
+                return path;
+            }
+        }
+
+        public const string CompanyName = "Northwind Scan";
+        public const string SolutionName = "SharePointPlugin";
+
+        public const string TRUE = "TRUE";
+        public const string FALSE = "FALSE";
+
+        public static string ToEnableSharePointSiteURL(string src_str)
+        {
+            SPWriteLog.Instance.Debug("Start");
+            string res_str = src_str;
+
+            if (!string.IsNullOrEmpty(src_str))
+            {
+                res_str = res_str.Trim();
+                res_str = res_str.TrimEnd(new char[] { '/' });
+
+                // Searches the untrimmed input, so a value with trailing spaces or slashes after
+                // ".aspx" does not match and keeps only the trimmed result.
+                int last_asx_pos = src_str.LastIndexOf(".aspx", System.StringComparison.OrdinalIgnoreCase);
+
+                if (last_asx_pos > 0)
+                {
+                    if (src_str.Length - ".aspx".Length == last_asx_pos)
+                    {
+                        int last_lashes_pos = src_str.LastIndexOf('/');
+
+                        if (last_lashes_pos > 0)
+                        {
+                            // Cut from the untrimmed input, so leading whitespace survives in this
+                            // branch.
+                            res_str = src_str.Substring(0, last_lashes_pos);
+                        }
+                    }
+                }
+            }
+
+
+            SPWriteLog.Instance.Trace("ret:" + (res_str != null ? res_str : "null"));
+            SPWriteLog.Instance.Debug("End");
+
+            return res_str;
+        }
+
+        /// <summary>
+        /// Builds the help file path from the install folder and the current locale ID; empty when
+        /// the install folder is empty or anything throws.
+        /// </summary>
+        public static string HelpFileFullPath
+        {
+            get
+            {
+                SPWriteLog.Instance.Debug("Start");
+                string path = string.Empty;
+
+                try
+                {
+                    path = InstallDir;
+                    if (!string.IsNullOrEmpty(path))
+                    {
+                        int lcid = BelreLio.localeID;
+                        switch (lcid)
+                        {
+                            case 1033:
+                                path = path + "ScanToSharePoint_EN.chm";
+                                break;
+                            case 1034:
+                                path = path + "ScanToSharePoint_SP.chm";
+                                break;
+                            case 1036:
+                                path = path + "ScanToSharePoint_FR.chm";
+                                break;
+                            case 1040:
+                                path = path + "ScanToSharePoint_IT.chm";
+                                break;
+                            case 1043:
+                                path = path + "ScanToSharePoint_DU.chm";
+                                break;
+                            case 1031:
+                                path = path + "ScanToSharePoint_GE.chm";
+                                break;
+                            case 2052:
+                                path = path + "ScanToSharePoint_CN.chm";
+                                break;
+                            // These locales have no translated help and fall back to the English
+                            // file, as does the default case.
+                            case 1028:
+                            case 1029:
+                            case 1030:
+                            case 1032:
+                            case 1035:
+                            case 1037:
+                            case 1038:
+                            case 1039:
+                            case 1054:
+                            case 1066:
+                            case 2070:
+                                path = path + "ScanToSharePoint_EN.chm";
+                                break;
+                            case 1041:
+                                path = path + "ScanToSharePoint_JP.chm";
+                                break;
+                            case 1042:
+                                path = path + "ScanToSharePoint_KR.chm";
+                                break;
+                            case 1049:
+                                path = path + "ScanToSharePoint_EN.chm";
+                                break;
+                            case 1055:
+                                path = path + "ScanToSharePoint_TR.chm";
+                                break;
+                            default:
+                                path = path + "ScanToSharePoint_EN.chm";
+                                break;
+                        }
+                    }
+                }
+                catch
+                {
+                    path = string.Empty;
+                }
+
+                SPWriteLog.Instance.Trace("ret:" + path);
+                SPWriteLog.Instance.Debug("End");
+
+                return path;
+            }
+        }
+    }
+}
