@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Builds every part and runs all tests under Mono inside Xvfb with a window manager.
+# Prints "N passed, N failed" last; exits non-zero when the build or a test fails.
+set -e
+cd "$(dirname "$0")"
+dotnet build TORVIDEX.slnx -c Release -nologo -v q
+export MONO_IOMAP=all
+runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+result="$(pwd)/tests/bin/Release/net48/TestResults.xml"
+set +e
+xvfb-run -a -s "-screen 0 1280x1024x24" bash -c \
+  'openbox >/dev/null 2>&1 & mono "$0" tests/bin/Release/net48/Tests.dll -noappdomain -xml "$1"; rc=$?; kill %1 2>/dev/null; exit $rc' \
+  "$runner" "$result"
+rc=$?
+set -e
+passed=$(grep -o 'result="Pass"' "$result" 2>/dev/null | wc -l)
+failed=$(grep -o 'result="Fail"' "$result" 2>/dev/null | wc -l)
+echo "$passed passed, $failed failed"
+[ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]
