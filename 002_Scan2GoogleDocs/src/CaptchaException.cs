@@ -63,5 +63,14 @@ namespace Scan2GoogleDocs
         {
 
         }
+
+        /// <summary>
+        /// Downloads the CAPTCHA image; _CaptchaURL is relative to the sign-in URL.
+        /// </summary>
+        public void GetCaptchaImage(string loginUrl)
+        {
+            Uri imageUri = new Uri(new Uri(loginUrl), _CaptchaURL);
+            _CaptchaImage = TorvidexWebClient.GET(imageUri.ToString(), string.Empty, null).ResponseData;
+        }
     }
 }

@@ -106,7 +106,7 @@ namespace Scan2GoogleDocs
             }
             else
             {
-                var Form = new Scan2GoogleDocs.ShowErrorForm();
+                var Form = new ShowErrorForm();
                 Form.SetError(ExceptionList);
                 Form.ShowDialog();
             }

@@ -54,7 +54,7 @@ namespace Scan2GoogleDocs
                             // once.
                             cptexcp.GetCaptchaImage(querys);
 
-                            TorvidexTrace.Instance.TraceLog(String.Format("Throw CaptchaException logintoken:{0} captchaurl:{1}", cptexcp._CaptchaToken, cptexcp._CaptchaUrl));
+                            TorvidexTrace.Instance.TraceLog(String.Format("Throw CaptchaException logintoken:{0} captchaurl:{1}", cptexcp._CaptchaToken, cptexcp._CaptchaURL));
                             throw cptexcp;
                         }
                         else
@@ -172,7 +172,7 @@ namespace Scan2GoogleDocs
                 if (String.Compare(field[0], "CaptchaUrl") == 0)
                 {
                     TorvidexTrace.Instance.TraceLog("Found CaptchaUrl.");
-                    excp._CaptchaUrl = field[1];
+                    excp._CaptchaURL = field[1];
                 }
             }
 
@@ -183,7 +183,7 @@ namespace Scan2GoogleDocs
                 TorvidexTrace.Instance.ErrorLog("CaptchaToken is notFound!");
                 throw new GoogleClientLoginException("CaptchaToken is notFound!");
             }
-            else if (string.IsNullOrEmpty(excp._CaptchaUrl))
+            else if (string.IsNullOrEmpty(excp._CaptchaURL))
             {
                 TorvidexTrace.Instance.ErrorLog("CaptchaUrl is notFound!");
                 throw new GoogleClientLoginException("CaptchaUrl is notFound!");

@@ -10,7 +10,7 @@ namespace Scan2GoogleDocs
         // ユーザ情報XMLのキー
         protected const string XML_PROP_ACCOUNT = "Account";
         /// <summary>
-        /// Holds the Base64 of a password protected for this process only.
+        /// Holds the Base64 of a password protected for the current user.
         /// </summary>
         protected const string XML_PROP_PASSWORD = "Password";
         protected const string XML_PROP_TARG_ID = "Target_Id";
@@ -62,9 +62,7 @@ namespace Scan2GoogleDocs
                     TorvidexTrace.Instance.TraceLog(string.Format("Save user {0}...", u.Account));
 
                     string account = u.Account;
-                    // SameProcess protection means the saved text can be decrypted only by this
-                    // same process run; after a restart DecryptString will not give back the
-                    // password.
+                    // Protected for the current user; a later run decrypts it with DecryptString.
                     string password = StringCrypto.EncryptString(u.Password);
                     string targetid = u.TargetCollectionId;
                     string targetname = u.TargetCollectionName;

@@ -67,7 +67,7 @@ namespace Scan2GoogleDocs
         protected bool CaptchaProcess(CaptchaException excp)
         {
             bool res = false;
-            var Form = new Scan2GoogleDocs.CaptchaForm();
+            var Form = new CaptchaForm();
             Form.StartPosition = FormStartPosition.CenterParent;
             // Shown without an owner window, so the dialog is centred only by the system.
             Form.SetCaptchaImage(excp._CaptchaImage);

@@ -12,7 +12,7 @@ namespace Scan2GoogleDocs
     [ClassInterface(ClassInterfaceType.None)]
     [ProgId("Scan2GoogleDocs.Scan2GoogleDocs")]
     [Guid("B4D1D858-97D9-471D-B60E-E37FE3929E8F")]
-    public class Scan2GoogleDocsV2 : TORVIDEX.OT.PlugIn.ICOTPlugin2
+    public class Scan2GoogleDocsV2 : ICOTPlugin2
     {
         /// <summary>
         /// One wrapped instance per COM object; all state and user lookups go through it.

@@ -71,7 +71,7 @@ namespace Scan2GoogleDocs
 
             if (!RetryNeed) return;
 
-            var Form = new Scan2GoogleDocs.RetryCheckForm();
+            var Form = new RetryCheckForm();
             Form.StartPosition = FormStartPosition.CenterParent;
             Form.SendItems = senditemlist;
             DialogResult res = Form.ShowDialog(new WindowWrapper(hWindow));
@@ -93,7 +93,7 @@ namespace Scan2GoogleDocs
 
         private static void Proc_Main(GoogleDocUser client, List<SendItem> sendfilelist, IntPtr hWindow)
         {
-            var Form = new Scan2GoogleDocs.SendToGoogleDocsForm();
+            var Form = new SendToGoogleDocsForm();
             Form.StartPosition = FormStartPosition.CenterParent;
             Form.Client = client;
             Form.SendFileList = sendfilelist;
@@ -107,7 +107,7 @@ namespace Scan2GoogleDocs
 
                 if (IsLoginFailed(excplist))
                 {
-                    var Setting_Form = new Scan2GoogleDocs.UserSettingsForm();
+                    var Setting_Form = new UserSettingsForm();
                     Setting_Form.StartPosition = FormStartPosition.CenterParent;
                     Setting_Form.GoogleDocUser = client;
 

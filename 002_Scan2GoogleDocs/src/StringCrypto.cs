@@ -10,14 +10,12 @@ namespace Scan2GoogleDocs
         // 文字列の暗号化
         static public string EncryptString(string str)
         {
-            // UTF-16 gives an even byte count; the protected memory call also requires a length
-            // that is a multiple of 16 bytes.
             byte[] planData = Encoding.Unicode.GetBytes(str);
 
-            // Protects in place; the bytes are only recoverable inside the same process.
-            ProtectedMemory.Protect(planData, MemoryProtectionScope.SameProcess);
+            // Protected for the current user, so a later process of the same user reads it back.
+            byte[] cipherData = ProtectedData.Protect(planData, null, DataProtectionScope.CurrentUser);
 
-            string res = Convert.ToBase64String(planData);
+            string res = Convert.ToBase64String(cipherData);
 
             return res;
         }
@@ -27,10 +25,10 @@ namespace Scan2GoogleDocs
         {
             byte[] cipherData = Convert.FromBase64String(str);
 
-            // Throws on invalid Base64, and the same length rule applies here.
-            ProtectedMemory.Unprotect(cipherData, MemoryProtectionScope.SameProcess);
+            // Throws on invalid Base64 or data protected for another user.
+            byte[] planData = ProtectedData.Unprotect(cipherData, null, DataProtectionScope.CurrentUser);
 
-            string res =  Encoding.Unicode.GetString(cipherData);
+            string res =  Encoding.Unicode.GetString(planData);
 
             return res;
         }

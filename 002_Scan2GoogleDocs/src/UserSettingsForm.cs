@@ -37,7 +37,7 @@ namespace Scan2GoogleDocs
         private Scan2GoogleHelp googleHelp;
 
         /// <summary> 設定値 </summary>
-        protected Scan2GoogleDocs.GoogleDocUser _User = new GoogleDocUser();
+        protected GoogleDocUser _User = new GoogleDocUser();
         /// <summary> フォームの上部に表示する説明メッセージ </summary>
         protected String _CustomDescriptionMessage = String.Empty;
         /// <summary>
@@ -379,8 +379,8 @@ namespace Scan2GoogleDocs
             TorvidexTrace.Instance.TraceLog("UserSettingsForm");
 
             // オブジェクトの多言語化対応を設定
-            this.Font = new System.Drawing.Font(Scan2GoogleDocs.BelreLio.Instance.FontStyle,
-                                                                (float)Scan2GoogleDocs.BelreLio.Instance.FontSize);
+            this.Font = new System.Drawing.Font(BelreLio.Instance.FontStyle,
+                                                                (float)BelreLio.Instance.FontSize);
 
             // Localized texts are assigned after InitializeComponent, because the designer code
             // would otherwise overwrite them with its fixed English strings.
@@ -433,7 +433,7 @@ namespace Scan2GoogleDocs
         /// <summary>
         /// ユーザ設定値を取得/設定する
         /// </summary>
-        public Scan2GoogleDocs.GoogleDocUser GoogleDocUser
+        public GoogleDocUser GoogleDocUser
         {
             get { return _User; }
             // FormClosing writes into whichever instance is set here, so a caller that keeps the
