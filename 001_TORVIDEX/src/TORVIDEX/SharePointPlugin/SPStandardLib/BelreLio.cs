@@ -284,13 +284,14 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         {
             string retVal = string.Empty;
             // "\r\n" is normalized first so both line endings split alike. Lines are translated
-            // one by one and joined with no separator: "A\r\nB" gives Loc("A") + Loc("B"). An
+            // one by one and joined with "\r\n": "A\nB" gives Loc("A") + "\r\n" + Loc("B"). An
             // empty result falls back to the input.
             List<string> strLines = new List<string>(str_multiline.Replace("\r\n", "\n").Split(new char[] { '\n' }));
             foreach (string str in strLines)
             {
-                retVal += BelreLio.Instance.Loc(str);
+                retVal += BelreLio.Instance.Loc(str) + "\r\n";
             }
+            retVal = retVal.Substring(0, retVal.Length - 2);
             if (!string.IsNullOrEmpty(retVal))
             {
                 return retVal;

@@ -171,10 +171,11 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                     if (this.logBuffer.Length > this.logWriteSetting.BufferSizeLimit)
                     {
                         // 改行文字を抜いて書き込む
-                        this.logBuffer.Remove(this.logBuffer.Length - 2, 2);
+                        this.logBuffer.Remove(this.logBuffer.Length - Environment.NewLine.Length, Environment.NewLine.Length);
                         // Tested after appending, so a flush may exceed the limit by one message:
                         // 4000 buffered plus a 200-char line flushes about 4200. The trailing line
-                        // break is dropped because WriteLine adds one.
+                        // break (Environment.NewLine, as AppendLine wrote it) is dropped because
+                        // WriteLine adds one.
                         this.Flush(this.logBuffer.ToString());
                     }
                 }

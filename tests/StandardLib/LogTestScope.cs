@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Reflection;
+using TORVIDEX.SharePointPlugin.SPStandardLib;
+
+/// <summary>
+/// Gives a test a temp dir and WriteLog.Instance's own settings; Dispose disables logging, puts
+/// back the settings and output path found and deletes the dir. The test empties any buffer it
+/// fills, so nothing is left to flush later.
+/// </summary>
+sealed class LogTestScope : IDisposable
+{
+    static readonly PropertyInfo WriteSetting = Prop("logWriteSetting"), RotateSetting = Prop("logRotateSetting"), FilePath = Prop("filePath");
+    readonly object savedWrite = WriteSetting.GetValue(WriteLog.Instance);
+    readonly object savedRotate = RotateSetting.GetValue(WriteLog.Instance);
+    readonly object savedPath = FilePath.GetValue(WriteLog.Instance);
+    public readonly string Dir = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
+
+    static PropertyInfo Prop(string name)
+    {
+        return typeof(WriteLog).GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic);
+    }
+
+    public LogTestScope()
+    {
+        WriteLog.Instance.DisableWriteLog();
+        Directory.CreateDirectory(Dir);
+    }
+
+    public string PathOf(string name) { return Path.Combine(Dir, name); }
+
+    public void Dispose()
+    {
+        WriteLog.Instance.DisableWriteLog();
+        WriteLog.Instance.SetLogSetting((LogWriteSetting)savedWrite, (LogRotateSetting)savedRotate);
+        FilePath.SetValue(WriteLog.Instance, savedPath);
+        Directory.Delete(Dir, true);
+    }
+}
