@@ -45,7 +45,7 @@ namespace Scan2GoogleDocs
 
         public string Icon
         {
-            get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + "Scan2GoogleDocs.ico"; }
+            get { return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Scan2GoogleDocs.ico"); }
         }
 
         public bool ShowSettingButton
