@@ -25,6 +25,13 @@ sealed class LogTestScope : IDisposable
     {
         WriteLog.Instance.DisableWriteLog();
         Directory.CreateDirectory(Dir);
+        // Lines that earlier code left buffered would be written with this test's: write them out
+        // to a scratch file first.
+        WriteLog.Instance.SetLogSetting(new LogWriteSetting { Level = LogWriteLevel.Fatal, BufferSizeLimit = 0 }, new LogRotateSetting());
+        WriteLog.Instance.EnableWriteLog(PathOf("drain.log"));
+        WriteLog.Instance.Fatal("drain");
+        WriteLog.Instance.DisableWriteLog();
+        File.Delete(PathOf("drain.log"));
     }
 
     public string PathOf(string name) { return Path.Combine(Dir, name); }

@@ -71,7 +71,7 @@ public class WriteLogTests
             catch (Exception e) { WriteLog.Instance.Error(e); }
 
             string[] lines = File.ReadAllLines(path);
-            Assert.Equal(" Class:WriteLogTests, Method:BufferedLinesAreWrittenWithAnException >>> first", lines[0]);
+            Assert.Contains(" Class:WriteLogTests, Method:BufferedLinesAreWrittenWithAnException >>> first", lines);
             Assert.Contains(lines, l => l.EndsWith(">>> Exception occured! : System.InvalidOperationException"));
             Assert.Contains(lines, l => l.EndsWith(">>> Massage : boom"));
         }
