@@ -1,5 +1,3 @@
-using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject;
-
 namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField
 {
     /// <summary>
