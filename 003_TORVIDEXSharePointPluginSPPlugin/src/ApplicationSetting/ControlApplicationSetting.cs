@@ -437,9 +437,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             // exist; if a later step throws, the empty entry stays in the list.
             Guid copyDestGuid = CreateFileUploadSetting();
 
-            // The source still holds its encrypted password, and SetFileUploadSetting encrypts
-            // again, so the copy stores a doubly encrypted password.
-            FileUploadSetting fileUploadSettingDest = (FileUploadSetting)ControlApplicationSetting.DeepCopyByXmlSerializer(fileUploadSetting, typeof(FileUploadSetting));
+            // GetFileUploadSetting returns a copy with the password decrypted, and
+            // SetFileUploadSetting encrypts it once again for the copy.
+            FileUploadSetting fileUploadSettingDest = GetFileUploadSetting(copySrcGuid);
 
             fileUploadSettingDest.GUID = copyDestGuid;
             SetFileUploadSetting(fileUploadSettingDest);

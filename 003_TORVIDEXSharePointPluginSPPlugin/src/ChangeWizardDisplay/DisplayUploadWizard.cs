@@ -685,7 +685,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 Form.CommonButtonsAllDisabled();
 
                 // 初期ウィザードであれば、ボタンを制御する
-                if (Form.InitializeWizardPanelType == WizardType.Initialize)
+                if (Form.InitializeWizardPanelType == WizardType.Login)
                 {
                     Form.Button_Back.Enabled = true;
                     Form.Button_Next.Enabled = true;

@@ -3,6 +3,7 @@ using TORVIDEX.SharePointPlugin.SPStandardLib;
 using System.Drawing;
 using TORVIDEX.SharePointPlugin.SPAccessLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject;
+using SPField = TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField;
 
 namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 {

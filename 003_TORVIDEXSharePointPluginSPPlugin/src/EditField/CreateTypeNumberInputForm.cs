@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using TORVIDEX.SharePointPlugin.SPStandardLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject;
+using SPField = TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField;
 using System.Drawing;
 
 namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField

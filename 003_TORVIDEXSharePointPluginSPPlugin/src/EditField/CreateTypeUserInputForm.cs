@@ -6,6 +6,7 @@ using TORVIDEX.SharePointPlugin.SPPlugin.UI;
 using TORVIDEX.SharePointPlugin.SPAccessLib;
 using SPAccessLib = TORVIDEX.SharePointPlugin.SPAccessLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject;
+using SPField = TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField;
 using System.Drawing;
 
 namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField

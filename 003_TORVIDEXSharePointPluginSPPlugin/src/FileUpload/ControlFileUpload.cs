@@ -205,7 +205,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
                         if( isExist ) {
 
-                            UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                            BringToFrontAndActivate.SetPluginClientWindowHandle();
                             // The rename form receives the clash list captured before the loop.
                             // Files added during this batch are not in it.
                             confirmOverWriteDialog.ShowDialog(uploadFileName, alreadyExistFileNameList);
@@ -268,7 +268,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         //エラー表示
                         ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                        UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowHandle();
                         errorMessageForm.ShowDialog();
                         uploadResultInfo.IsFileUploadCompleted = false;
                     }
@@ -318,7 +318,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 //アップロード情報登録ダイアログ表示
                 EditFieldForm editFormRegIndex = new EditFieldForm(fileUploadSetting.AccountInfo, doLibInfo, upload_filename, fileUploadSetting.IsAutoInputIndex);
 
-                UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                BringToFrontAndActivate.SetPluginClientWindowHandle();
                 DialogResult result = editFormRegIndex.ShowDialog();
 
                 if( DialogResult.No == result ) {
@@ -371,7 +371,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     //エラー表示
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                    UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                    BringToFrontAndActivate.SetPluginClientWindowHandle();
                     errorMessageForm.ShowDialog();
 
                     return false;
@@ -419,7 +419,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         if( isSucceedGetConntenInfo == false ) {
                             LoginForm fronWebLoginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
 
-                            UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                            BringToFrontAndActivate.SetPluginClientWindowHandle();
                             DialogResult result = fronWebLoginForm.ShowDialog();
                             isAccountSave = fronWebLoginForm.IsAccountSave;
                             if( DialogResult.OK != result ) {
@@ -453,7 +453,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     if( uploadFilePathList.Count > 0 ) {
                         UploadResultForm uploadResultForm = new UploadResultForm(uploadResultInfoList);
 
-                        UI.ClientUtility.BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowHandle();
                         uploadResultForm.ShowDialog();
                     }
 

@@ -20,7 +20,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             get
             {
                 CreateParams handleParam = base.CreateParams;
-                handleParam.ClassStyle = handleParam.ClassStyle | (int)Win32API.ClassStyles.CS_NOCLOSE;
+                handleParam.ClassStyle = handleParam.ClassStyle | 0x200; // CS_NOCLOSE
                 return handleParam;
             }
         }

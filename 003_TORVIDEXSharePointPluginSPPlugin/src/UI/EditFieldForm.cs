@@ -9,6 +9,7 @@ using TORVIDEX.UI;
 using TORVIDEX.SharePointPlugin.SPStandardLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib;
 using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject;
+using SPField = TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField;
 using TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField;
 using TORVIDEX.SharePointPlugin.SPPlugin.EditField;
 

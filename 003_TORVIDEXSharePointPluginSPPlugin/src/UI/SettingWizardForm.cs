@@ -39,7 +39,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         private Button button_Next;
         /// <summary>
         /// DialogResult.Cancel plus CancelButton make both this button and Escape close a modal
-        /// form, which goes through the confirmation in ChangeSettings mode.
+        /// form, which goes through the confirmation in the full wizard (Login).
         /// </summary>
         private Button button_Cancel;
         /// <summary>
@@ -350,9 +350,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // 送信先のフォルダを選択し、[次へ]ボタンを押して下さい。
             this.label_UploadDiscript.Text = BelreLio.Instance.Loc("Select folder to upload file to and click the [Next] button.");
             //ウィザードの表示分の処理
-            if (InitializeWizardPanelType != WizardType.ChangeSettings)
+            if (InitializeWizardPanelType != WizardType.Login)
             {
-                // When the wizard was not started for ChangeSettings, the localized word for Next
+                // When the wizard was not started as the full wizard (Login), the localized word for Next
                 // in the description is swapped for the localized word for Finish. If the
                 // localized sentence does not contain that word, the text stays unchanged.
                 this.label_UploadDiscript.Text = this.label_UploadDiscript.Text.Replace(BelreLio.Instance.Loc("Next"), BelreLio.Instance.Loc("Finish"));
@@ -439,9 +439,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 return;
             }
             // 設定変更以外で起動した時は閉塞取消し判定無視
-            if (this.InitializeWizardPanelType != WizardType.ChangeSettings)
+            if (this.InitializeWizardPanelType != WizardType.Login)
             {
-                // Only the ChangeSettings type asks for confirmation; wizards started for upload
+                // Only the full wizard (Login) asks for confirmation; wizards started for upload
                 // or check-in close without a prompt.
                 return;
             }
