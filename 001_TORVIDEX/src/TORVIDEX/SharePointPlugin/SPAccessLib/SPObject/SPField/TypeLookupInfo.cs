@@ -23,5 +23,16 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField
             this.LookupList = string.Empty;
             this.ShowField = string.Empty;
         }
+
+        /// <summary>
+        /// 参照先リスト（LookupList）の項目を、ID と ShowField の値の組で取得します（ReferenceLookupForm が使う）。
+        /// </summary>
+        /// <param name="accountInfo">ログインアカウント情報</param>
+        /// <returns>ルックアップ値リスト</returns>
+        public System.Collections.Generic.List<LookupValue> GetLookupValueList(LoginAccountInformation accountInfo)
+        {
+            // Lists.asmx GetListItems on LookupList, written with the services' bodies.
+            throw new System.NotImplementedException();
+        }
     }
 }
