@@ -124,7 +124,7 @@ namespace Scan2GoogleDocs
                         }
                         GoogleDocUser gdu = new GoogleDocUser();
                         gdu.Account = acont;
-                        // Throws FormatException when the attribute is missing, because an empty
+                        // Throws CryptographicException when the attribute is missing, because an empty
                         // string is not valid input for the password decryption.
                         gdu.Password = StringCrypto.DecryptString(passwd);
                         gdu.SetTarget(targ_id, targ_name);
