@@ -34,7 +34,11 @@ calls: identity | create | delete <id> | copy <id> | setting <id> | summary <id>
         Console.WriteLine("class {0} (ProgId {1})", type.FullName, ProgId(type));
         plugin = Activator.CreateInstance(type);
 
-        // ICPPPlugin classes have no Connect/SetLanguageID/Disconnect.
+        // ICPPPlugin classes have no Connect/SetLanguageID/Disconnect and load nothing themselves:
+        // their host connects the assembly's ICOTPlugin class in the same process first.
+        Type cot = Has("Connect") ? null : classes.FirstOrDefault(t => t.GetMethod("Connect") != null);
+        object cotPlugin = cot == null ? null : Activator.CreateInstance(cot);
+        if (cot != null) Console.WriteLine("{0}.Connect -> {1}", cot.Name, cot.GetMethod("Connect").Invoke(cotPlugin, null));
         if (Has("Connect")) Call("Connect");
         if (Has("SetLanguageID")) Call("SetLanguageID", (ushort)lcid);
 
@@ -69,6 +73,7 @@ calls: identity | create | delete <id> | copy <id> | setting <id> | summary <id>
         }
 
         if (Has("Disconnect")) Call("Disconnect");
+        if (cot != null) Console.WriteLine("{0}.Disconnect -> {1}", cot.Name, cot.GetMethod("Disconnect").Invoke(cotPlugin, null));
         return 0;
     }
 
