@@ -7,6 +7,8 @@ namespace Scan2GoogleDocs
     // 認証要求情報と認証応答情報コレクションの間のやりとりを制御する
     public class GoogleClientLoginService
     {
+        // ClientLoginのURL (Scan2GoogleStartUpでレジストリの接続先に置き換えられる)
+        public static string GOOGLE_CLIENTLOGIN_URL = "https://www.google.com/accounts/ClientLogin";
 
         // 認証要求情報を取得して認証応答情報オブジェクトを作成
         public static GoogleAuthorizedToken ClientLogin(ref GoogleAuth auth, ref GoogleAuthorizedToken token)
@@ -14,7 +16,7 @@ namespace Scan2GoogleDocs
             TorvidexTrace.Instance.TraceLog("GoogleClientLoginService.ClientLogin called");
 
             // クエリ文字列を作成
-            string querys = string.Format("https://www.google.com/accounts/ClientLogin?Email={0}&Passwd={1}&accountType={2}&service={3}&source={4}",
+            string querys = string.Format(GOOGLE_CLIENTLOGIN_URL + "?Email={0}&Passwd={1}&accountType={2}&service={3}&source={4}",
                             Uri.EscapeDataString(auth.Email ?? string.Empty), Uri.EscapeDataString(auth.Passwd ?? string.Empty), auth.AccountType, auth.Service, auth.Source);
             // CAPTCHA付きの場合
             if (!string.IsNullOrEmpty(auth.LoginCaptcha))
@@ -84,8 +86,8 @@ namespace Scan2GoogleDocs
                     foreach (string fields in s.Split('\n'))
                     {
                         if (string.IsNullOrEmpty(fields)) continue;
-                        // Values containing '=' are cut at the second '='; only f[1] is kept.
-                        string[] f = fields.Split(new char[] { '=' });
+                        // Split at the first '=' only, so values containing '=' stay whole.
+                        string[] f = fields.Split(new char[] { '=' }, 2);
 
                         if (f.Length < 2)
                         {
@@ -155,7 +157,7 @@ namespace Scan2GoogleDocs
             // Lines without '=' are skipped; a repeated key keeps its last value.
             foreach (string fields in str.Split('\n'))
             {
-                string[] field = fields.Split(new char[] { '=' });
+                string[] field = fields.Split(new char[] { '=' }, 2);
 
                 if (field.Length < 2)
                 {

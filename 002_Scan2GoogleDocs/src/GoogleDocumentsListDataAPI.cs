@@ -13,12 +13,12 @@ namespace Scan2GoogleDocs
 {
     public class GoogleDocumentsListDataAPI
     {
-        public const string GOOGLE_DOCLISTDATAAPI_URL = "https://docs.google.com/feeds/default/private/full";
-        public const string GOOGLE_DOCLISTDATAAPI_RETRIEVE_LIST_OF_DOCS_URL = "https://docs.google.com/feeds/default/private/full";
-        public const string GOOGLE_DOCLISTDATAAPI_RETRIEVE_LIST_OF_FOLDER_URL = "https://docs.google.com/feeds/default/private/full/-/folder";
-        public const string GOOGLE_DOCLISTDATAAPI_UPLOADING_DOCUMENT_URL = "https://docs.google.com/feeds/default/private/full";
+        public static string GOOGLE_DOCLISTDATAAPI_URL = "https://docs.google.com/feeds/default/private/full";
+        public static string GOOGLE_DOCLISTDATAAPI_RETRIEVE_LIST_OF_DOCS_URL = "https://docs.google.com/feeds/default/private/full";
+        public static string GOOGLE_DOCLISTDATAAPI_RETRIEVE_LIST_OF_FOLDER_URL = "https://docs.google.com/feeds/default/private/full/-/folder";
+        public static string GOOGLE_DOCLISTDATAAPI_UPLOADING_DOCUMENT_URL = "https://docs.google.com/feeds/default/private/full";
         public const string GOOGLE_DOCUMENTS_LIST_DATA_API_VERSION = "3.0";
-        public const string GOOGLE_DOCLISTDATAAPI_RESUMABLE_UPLOADING_URL = "https://docs.google.com/feeds/upload/create-session/default/private/full";
+        public static string GOOGLE_DOCLISTDATAAPI_RESUMABLE_UPLOADING_URL = "https://docs.google.com/feeds/upload/create-session/default/private/full";
 
         public const string XML_SCHEMA_PARENT_FOLDER_IN_LINK = "http://schemas.google.com/docs/2007#parent";
 

@@ -561,7 +561,7 @@ namespace Scan2GoogleDocs
             GoogleDocUser user = new GoogleDocUser();
             user.Account = textBox_Account.Text;
             user.Password = textBox_Password.Text;
-            user.SetTarget(textBox_Sendto_Id, textBox_SendTo.Name);
+            user.SetTarget(textBox_Sendto_Id, textBox_SendTo.Text);
 
             // 送信中フォームの作成
             SendToGoogleDocsForm sendToForm = new SendToGoogleDocsForm();
