@@ -28,6 +28,14 @@ calls: identity | create | delete <id> | copy <id> | setting <id> | summary <id>
         if (args.Length <= a) { Console.Error.WriteLine(Usage); return 2; }
 
         Assembly asm = Assembly.LoadFrom(args[0]);
+        // Assemblies the plug-in names only at run time (the resource reader of its forms) are
+        // found beside it, as its installation folder would hold them.
+        string dir = System.IO.Path.GetDirectoryName(asm.Location);
+        AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+        {
+            string file = System.IO.Path.Combine(dir, new AssemblyName(e.Name).Name + ".dll");
+            return System.IO.File.Exists(file) ? Assembly.LoadFrom(file) : null;
+        };
         Type[] classes = asm.GetExportedTypes().Where(t => t.IsClass && ProgId(t) != null).ToArray();
         Type type = classes.FirstOrDefault(t => t.FullName == args[1]) ?? classes.FirstOrDefault(t => ProgId(t) == args[1]);
         if (type == null) { Console.Error.WriteLine("no class with ProgId or name " + args[1]); return 2; }
