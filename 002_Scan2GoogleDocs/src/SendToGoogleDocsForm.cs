@@ -262,10 +262,11 @@ namespace Scan2GoogleDocs
 
         protected void DisposeDialog(DialogResult result)
         {
-           DialogResult = result;
-           // Close() from code still reports CloseReason.UserClosing, so AllowClose must be set
-           // first or form_closing_cancel would cancel this close.
+           // Close() from code still reports CloseReason.UserClosing (and Mono closes a modal form
+           // as soon as DialogResult is set), so AllowClose must be set first or
+           // form_closing_cancel would cancel this close.
            AllowClose = true;
+           DialogResult = result;
            Close();
         }
 
