@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using TORVIDEX.SharePointPlugin.SPPlugin;
+using Xunit;
+
+// The plug-in's windows as the host's calls open them (Xvfb with a window manager, see test.sh).
+public class SharePointScreenTests
+{
+    [Fact]
+    public void ShowSettingOpensTheWizardOnTheLoginPageAndCancelAsks()
+    {
+        using (var scope = new SharePointScope())
+        {
+            var p = scope.ConnectV2();
+            Guid id = Guid.Empty;
+            p.CreateID(ref id);
+            string seen = SharePointScope.WhileOpen("SettingWizardForm", wizard =>
+            {
+                string page = (string)wizard.Invoke(new Func<string>(() =>
+                    wizard.Controls.Find("panel_Login", true)[0].Visible + " " + wizard.Text));
+                wizard.BeginInvoke(new Action(() => ((Button)wizard.Controls.Find("button_Cancel", true)[0]).PerformClick()));
+                // Cancel asks before the input is dropped: Yes.
+                Form ask = SharePointScope.WaitFor("MessageBoxForm");
+                string question = ask.Text;
+                ask.Invoke(new Action(() => ask.DialogResult = DialogResult.Yes));
+                return page + " | " + question;
+            }, () => Assert.Equal(0, p.ShowSetting(id, IntPtr.Zero)));
+            Assert.Equal("True Detail Settings | Confirmation", seen);
+        }
+    }
+
+    [Fact]
+    public void ExecuteWithoutAccountShowsTheError()
+    {
+        using (var scope = new SharePointScope())
+        {
+            var p = scope.ConnectV2();
+            Guid id = Guid.Empty;
+            p.CreateID(ref id);
+            string list = scope.Write("list.txt", scope.Write("scan.pdf", "%PDF"));
+            string shown = SharePointScope.WhileOpen("ErrorMessageForm", error =>
+            {
+                string text = SharePointScope.TextOf(error, "label_ErrorMessage");
+                error.Invoke(new Action(error.Close));
+                return text;
+            }, () => Assert.Equal("COT_ExecuteException", Record.Exception(() => p.Execute(id, list, true, IntPtr.Zero)).GetType().Name));
+            Assert.Equal("URL or user name of Microsoft SharePoint site to connect to has not been input.", shown);
+            // Nothing was sent, so nothing is deleted.
+            Assert.True(File.Exists(Path.Combine(scope.Dir, "scan.pdf")));
+        }
+    }
+
+    [Fact]
+    public void IsExecutableIsFalseWhileAnUploadRuns()
+    {
+        using (var scope = new SharePointScope())
+        {
+            var run1 = scope.Connect();
+            Guid id = Guid.Empty;
+            run1.CreateID(ref id);
+            // Nothing listens on this port: the upload fails once it tries to connect.
+            new CPP_SPPlugin().SetAccountInfo(id, "http://127.0.0.1:9/sites/scan", "alice", "pw", "");
+            run1.Disconnect();
+            SharePointScope.SetInFile(id, "alice", "Shared Documents", "http://127.0.0.1:9/sites/scan/Shared Documents");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("scan.pdf", "%PDF"));
+            Assert.True(p.IsExecutable);
+            bool during = SharePointScope.WhileOpen("ProgressBarForm", progress =>
+                {
+                    bool executable = (bool)progress.Invoke(new Func<bool>(() => p.IsExecutable));
+                    // The failed connection may then be shown.
+                    SharePointScope.CloseIfOpens("ErrorMessageForm");
+                    return executable;
+                },
+                () =>
+                {
+                    Record.Exception(() => p.Execute(id, list, false, IntPtr.Zero));
+                });
+            Assert.False(during);
+            Assert.True(p.IsExecutable);
+        }
+    }
+}
