@@ -24,6 +24,7 @@ sealed class SharePointScope : IDisposable
     readonly List<Func<int>> disconnects = new List<Func<int>>();
     readonly int savedLocaleID = BelreLio.localeID;
     readonly object savedInstallRoot;
+    readonly bool installKeyExisted;
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "sp-" + Guid.NewGuid().ToString("N"));
 
     public SharePointScope()
@@ -32,7 +33,10 @@ sealed class SharePointScope : IDisposable
         if (Directory.Exists(Folder))
             foreach (string f in Directory.GetFiles(Folder, "*.config")) savedFiles[f] = File.ReadAllBytes(f);
         using (RegistryKey key = Registry.LocalMachine.OpenSubKey(InstallKey))
+        {
+            installKeyExisted = key != null;
             savedInstallRoot = key == null ? null : key.GetValue("InstallRoot");
+        }
     }
 
     // The host's run: a plug-in object, connected.
@@ -133,7 +137,8 @@ sealed class SharePointScope : IDisposable
             foreach (string f in Directory.GetFiles(Folder, "*.config"))
                 if (!savedFiles.ContainsKey(f)) File.Delete(f);
         foreach (var saved in savedFiles) File.WriteAllBytes(saved.Key, saved.Value);
-        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(InstallKey))
+        if (!installKeyExisted) Registry.LocalMachine.DeleteSubKey(InstallKey, false);
+        else using (RegistryKey key = Registry.LocalMachine.CreateSubKey(InstallKey))
         {
             if (savedInstallRoot == null) key.DeleteValue("InstallRoot", false);
             else key.SetValue("InstallRoot", savedInstallRoot);
