@@ -18,7 +18,12 @@ public class SharePointScreenTests
             string seen = SharePointScope.WhileOpen("SettingWizardForm", wizard =>
             {
                 string page = (string)wizard.Invoke(new Func<string>(() =>
-                    wizard.Controls.Find("panel_Login", true)[0].Visible + " " + wizard.Text));
+                {
+                    // The user name box lies inside the account box, below its caption.
+                    Control user = wizard.Controls.Find("textBox_user", true)[0], box = user.Parent.Parent;
+                    bool userShown = box.RectangleToScreen(box.DisplayRectangle).Contains(user.RectangleToScreen(user.ClientRectangle));
+                    return wizard.Controls.Find("panel_Login", true)[0].Visible + " " + userShown + " " + wizard.Text;
+                }));
                 wizard.BeginInvoke(new Action(() => ((Button)wizard.Controls.Find("button_Cancel", true)[0]).PerformClick()));
                 // Cancel asks before the input is dropped: Yes.
                 Form ask = SharePointScope.WaitFor("MessageBoxForm");
@@ -26,7 +31,7 @@ public class SharePointScreenTests
                 ask.Invoke(new Action(() => ask.DialogResult = DialogResult.Yes));
                 return page + " | " + question;
             }, () => Assert.Equal(0, p.ShowSetting(id, IntPtr.Zero)));
-            Assert.Equal("True Detail Settings | Confirmation", seen);
+            Assert.Equal("True True Detail Settings | Confirmation", seen);
         }
     }
 

@@ -788,7 +788,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // 
             // tableLayoutPanel1
             // 
-            this.tableLayoutPanel1.Anchor = AnchorStyles.Left;
+            this.tableLayoutPanel1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.tableLayoutPanel1.AutoSize = true;
             this.tableLayoutPanel1.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.tableLayoutPanel1.ColumnCount = 2;
