@@ -257,10 +257,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             this.tableLayoutPanel_Buttons.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel_Buttons.Controls.Add(this.button_OK, 0, 0);
             this.tableLayoutPanel_Buttons.Controls.Add(this.button_Cancel, 1, 0);
-            this.tableLayoutPanel_Buttons.Location = new System.Drawing.Point(240, 210);
+            this.tableLayoutPanel_Buttons.Location = new System.Drawing.Point(246, 212);
             this.tableLayoutPanel_Buttons.Name = "tableLayoutPanel_Buttons";
             this.tableLayoutPanel_Buttons.RowCount = 1;
             this.tableLayoutPanel_Buttons.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel_Buttons.Size = new System.Drawing.Size(162, 29);
             this.tableLayoutPanel_Buttons.TabIndex = 5;
             // 
             // button_OK
