@@ -99,15 +99,9 @@ sealed class SharePointScope : IDisposable
         return result;
     }
 
-    public static void CloseIfOpens(string formType)
+    public static Form WaitFor(string formType)
     {
-        Form f = WaitFor(formType, 3, false);
-        if (f != null) f.Invoke(new Action(f.Close));
-    }
-
-    public static Form WaitFor(string formType, int seconds = 20, bool needed = true)
-    {
-        DateTime until = DateTime.Now.AddSeconds(seconds);
+        DateTime until = DateTime.Now.AddSeconds(20);
         while (DateTime.Now < until)
         {
             try
@@ -118,7 +112,6 @@ sealed class SharePointScope : IDisposable
             catch (InvalidOperationException) { } // the list changed while read
             Thread.Sleep(2);
         }
-        if (!needed) return null;
         // Whatever did open instead is closed, so the host call returns and the test fails.
         foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
             f.BeginInvoke(new Action(f.Close));

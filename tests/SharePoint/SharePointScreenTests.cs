@@ -71,18 +71,17 @@ public class SharePointScreenTests
             var p = scope.ConnectV2();
             string list = scope.Write("list.txt", scope.Write("scan.pdf", "%PDF"));
             Assert.True(p.IsExecutable);
-            bool during = SharePointScope.WhileOpen("ProgressBarForm", progress =>
+            string during = SharePointScope.WhileOpen("ProgressBarForm", progress =>
                 {
                     bool executable = (bool)progress.Invoke(new Func<bool>(() => p.IsExecutable));
-                    // The failed connection may then be shown.
-                    SharePointScope.CloseIfOpens("ErrorMessageForm");
-                    return executable;
+                    // The upload goes on and its failed connection is shown.
+                    Form error = SharePointScope.WaitFor("ErrorMessageForm");
+                    string title = (string)error.Invoke(new Func<string>(() => error.Text));
+                    error.Invoke(new Action(error.Close));
+                    return executable + " " + title;
                 },
-                () =>
-                {
-                    Record.Exception(() => p.Execute(id, list, false, IntPtr.Zero));
-                });
-            Assert.False(during);
+                () => Assert.Equal("COT_ExecuteException", Record.Exception(() => p.Execute(id, list, false, IntPtr.Zero)).GetType().Name));
+            Assert.Equal("False Error occurred.", during);
             Assert.True(p.IsExecutable);
         }
     }

@@ -34,6 +34,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
         protected ResultParam ResultParam { get; set; }
 
         /// <summary>
+        /// コマンドを実行中か
+        /// </summary>
+        private bool IsRunning { get; set; }
+
+        /// <summary>
         /// エラー時のメッセージ生成を行う
         /// </summary>
         /// <param name="e">エラー情報</param>
@@ -196,8 +201,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             // caller can try each processor in turn and only the matching one does any work.
             bool ret = true;
             // ResultParam is cleared on every call so a result from an earlier run is never
-            // returned for a command this instance did not handle.
-            this.ResultParam = null;
+            // returned for a command this instance did not handle. A call made while this
+            // instance's own command still runs (the host asking IsExecutable during an upload)
+            // leaves the running command's result in place.
+            if (!this.IsRunning)
+            {
+                this.ResultParam = null;
+            }
 
             if (this.ExecuteCommandType == commandType)
             {
@@ -206,6 +216,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
                 SPWriteLog.Instance.Debug("RequestParam:" + requestParam);
                 /* 結果情報のインスタンス */
                 this.ResultParam = new ResultParam();
+                this.IsRunning = true;
 
                 try
                 {
@@ -271,6 +282,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
                 {
                     // The finally block logs the outcome for success, failure and the early return
                     // alike.
+                    this.IsRunning = false;
                     SPWriteLog.Instance.Debug("ret:" + ret);
                     SPWriteLog.Instance.Info("End");
                 }
