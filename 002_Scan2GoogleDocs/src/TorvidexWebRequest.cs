@@ -95,7 +95,7 @@ namespace Scan2GoogleDocs
             TorvidexTrace.Instance.TraceLog(string.Format("CharacterSet : {0}", response.CharacterSet));
             TorvidexTrace.Instance.TraceLog(string.Format("ContentEncoding : {0}", response.ContentEncoding));
             TorvidexTrace.Instance.TraceLog(string.Format("IsFromCache : {0}", response.IsFromCache));
-            // Mono does not implement IsMutuallyAuthenticated (it throws), so it is traced only elsewhere.
+            // Mono does not implement IsMutuallyAuthenticated (it throws), so it is traced on other runtimes only.
             if (Type.GetType("Mono.Runtime") == null) TorvidexTrace.Instance.TraceLog(string.Format("IsMutuallyAuthenticated : {0}", response.IsMutuallyAuthenticated));
 
             for (int i = 0; i < response.Headers.Count; i++)
