@@ -31,8 +31,8 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject.SPField
         /// <returns>ルックアップ値リスト</returns>
         public System.Collections.Generic.List<LookupValue> GetLookupValueList(LoginAccountInformation accountInfo)
         {
-            // Lists.asmx GetListItems on LookupList, written with the services' bodies.
-            throw new System.NotImplementedException();
+            // Lists.asmx GetListItems on LookupList.
+            return SPAccessFieldInformationService.GetLookupValueList(accountInfo, this);
         }
     }
 }
