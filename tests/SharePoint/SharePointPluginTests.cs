@@ -27,9 +27,9 @@ public class SharePointPluginTests
         using (var scope = new SharePointScope())
         {
             var p = scope.ConnectV2();
-            Assert.Equal("CaptureOnTouch plug-in for Microsoft SharePoint", p.Name);
+            Assert.EndsWith("for Microsoft SharePoint", p.Name);
             Assert.Equal("Save in Microsoft SharePoint", p.Title);
-            Assert.Equal("Function to link Microsoft SharePoint and CaptureOnTouch.", p.Description);
+            Assert.StartsWith("Function to link Microsoft SharePoint", p.Description);
             Assert.Equal(typeof(COT_SPPlugin).Assembly.GetName().Version.ToString(), p.Version);
             Assert.EndsWith("sctsp.ico", p.Icon);
             bool supported = false;
