@@ -4,16 +4,18 @@ using Xunit;
 // FileUpdate turns the values the field editor writes into what the site stores.
 public class FieldValueFormatTests
 {
-    static string Stored(string field, string value)
+    static string Stored(string field, string value, string contentType = "Scanned Document")
     {
         using (var sp = new SharePointStandIn())
         {
-            SPServicesTests.UploadNew(sp, "f.pdf", fields =>
+            SPServicesTests.UploadNew(sp, "f.pdf", contentType, fields =>
             {
-                SPServicesTests.Set(fields, "DocNumber", "N-1");
+                if (contentType == "Scanned Document") SPServicesTests.Set(fields, "DocNumber", "N-1");
                 SPServicesTests.Set(fields, field, value);
             }, "");
-            return sp.Row(sp.SiteUrl + "/Shared Documents/Invoices/2026", "f.pdf").GetAttribute("ows_" + field);
+            var row = sp.Row(sp.SiteUrl + "/Shared Documents/Invoices/2026", "f.pdf");
+            Assert.Equal(contentType, row.GetAttribute("ows_ContentType"));
+            return row.GetAttribute("ows_" + field);
         }
     }
 
@@ -27,6 +29,15 @@ public class FieldValueFormatTests
     public void ValuesAsTheEditorWritesThem(string field, string value, string stored)
     {
         Assert.Equal(stored, Stored(field, value));
+    }
+
+    // With another content type chosen, the item takes it and that type's fields.
+    [Theory]
+    [InlineData("Link", "http://example.com/a, Example", "http://example.com/a, Example")]
+    [InlineData("Link", "http://, ", "")]
+    public void ValuesOfAnotherContentType(string field, string value, string stored)
+    {
+        Assert.Equal(stored, Stored(field, value, "Document"));
     }
 
     [Fact]

@@ -157,7 +157,7 @@ public class SPServicesTests
     /// A new file as ControlFileUpload.FileUploadAndCheckin sends it: upload, check out, find the
     /// new item, write the fields, check in.
     /// </summary>
-    internal static void UploadNew(SharePointStandIn sp, string name, Action<List<FieldInformation>> setValues, string comment)
+    internal static void UploadNew(SharePointStandIn sp, string name, string contentType, Action<List<FieldInformation>> setValues, string comment)
     {
         SPAccessFieldInformationService fieldService = FieldService(sp, "Documents\\Invoices\\2026");
         DocLibInformation lib = fieldService.GetDocLibInfo();
@@ -169,7 +169,7 @@ public class SPServicesTests
         service.FileUpload(local, url);
         service.CheckOutFile(url);
         ContentInformation item = fieldService.GetFileTypeContentInfoList().Single(c => Path.GetFileName(c.DecodedAbsUrl) == name);
-        lib.SetSelectContentTypeInfo("Scanned Document");
+        lib.SetSelectContentTypeInfo(contentType);
         List<FieldInformation> fields = lib.FindSelectContentTypeFieldInfoList();
         setValues(fields);
         service.FileUpdate("Documents", url, item, fields);
@@ -186,7 +186,7 @@ public class SPServicesTests
     {
         using (var sp = new SharePointStandIn())
         {
-            UploadNew(sp, "scan 1.pdf", fields =>
+            UploadNew(sp, "scan 1.pdf", "Scanned Document", fields =>
             {
                 Set(fields, "DocNumber", "N-7");
                 Set(fields, "Owner", "3;#EXAMPLE\\taro;#");
@@ -215,7 +215,7 @@ public class SPServicesTests
     {
         using (var sp = new SharePointStandIn())
         {
-            Assert.Equal(4105, ErrorCode(() => UploadNew(sp, "no-number.pdf", fields => Set(fields, "DocNumber", ""), "")));
+            Assert.Equal(4105, ErrorCode(() => UploadNew(sp, "no-number.pdf", "Scanned Document", fields => Set(fields, "DocNumber", ""), "")));
 
             var service = new SPAccessFileUplaoadAndUpdateService(sp.Account());
             string contract = sp.SiteUrl + "/Shared Documents/Contracts/contract-a.txt";
