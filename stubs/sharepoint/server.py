@@ -323,7 +323,9 @@ class Handler(BaseHTTPRequestHandler):
         if not rel or not os.path.isdir(os.path.dirname(full)) or os.path.isdir(full):
             raise HttpError(409, "The folder does not exist.")
         isnew = not os.path.exists(full)
-        if not isnew:
+        if isnew:
+            lst["items"].pop(rel, None)  # metadata of a file removed from the folder by hand
+        else:
             it = site.item(lst, rel, user)
             if it["checkout"] not in (None, user["id"]):
                 raise HttpError(423, "The file is checked out for editing by another user.")
