@@ -7,8 +7,9 @@ dotnet build TORVIDEX.slnx -c Release -nologo -v q
 export MONO_IOMAP=all
 runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 result="$(pwd)/tests/bin/Release/net48/TestResults.xml"
+rm -f "$result"
 set +e
-xvfb-run -a -s "-screen 0 1280x1024x24" bash -c \
+timeout 1800 xvfb-run -a -s "-screen 0 1280x1024x24" bash -c \
   'openbox >/dev/null 2>&1 & mono "$0" tests/bin/Release/net48/Tests.dll -noappdomain -xml "$1"; rc=$?; kill %1 2>/dev/null; exit $rc' \
   "$runner" "$result"
 rc=$?
