@@ -144,7 +144,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     // 読み取り専用もしくは非表示属性が含まれていたら対象外
                     continue;
                 }
-                if (info.Type == FieldType.Attachments.ToString())
+                // ファイル名はアップロードするファイルの名前を使うので、編集フォームと同じく一覧に出さない
+                if (info.Type == FieldType.Attachments.ToString() || info.Type == FieldType.File.ToString())
                 {
                     continue;
                 }

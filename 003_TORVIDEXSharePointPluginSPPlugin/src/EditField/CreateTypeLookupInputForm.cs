@@ -96,7 +96,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             string ret = string.Empty;
             if (lookupValueList.Count > 0) {
                 // An empty list gives an empty tag, not just the header line.
-                ret = FieldType.Lookup + "\r\n";
+                ret = FieldType.MultiLookup + "\r\n";
                 foreach (var data in lookupValueList) {
                     // ";#" inside a value is escaped as ";;#" so the tag can be split again
                     // without breaking values.

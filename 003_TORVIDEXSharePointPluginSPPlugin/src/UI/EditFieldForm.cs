@@ -743,7 +743,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                 }
                             }
                         }
-                        else if (((string)textbox.Tag).Contains(FieldType.MultiChoice.ToString() + "\r\n"))
+                        else if (((string)textbox.Tag).Contains(FieldType.MultiLookup.ToString() + "\r\n"))
                         {
                             if (textbox.Text != string.Empty)
                             {
@@ -752,14 +752,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                 //行毎にsplit
                                 string[] splitdata = conversionSemicolon.Replace("\r\n", "\n").Trim('\n').Split('\n');
 
-                                // The Tag is "MultiChoice" followed by CRLF-separated lines.
-                                // Replacing "MultiChoice" with a newline and trimming leaves those
-                                // lines in splitdataTag.
-                                string[] splitdataTag = ((string)textbox.Tag).Replace("\r\n", "\n").Replace(FieldType.MultiChoice.ToString(), "\n").Trim('\n').Split('\n');
+                                // The Tag of a lookup box is "MultiLookup" followed by CRLF-separated
+                                // "ID;#value" lines. Replacing "MultiLookup" with a newline and
+                                // trimming leaves those lines in splitdataTag.
+                                string[] splitdataTag = ((string)textbox.Tag).Replace("\r\n", "\n").Replace(FieldType.MultiLookup.ToString(), "\n").Trim('\n').Split('\n');
 
                                 // The stored value is built from the Tag lines, not the typed
                                 // text; the typed lines only have to match them in count. Example:
-                                // Tag "MultiChoice\r\nA\r\nB" with two typed lines gives "A;#B".
+                                // Tag "MultiLookup\r\nA\r\nB" with two typed lines gives "A;#B".
                                 // When the counts differ, no value is set.
                                 if ((splitdata.Length > 0) && (splitdata.Length == splitdataTag.Length))
                                 {
