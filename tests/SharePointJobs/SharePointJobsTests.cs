@@ -210,4 +210,135 @@ public class SharePointJobsTests
             Assert.StartsWith("3;#EXAMPLE\\taro", Value(saved, "Owner"));
         }
     }
+
+    static string ResultRows(int files)
+    {
+        Form result = SharePointScope.WaitFor("UploadResultForm");
+        var list = (ListView)Find(result, "listView_FileList");
+        Until(result, () => list.Items.Count == files && list.Items[files - 1].SubItems.Count > 1);
+        string rows = Rows(list);
+        Click(result, "button_OK");
+        return rows;
+    }
+
+    [Fact]
+    public void ExecuteUploadsTheListWithThePresetsValuesAndRenamesAClash()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "by scanner", true, "scan-pass", "DocNumber=N-1", "Department=2;#Engineering");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("new.pdf", "%PDF new"), scope.Write("contract-a.txt", "scanned contract"));
+            var refused = new List<string>();
+            string seen = WhileOpen("ConfirmOverWriteForm", confirm =>
+            {
+                string asked = SharePointScope.TextOf(confirm, "label_FileName");
+                Click(confirm, "button_Rename");
+                Form rename = SharePointScope.WaitFor("ConfirmRenameForm");
+                foreach (string name in new[] { "contract-a", "" })
+                {
+                    SetText(rename, "textBox_FileName", name);
+                    Click(rename, "button_OK");
+                    refused.Add(Answer());
+                }
+                SetText(rename, "textBox_FileName", "contract-b");
+                Click(rename, "button_OK");
+                return asked + "\n" + ResultRows(2);
+            }, () => Assert.Equal(0, p.Execute(id, list, true, IntPtr.Zero)));
+            Assert.Equal("File name: contract-a.txt\ncontract-a.txt,Uploaded file successfully. | new.pdf,Uploaded file successfully.", seen);
+            Assert.Equal(new[] { "File name: [contract-a.txt] already exists in storage location.", "File name has not been entered. Please enter." }, refused);
+
+            string folder = sp.SiteUrl + "/Shared Documents/Contracts";
+            foreach (string name in new[] { "new.pdf", "contract-b.txt" })
+            {
+                var row = sp.Row(folder, name);
+                Assert.Equal(new[] { "N-1", "2;#Engineering", "by scanner" },
+                    new[] { row.GetAttribute("ows_DocNumber"), row.GetAttribute("ows_Department"), row.GetAttribute("ows__CheckinComment").Split('#')[1] });
+            }
+            Assert.Equal("scanned contract", File.ReadAllText(sp.StoredFile("Contracts/contract-b.txt")));
+            Assert.NotEqual("scanned contract", File.ReadAllText(sp.StoredFile("Contracts/contract-a.txt")));
+            // Sent with the delete flag: the listed files are gone.
+            Assert.False(File.Exists(Path.Combine(scope.Dir, "new.pdf")) || File.Exists(Path.Combine(scope.Dir, "contract-a.txt")));
+        }
+    }
+
+    [Theory]
+    [InlineData("button_Yes", "0 readme.txt,Uploaded file successfully. | second.txt,Uploaded file successfully. / local,local")]
+    [InlineData("button_No", "0 readme.txt,File upload cancelled. | second.txt,File upload cancelled. / Scans go into the folders below.\n,on the site")]
+    // Cancel stops the rest: the second file is not asked about and not sent.
+    [InlineData("button_Cancel", "0 readme.txt,File upload cancelled. | second.txt,File upload cancelled. / Scans go into the folders below.\n,on the site")]
+    public void ANameClashAnsweredOnceForTheRest(string answer, string expected)
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents", "", true, "scan-pass", "DocNumber=N-1");
+            File.WriteAllText(sp.StoredFile("second.txt"), "on the site");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("readme.txt", "local"), scope.Write("second.txt", "local"));
+            string ended = null;
+            string rows = WhileOpen("ConfirmOverWriteForm", confirm =>
+            {
+                // "Same from next" (which leaves Change name and Cancel out): the second clash is not asked.
+                if (answer != "button_Cancel")
+                    Do(confirm, () => ((CheckBox)Find(confirm, "checkBox_AllSameProcess")).Checked = true);
+                Click(confirm, answer);
+                return ResultRows(2);
+            }, () => { try { ended = p.Execute(id, list, false, IntPtr.Zero).ToString(); } catch (Exception e) { ended = e.GetType().Name; } });
+            string stored = string.Join(",", new[] { "readme.txt", "second.txt" }.Select(n => File.ReadAllText(sp.StoredFile(n))));
+            Assert.Equal(expected, ended + " " + rows + " / " + stored);
+        }
+    }
+
+    [Fact]
+    public void ExecuteWithAWrongSavedPasswordAsksForTheAccountAndSavesIt()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", true, "old-pass", "DocNumber=N-1");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("new.pdf", "%PDF"));
+            string rows = WhileOpen("LoginForm", login =>
+            {
+                SetText(login, "textBox_password", "scan-pass");
+                Click(login, "button_OK");
+                return ResultRows(1);
+            }, () => Assert.Equal(0, p.Execute(id, list, false, IntPtr.Zero)));
+            Assert.Equal("new.pdf,Uploaded file successfully.", rows);
+            string url = null, user = null, password = null, domain = null;
+            new CPP_SPPlugin().GetAccountInfo(id, ref url, ref user, ref password, ref domain);
+            Assert.Equal("scan-pass", password);
+        }
+    }
+
+    [Fact]
+    public void InputAtUploadOpensTheEditorForEachFile()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", false);
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("a.pdf", "%PDF a"), scope.Write("b.pdf", "%PDF b"));
+            string seen = WhileOpen("EditFieldForm", editor =>
+            {
+                Until(editor, () => editor.Controls.Find("DocNumber", true).Length > 0);
+                Click(editor, "button_OK");
+                string refused = Answer();
+                SetText(editor, "DocNumber", "N-5");
+                Click(editor, "button_OK");
+                Closed(editor);
+                Form second = SharePointScope.WaitFor("EditFieldForm");
+                Until(second, () => second.Controls.Find("DocNumber", true).Length > 0);
+                SetText(second, "DocNumber", "N-6");
+                Click(second, "button_OK");
+                return refused + "\n" + ResultRows(2);
+            }, () => Assert.Equal(0, p.Execute(id, list, false, IntPtr.Zero)));
+            Assert.Equal("Data has not been input in field that requires input.\na.pdf,Uploaded file successfully. | b.pdf,Uploaded file successfully.", seen);
+            string folder = sp.SiteUrl + "/Shared Documents/Contracts";
+            Assert.Equal("N-5 N-6", sp.Row(folder, "a.pdf").GetAttribute("ows_DocNumber") + " " + sp.Row(folder, "b.pdf").GetAttribute("ows_DocNumber"));
+        }
+    }
 }

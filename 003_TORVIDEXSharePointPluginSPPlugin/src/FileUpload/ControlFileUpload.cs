@@ -320,6 +320,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
                 BringToFrontAndActivate.SetPluginClientWindowHandle();
                 DialogResult result = editFormRegIndex.ShowDialog();
+                // 閉じたダイアログはここで破棄する (破棄しないと終了時のファイナライザが閉じた後の親フォームに触れる)
+                editFormRegIndex.Dispose();
 
                 if( DialogResult.No == result ) {
                     throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8205), 8205);
