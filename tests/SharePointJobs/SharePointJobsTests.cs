@@ -233,7 +233,7 @@ public class SharePointJobsTests
             var refused = new List<string>();
             string seen = WhileOpen("ConfirmOverWriteForm", confirm =>
             {
-                string asked = SharePointScope.TextOf(confirm, "label_FileName");
+                string asked = SharePointScope.TextOf(confirm, "label_FileName") + (p.IsExecutable ? "" : " (running)");
                 Click(confirm, "button_Rename");
                 Form rename = SharePointScope.WaitFor("ConfirmRenameForm");
                 foreach (string name in new[] { "contract-a", "" })
@@ -246,7 +246,7 @@ public class SharePointJobsTests
                 Click(rename, "button_OK");
                 return asked + "\n" + ResultRows(2);
             }, () => Assert.Equal(0, p.Execute(id, list, true, IntPtr.Zero)));
-            Assert.Equal("File name: contract-a.txt\ncontract-a.txt,Uploaded file successfully. | new.pdf,Uploaded file successfully.", seen);
+            Assert.Equal("File name: contract-a.txt (running)\ncontract-a.txt,Uploaded file successfully. | new.pdf,Uploaded file successfully.", seen);
             Assert.Equal(new[] { "File name: [contract-a.txt] already exists in storage location.", "File name has not been entered. Please enter." }, refused);
 
             string folder = sp.SiteUrl + "/Shared Documents/Contracts";
