@@ -215,6 +215,9 @@ static class OnScreen
     // Clicks without waiting, since the click may open a modal window.
     public static void Click(Form form, Func<Button> button)
     {
+        // A window whose modal box has just closed takes no click until it is enabled again.
+        for (DateTime until = DateTime.Now.AddSeconds(20); !On(form, () => button().CanSelect) && DateTime.Now < until; )
+            Thread.Sleep(5);
         form.BeginInvoke(new Action(() => button().PerformClick()));
     }
 
@@ -237,6 +240,10 @@ static class OnScreen
         Form box = WaitFor("MessageBoxForm");
         string text = On(box, () => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
         box.Invoke(new Action(box.Close));
+        // The window under it takes clicks again only once the box's modal loop has ended.
+        for (DateTime until = DateTime.Now.AddSeconds(2); box.IsHandleCreated && DateTime.Now < until; )
+            Thread.Sleep(5);
+        Thread.Sleep(300);
         return text;
     }
 }

@@ -107,6 +107,12 @@ public class GoogleDocsServerTests
                 OnScreen.Type(settings, "textBox_Password", "wrong");
                 OnScreen.Click(settings, "button_Search");
                 error = OnScreen.CloseMessageBox();
+                OnScreen.Click(settings, "button_Cancel");
+            });
+            OnScreen.While(() => p.ShowSetting(id, IntPtr.Zero), () =>
+            {
+                Form settings = OnScreen.WaitFor("UserSettingsForm");
+                OnScreen.Type(settings, "textBox_Account", GoogleDocsServerScope.Account);
                 OnScreen.Type(settings, "textBox_Password", GoogleDocsServerScope.Password);
                 OnScreen.Click(settings, "button_Search");
                 Form captcha = OnScreen.WaitFor("CaptchaForm");
