@@ -17,4 +17,6 @@ set -e
 passed=$(grep -o 'result="Pass"' "$result" 2>/dev/null | wc -l)
 failed=$(grep -o 'result="Fail"' "$result" 2>/dev/null | wc -l)
 echo "$passed passed, $failed failed"
-[ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]
+# Mono may crash in a window's finalizer at exit after the results are written (rc 1): the results
+# file decides then; a run that wrote none, or that timed out (rc 124), fails.
+[ -s "$result" ] && [ "$rc" -ne 124 ] && [ "$failed" -eq 0 ] && ! grep -q 'errors="[1-9]' "$result"

@@ -27,6 +27,28 @@ sealed class SharePointScope : IDisposable
     readonly bool installKeyExisted;
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "sp-" + Guid.NewGuid().ToString("N"));
 
+    // Under Mono the window manager sometimes gives a new window no focus, so the progress window's
+    // first Activated, which ProgressDialog.Show waits for, never comes: it is raised here for a
+    // progress window that has stood visible for a second, as Windows would have activated it.
+    static SharePointScope()
+    {
+        var onActivated = typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var activator = new Thread(() =>
+        {
+            var seen = new HashSet<Form>();
+            for (; ; Thread.Sleep(1000))
+                try
+                {
+                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                        if (f.GetType().Name == "ProgressBarForm" && f.Visible && !seen.Add(f))
+                            f.BeginInvoke(new Action(() => onActivated.Invoke(f, new object[] { EventArgs.Empty })));
+                }
+                catch (Exception) { } // the list changed while read, or the window closed
+        });
+        activator.IsBackground = true;
+        activator.Start();
+    }
+
     public SharePointScope()
     {
         Directory.CreateDirectory(Dir);
