@@ -10,7 +10,7 @@ result="$(pwd)/tests/bin/Release/net48/TestResults.xml"
 rm -f "$result"
 set +e
 timeout 1800 xvfb-run -a -s "-screen 0 1280x1024x24" bash -c \
-  'openbox >/dev/null 2>&1 & mono "$0" tests/bin/Release/net48/Tests.dll -noappdomain -xml "$1"; rc=$?; kill %1 2>/dev/null; exit $rc' \
+  'openbox >/dev/null 2>&1 & mono "$0" tests/bin/Release/net48/Tests.dll -noappdomain -verbose -xml "$1"; rc=$?; kill %1 2>/dev/null; exit $rc' \
   "$runner" "$result"
 rc=$?
 set -e

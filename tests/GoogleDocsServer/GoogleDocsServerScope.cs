@@ -155,7 +155,8 @@ static class OnScreen
             try { act(); } catch (Exception e) { error = e; }
             for (DateTime until = DateTime.Now.AddSeconds(20); !done; Thread.Sleep(100))
                 if (DateTime.Now > until)
-                    foreach (Form f in OpenForms()) f.BeginInvoke(new Action(f.Close));
+                    foreach (Form f in OpenForms())
+                        try { f.BeginInvoke(new Action(f.Close)); } catch (InvalidOperationException) { } // closed meanwhile
         });
         watcher.IsBackground = true;
         watcher.Start();
@@ -166,11 +167,11 @@ static class OnScreen
     }
 
     static readonly System.Collections.Generic.HashSet<Form> Seen = new System.Collections.Generic.HashSet<Form>();
-    static readonly FieldInfo ShownRaised = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
+    public static readonly FieldInfo ShownRaised = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
 
-    static Form[] OpenForms()
+    public static Form[] OpenForms()
     {
-        try { return Application.OpenForms.Cast<Form>().Concat(new[] { Form.ActiveForm }).Where(f => f != null && f.IsHandleCreated).ToArray(); }
+        try { return Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated).ToArray(); }
         catch (InvalidOperationException) { return new Form[0]; } // the list changed while read
     }
 
@@ -182,7 +183,6 @@ static class OnScreen
             // Once Shown is raised, the form's Load (which fills its fields) is done: Mono's Form
             // notes it in shown_raised.
             // A window already handed out may still be listed while it closes: only new ones count.
-            // Mono's list of open forms can miss a message box, which is then the active window.
             foreach (Form f in OpenForms())
                 if (f.GetType().Name == formType && f.Visible && (bool)ShownRaised.GetValue(f) && Seen.Add(f)) return f;
             Thread.Sleep(5);

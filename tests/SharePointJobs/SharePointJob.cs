@@ -79,36 +79,14 @@ static class SharePointJob
         return setting.DocLibFieldInfo.FieldInfoList.Single(f => f.FieldName == field).FieldValue;
     }
 
-    /// <summary>
-    /// SharePointScope.WhileOpen, but a failure on the way closes every open window, so the host
-    /// call returns and the test fails instead of waiting for a person.
-    /// </summary>
+    /// <summary>SharePointScope.WhileOpen, handing the form on once shown, not while it is still loading.</summary>
     public static T WhileOpen<T>(string formType, Func<Form, T> act, Action call)
     {
         return SharePointScope.WhileOpen(formType, form =>
         {
-            try
-            {
-                // Handed on once shown, not while it is still loading.
-                Until(form, () => form.Visible);
-                Thread.Sleep(300);
-                return act(form);
-            }
-            catch
-            {
-                // Closing may ask first (the wizard's Cancel): such questions are answered Yes.
-                for (int i = 0; i < 20 && Application.OpenForms.Count > 0; i++)
-                {
-                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-                        f.BeginInvoke(new Action(() =>
-                        {
-                            if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
-                            else f.Close();
-                        }));
-                    Thread.Sleep(300);
-                }
-                throw;
-            }
+            Until(form, () => form.Visible);
+            Thread.Sleep(300);
+            return act(form);
         }, call);
     }
 
@@ -135,11 +113,14 @@ static class SharePointJob
     /// <summary>Clicks without waiting, as the click may open a modal window.</summary>
     public static void Click(Form form, string button)
     {
-        form.BeginInvoke(new Action(() => ((Button)Find(form, button)).PerformClick()));
+        Click(form, (Button)Find(form, button));
     }
 
     public static void Click(Form form, Button button)
     {
+        // A window whose modal box has just closed takes no click until it is enabled again.
+        for (DateTime until = DateTime.Now.AddSeconds(20); !On(form, () => button.CanSelect) && DateTime.Now < until; )
+            Thread.Sleep(5);
         form.BeginInvoke(new Action(button.PerformClick));
     }
 
@@ -166,14 +147,16 @@ static class SharePointJob
 
     public static void Closed(Form form)
     {
-        while (form.IsHandleCreated && !form.IsDisposed) Thread.Sleep(20);
+        for (DateTime until = DateTime.Now.AddSeconds(20); form.IsHandleCreated && !form.IsDisposed; Thread.Sleep(20))
+            if (DateTime.Now > until) throw new TimeoutException(form.GetType().Name + " did not close");
     }
 
     /// <summary>Closes a window that may have just opened (until it has, a close is lost).</summary>
     public static void Dismiss(Form form)
     {
-        while (form.IsHandleCreated && !form.IsDisposed)
+        for (DateTime until = DateTime.Now.AddSeconds(20); form.IsHandleCreated && !form.IsDisposed; )
         {
+            if (DateTime.Now > until) throw new TimeoutException(form.GetType().Name + " did not close");
             try { form.BeginInvoke(new Action(form.Close)); } catch (InvalidOperationException) { }
             Thread.Sleep(200);
         }

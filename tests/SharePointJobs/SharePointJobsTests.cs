@@ -221,7 +221,7 @@ public class SharePointJobsTests
         return rows;
     }
 
-    [Fact(Skip = "flaky under Mono: the refusal message box of the rename window is sometimes not listed in time")]
+    [Fact]
     public void ExecuteUploadsTheListWithThePresetsValuesAndRenamesAClash()
     {
         using (var sp = new SharePointStandIn())

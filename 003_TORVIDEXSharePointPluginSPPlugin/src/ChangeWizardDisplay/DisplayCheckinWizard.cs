@@ -77,6 +77,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             // Any result other than Cancel counts as accepted, so OK or any other close code
             // refreshes the list.
             DialogResult result = dialog.ShowDialog();
+            // 閉じたダイアログはここで破棄する (破棄しないと後のファイナライザが閉じた後の親フォームに触れる)
+            dialog.Dispose();
 
             // キャンセルでないならば、ListView の内容を更新する。
             if (DialogResult.Cancel != result)

@@ -739,6 +739,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     SPWriteLog.Instance.Debug("IsUseInitWizardDisplay : true");
                     
+                    // The tree is built while the progress window may still run on its own
+                    // thread: it is drawn once at EndUpdate, not scrolled node by node (under Mono
+                    // such a scroll can wait forever for an event that the other thread took).
+                    Form.TreeView_Document.BeginUpdate();
+
                     // ツリービューをクリアする
                     Form.TreeView_Document.Nodes.Clear();
                     Form.ListView_FileList.Items.Clear();
@@ -763,6 +768,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                             ExpandSelectedTreeNode(root_node, Form.SelectedTreeNodeInfo.FullPath);
                         }
                     }
+                    Form.TreeView_Document.EndUpdate();
                 }
 
                 SPWriteLog.Instance.Debug("End");
