@@ -145,7 +145,8 @@ sealed class GoogleDocsServerScope : IDisposable
 static class OnScreen
 {
     // Runs call here while act, on another thread, works the windows it opens. Windows still open
-    // once act is done (a test gone wrong) are closed, so that call returns and the run goes on.
+    // once act has failed, or 20 seconds after it is done (a test gone wrong), are closed, a question
+    // answered Yes, so that call returns and the run goes on.
     public static void While(Action call, Action act)
     {
         Exception error = null;
@@ -154,9 +155,10 @@ static class OnScreen
         {
             try { act(); } catch (Exception e) { error = e; }
             for (DateTime until = DateTime.Now.AddSeconds(20); !done; Thread.Sleep(100))
-                if (DateTime.Now > until)
+                if (error != null || DateTime.Now > until)
                     foreach (Form f in OpenForms())
-                        try { f.BeginInvoke(new Action(f.Close)); } catch (InvalidOperationException) { } // closed meanwhile
+                        try { f.BeginInvoke(new Action(() => { if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes; else f.Close(); })); }
+                        catch (InvalidOperationException) { } // closed meanwhile
         });
         watcher.IsBackground = true;
         watcher.Start();
@@ -167,7 +169,7 @@ static class OnScreen
     }
 
     static readonly System.Collections.Generic.HashSet<Form> Seen = new System.Collections.Generic.HashSet<Form>();
-    public static readonly FieldInfo ShownRaised = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
+    static readonly FieldInfo ShownRaised = typeof(Form).GetField("shown_raised", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public static Form[] OpenForms()
     {
@@ -185,7 +187,7 @@ static class OnScreen
             // A window already handed out may still be listed while it closes: only new ones count.
             foreach (Form f in OpenForms())
                 if (f.GetType().Name == formType && f.Visible && (bool)ShownRaised.GetValue(f) && Seen.Add(f)) return f;
-            Thread.Sleep(5);
+            Thread.Sleep(2);
         }
         throw new TimeoutException(formType + " did not open");
     }

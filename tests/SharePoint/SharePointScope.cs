@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -103,42 +102,19 @@ sealed class SharePointScope : IDisposable
 
     /// <summary>
     /// Runs a host call on this thread while another thread waits for a form of the given type to
-    /// open, hands it to <paramref name="act"/> (which must close it) and returns what act returns.
-    /// Windows still open once act has failed, or 20 seconds after it is done, are closed (a
-    /// question answered Yes), so the host call returns and the test fails instead of waiting for a person.
+    /// open, hands it to <paramref name="act"/> (which must close it) and returns what act returns
+    /// (OnScreen.While closes what a failed act leaves open).
     /// </summary>
     public static T WhileOpen<T>(string formType, Func<Form, T> act, Action call)
     {
         T result = default(T);
-        Exception error = null;
-        bool done = false;
-        var watcher = new Thread(() =>
-        {
-            try { result = act(WaitFor(formType)); }
-            catch (Exception e) { error = e; }
-            for (DateTime until = DateTime.Now.AddSeconds(20); !done; Thread.Sleep(300))
-                if (error != null || DateTime.Now > until)
-                    foreach (Form f in OnScreen.OpenForms())
-                        try { f.BeginInvoke(new Action(() => { if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes; else f.Close(); })); }
-                        catch (InvalidOperationException) { } // closed meanwhile
-        });
-        watcher.IsBackground = true;
-        watcher.Start();
-        try { call(); }
-        finally { done = true; }
-        watcher.Join(30000);
-        if (error != null) throw new Exception("watching " + formType, error);
+        OnScreen.While(call, () => result = act(WaitFor(formType)));
         return result;
     }
 
     public static Form WaitFor(string formType)
     {
-        // Handed on once its Load is done (Mono notes Shown in shown_raised): until then Mono runs
-        // Invoke on the calling thread, beside the form's own.
-        for (DateTime until = DateTime.Now.AddSeconds(20); DateTime.Now < until; Thread.Sleep(2))
-            foreach (Form f in OnScreen.OpenForms())
-                if (f.GetType().Name == formType && f.Visible && (bool)OnScreen.ShownRaised.GetValue(f)) return f;
-        throw new TimeoutException(formType + " did not open");
+        return OnScreen.WaitFor(formType);
     }
 
     public static string TextOf(Form form, string control)

@@ -79,17 +79,6 @@ static class SharePointJob
         return setting.DocLibFieldInfo.FieldInfoList.Single(f => f.FieldName == field).FieldValue;
     }
 
-    /// <summary>SharePointScope.WhileOpen, handing the form on once shown, not while it is still loading.</summary>
-    public static T WhileOpen<T>(string formType, Func<Form, T> act, Action call)
-    {
-        return SharePointScope.WhileOpen(formType, form =>
-        {
-            Until(form, () => form.Visible);
-            Thread.Sleep(300);
-            return act(form);
-        }, call);
-    }
-
     public static Control Find(Form form, string name)
     {
         return form.Controls.Find(name, true)[0];

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using TORVIDEX.SharePointPlugin.SPPlugin;
 using Xunit;
 using static SharePointJob;
+using static SharePointScope;
 
 // The SharePoint plug-in's jobs against the stand-in site (stubs/sharepoint), as the host calls
 // them, a person's part played on the open windows.
