@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TORVIDEX.SharePointPlugin.SPPlugin;
 using Xunit;
@@ -7,6 +8,20 @@ using Xunit;
 // The plug-in's windows as the host's calls open them (Xvfb with a window manager, see test.sh).
 public class SharePointScreenTests
 {
+    // Whether the error window's OK, Details >> and details box are each shown whole: inside the
+    // client area of every parent up to the window.
+    static string ErrorWindowShows(Form error)
+    {
+        return (string)error.Invoke(new Func<string>(() => string.Join(" ",
+            new[] { "button_OK", "button_Detail", "textBox_ErrorDetail" }.Select(name =>
+            {
+                Control c = error.Controls.Find(name, true)[0];
+                bool whole = c.Visible && c.Width > 0 && c.Height > 0;
+                for (; whole && c != error; c = c.Parent) whole = c.Parent.ClientRectangle.Contains(c.Bounds);
+                return whole;
+            }))));
+    }
+
     [Fact]
     public void ShowSettingOpensTheWizardOnTheLoginPageAndCancelAsks()
     {
@@ -46,11 +61,12 @@ public class SharePointScreenTests
             string list = scope.Write("list.txt", scope.Write("scan.pdf", "%PDF"));
             string shown = SharePointScope.WhileOpen("ErrorMessageForm", error =>
             {
-                string text = SharePointScope.TextOf(error, "label_ErrorMessage");
+                string text = SharePointScope.TextOf(error, "label_ErrorMessage") + " | " + ErrorWindowShows(error);
                 error.Invoke(new Action(error.Close));
                 return text;
             }, () => Assert.Equal("COT_ExecuteException", Record.Exception(() => p.Execute(id, list, true, IntPtr.Zero)).GetType().Name));
-            Assert.Equal("URL or user name of Microsoft SharePoint site to connect to has not been input.", shown);
+            // The plug-in's own errors have no details: OK alone.
+            Assert.Equal("URL or user name of Microsoft SharePoint site to connect to has not been input. | True False False", shown);
             // Nothing was sent, so nothing is deleted.
             Assert.True(File.Exists(Path.Combine(scope.Dir, "scan.pdf")));
         }
@@ -77,11 +93,18 @@ public class SharePointScreenTests
                     // The upload goes on and its failed connection is shown.
                     Form error = SharePointScope.WaitFor("ErrorMessageForm");
                     string title = (string)error.Invoke(new Func<string>(() => error.Text));
+                    // OK and Details >> inside the window; Details >> shows the code, a second click hides it.
+                    string shows = ErrorWindowShows(error);
+                    Button detail = (Button)error.Controls.Find("button_Detail", true)[0];
+                    error.Invoke(new Action(detail.PerformClick));
+                    shows += " | " + ErrorWindowShows(error) + " " + SharePointScope.TextOf(error, "textBox_ErrorDetail").Split('\n')[1].Trim();
+                    error.Invoke(new Action(detail.PerformClick));
+                    shows += " | " + ErrorWindowShows(error);
                     error.Invoke(new Action(error.Close));
-                    return executable + " " + title;
+                    return executable + " " + title + " | " + shows;
                 },
                 () => Assert.Equal("COT_ExecuteException", Record.Exception(() => p.Execute(id, list, false, IntPtr.Zero)).GetType().Name));
-            Assert.Equal("False Error occurred.", during);
+            Assert.Equal("False Error occurred. | True True False | True True True 0x1008 | True True False", during);
             Assert.True(p.IsExecutable);
         }
     }

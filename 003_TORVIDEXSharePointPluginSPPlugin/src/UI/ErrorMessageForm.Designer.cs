@@ -60,8 +60,6 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
           // 
           // panel1
           // 
-          this.panel1.AutoSize = true;
-          this.panel1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
           this.panel1.Controls.Add(this.tableLayoutPanel_Buttons);
           this.panel1.Controls.Add(this.pictureBox_Icon);
           this.panel1.Controls.Add(this.label_ErrorMessage);
