@@ -12,14 +12,14 @@ public class SharePointScreenTests
     // client area of every parent up to the window.
     static string ErrorWindowShows(Form error)
     {
-        return (string)error.Invoke(new Func<string>(() => string.Join(" ",
+        return OnScreen.On(error, () => string.Join(" ",
             new[] { "button_OK", "button_Detail", "textBox_ErrorDetail" }.Select(name =>
             {
-                Control c = error.Controls.Find(name, true)[0];
+                Control c = OnScreen.Find(error, name);
                 bool whole = c.Visible && c.Width > 0 && c.Height > 0;
                 for (; whole && c != error; c = c.Parent) whole = c.Parent.ClientRectangle.Contains(c.Bounds);
                 return whole;
-            }))));
+            })));
     }
 
     [Fact]
@@ -95,7 +95,7 @@ public class SharePointScreenTests
                     string title = (string)error.Invoke(new Func<string>(() => error.Text));
                     // OK and Details >> inside the window; Details >> shows the code, a second click hides it.
                     string shows = ErrorWindowShows(error);
-                    Button detail = (Button)error.Controls.Find("button_Detail", true)[0];
+                    Button detail = (Button)OnScreen.Find(error, "button_Detail");
                     error.Invoke(new Action(detail.PerformClick));
                     shows += " | " + ErrorWindowShows(error) + " " + SharePointScope.TextOf(error, "textBox_ErrorDetail").Split('\n')[1].Trim();
                     error.Invoke(new Action(detail.PerformClick));

@@ -107,10 +107,7 @@ static class SharePointJob
 
     public static void Click(Form form, Button button)
     {
-        // A window whose modal box has just closed takes no click until it is enabled again.
-        for (DateTime until = DateTime.Now.AddSeconds(20); !On(form, () => button.CanSelect) && DateTime.Now < until; )
-            Thread.Sleep(5);
-        form.BeginInvoke(new Action(button.PerformClick));
+        OnScreen.Click(form, () => button);
     }
 
     public static void Until(Form form, Func<bool> done)
