@@ -74,6 +74,8 @@ public class LocFileCheckTests
     // languages are compared apart, lines outside ;@START/;@END not at all, each section reports
     [InlineData(";@START\nEnglish=&Open\nGerman=&Offnen\n;@END\nEnglish=&Over\n;@START\nEnglish=&Close\n;@END\n",
         "チェックOK!\r\nチェックOK!\r\n")]
+    // a trailing '&' gives no key, the other lines are still checked
+    [InlineData(";@START\nEnglish=&Open\nEnglish=Save&\n;@END\n", "チェックOK!\r\n")]
     public void AccessKeyCheckRules(string source, string expected)
     {
         Assert.Equal(expected, Check("accesskey", source));

@@ -67,13 +67,20 @@ public class WriteLogTests
             WriteLog.Instance.Info("first");
             Assert.False(File.Exists(path));
 
+            Exception boom = null;
             try { throw new InvalidOperationException("boom"); }
-            catch (Exception e) { WriteLog.Instance.Error(e); }
+            catch (Exception e) { boom = e; WriteLog.Instance.Error(e); }
 
             string[] lines = File.ReadAllLines(path);
-            Assert.Contains(" Class:WriteLogTests, Method:BufferedLinesAreWrittenWithAnException >>> first", lines);
+            Assert.Contains(lines, l => l.EndsWith("[" + Thread.CurrentThread.ManagedThreadId + "] Class:WriteLogTests, Method:BufferedLinesAreWrittenWithAnException >>> first"));
             Assert.Contains(lines, l => l.EndsWith(">>> Exception occured! : System.InvalidOperationException"));
             Assert.Contains(lines, l => l.EndsWith(">>> Massage : boom"));
+
+            // Disabling the log writes what is still buffered; an exception logged after that writes nothing.
+            WriteLog.Instance.Info("second");
+            WriteLog.Instance.DisableWriteLog();
+            WriteLog.Instance.Error(boom);
+            Assert.Equal("second", Written(path).Last());
         }
     }
 
@@ -83,7 +90,8 @@ public class WriteLogTests
         using (var scope = new LogTestScope())
         {
             string path = scope.PathOf("app.log");
-            int line = (" Class:WriteLogTests, Method:BufferIsWrittenOnceItExceedsItsLimit >>> 12345" + Environment.NewLine).Length;
+            // A buffered line as written: time (up to three digits of milliseconds), thread, caller, message.
+            int line = (DateTime.Now.ToString() + ".000[" + Thread.CurrentThread.ManagedThreadId + "] Class:WriteLogTests, Method:BufferIsWrittenOnceItExceedsItsLimit >>> 12345" + Environment.NewLine).Length;
             WriteLog.Instance.SetLogSetting(new LogWriteSetting { BufferSizeLimit = 2 * line }, new LogRotateSetting());
             WriteLog.Instance.EnableWriteLog(path);
             WriteLog.Instance.Info("12345");

@@ -751,7 +751,8 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                         //  - 埋設されているダミー翻訳文は1つのKeyが複数言語の翻訳文が登録されているパターンもある模様。
                         bool containtError = false;
                         // At ;@END the section's lines are compared language by language; only
-                        // lines with '&' take part.
+                        // lines with a key after their first '&' take part; a trailing '&' gives
+                        // none.
                         if (0 < locMultiLine.Count)
                         {
                             foreach (string validateline in locValidateLine)
@@ -761,7 +762,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                                     //目的の言語かチェック
                                     //- 翻訳されていないlocファイル定義内容に行頭の言語指定がない文言が含まれるので、
                                     //  Keyを登録してあるかどうかでチェックしている。
-                                    if (checksrc.Contains("行目:" + validateline) && checksrc.Contains("&"))
+                                    if (checksrc.Contains("行目:" + validateline) && checksrc.Contains("&") && checksrc.IndexOf("&") + 1 < checksrc.Length)
                                     {
                                         locContainsAmpLine.Add(checksrc);
                                     }

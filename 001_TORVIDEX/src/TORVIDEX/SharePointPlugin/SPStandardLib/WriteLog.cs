@@ -157,15 +157,13 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                 // Local time in the current culture, then unpadded milliseconds: 7 ms gives ".7".
                 string log = nowDate.ToString() + "." + nowDate.Millisecond.ToString();
                 log += "[" + Thread.CurrentThread.ManagedThreadId.ToString() + "]";
-                // Only direct mode writes this full line; the buffered branch stores logFormat
-                // without the time and thread prefix.
                 log += logFormat;
 
                 // ログ出力モードがバッファを使用合
                 if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer)
                 {
                     // 文字列をバッファに設定
-                    this.logBuffer.AppendLine(logFormat);
+                    this.logBuffer.AppendLine(log);
 
                     // バッファ制限サイズを超えた場合
                     if (this.logBuffer.Length > this.logWriteSetting.BufferSizeLimit)
@@ -203,10 +201,13 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 			Output(string.Format("StackTrace : {0}", e.StackTrace));
 
             // ログ出力モードがバッファを使用合
-            if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
-			{
-                this.Flush(this.logBuffer.ToString());
-			}
+            lock (this.lockObj)
+            {
+                if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
+                {
+                    this.Flush(this.logBuffer.ToString());
+                }
+            }
 		}
 
         /// <summary>
@@ -282,7 +283,15 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         /// </summary>
         public void DisableWriteLog()
         {
-            this.filePath = string.Empty;
+            lock (this.lockObj)
+            {
+                // バッファの内容は無効化する前に書き込む
+                if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
+                {
+                    this.Flush(this.logBuffer.ToString());
+                }
+                this.filePath = string.Empty;
+            }
         }
 
         /// <summary>
