@@ -29,9 +29,9 @@ namespace Scan2GoogleDocs
         {
             foreach (SendItem item in itemlist)
             {
-                // Every listed file is deleted, including ones whose upload failed or was never
-                // retried.
-                File.Delete(item.FilePath);
+                // Only files that were sent are deleted; a failed or never retried upload keeps
+                // its file.
+                if (item.SendSucceeded) File.Delete(item.FilePath);
             }
         }
 

@@ -157,6 +157,27 @@ public class GoogleDocsServerTests
     }
 
     [Fact]
+    public void ExecuteDeletesOnlyTheFilesItSent()
+    {
+        using (var gd = new GoogleDocsServerScope())
+        {
+            Guid id = Guid.NewGuid();
+            var p = gd.Connect(id, GoogleDocsServerScope.Password, "", "", false);
+            // The second is not sent: Google Docs takes no .xyz.
+            string a = gd.Write("a.txt", "one"), b = gd.Write("b.xyz", "two");
+            string list = gd.Write("list.txt", a + "\n" + b);
+            OnScreen.While(() => Assert.Equal(0, p.Execute(id, list, true, IntPtr.Zero)), () =>
+            {
+                OnScreen.CloseMessageBox();
+                OnScreen.Click(OnScreen.WaitFor("RetryCheckForm"), "button_Finish");
+            });
+            Assert.Equal("one", File.ReadAllText(Path.Combine(gd.AccountDir, "a.txt")));
+            Assert.False(File.Exists(a));
+            Assert.Equal("two", File.ReadAllText(b));
+        }
+    }
+
+    [Fact]
     public void ExecuteWithAWrongSavedPasswordOpensTheSettingsWithTheErrorAndSendsOnceCorrected()
     {
         using (var gd = new GoogleDocsServerScope())
