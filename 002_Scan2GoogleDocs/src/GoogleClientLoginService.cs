@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Text;
 
 namespace Scan2GoogleDocs
 {
@@ -15,8 +16,8 @@ namespace Scan2GoogleDocs
         {
             TorvidexTrace.Instance.TraceLog("GoogleClientLoginService.ClientLogin called");
 
-            // クエリ文字列を作成
-            string querys = string.Format(GOOGLE_CLIENTLOGIN_URL + "?Email={0}&Passwd={1}&accountType={2}&service={3}&source={4}",
+            // 要求本文(フォーム)を作成 パスワードはURLに載せない
+            string querys = string.Format("Email={0}&Passwd={1}&accountType={2}&service={3}&source={4}",
                             Uri.EscapeDataString(auth.Email ?? string.Empty), Uri.EscapeDataString(auth.Passwd ?? string.Empty), auth.AccountType, auth.Service, auth.Source);
             // CAPTCHA付きの場合
             if (!string.IsNullOrEmpty(auth.LoginCaptcha))
@@ -29,7 +30,11 @@ namespace Scan2GoogleDocs
             {
                 // Google APPS認証
                 // Googleアカウントログイン不備以外のエラー500などはここでExceptionを投げる
-                req = (HttpWebRequest)WebRequest.Create(querys);
+                req = (HttpWebRequest)WebRequest.Create(GOOGLE_CLIENTLOGIN_URL);
+                req.Method = "POST";
+                req.ContentType = "application/x-www-form-urlencoded";
+                byte[] body = Encoding.UTF8.GetBytes(querys);
+                using (Stream rs = req.GetRequestStream()) rs.Write(body, 0, body.Length);
                 hres = (HttpWebResponse)req.GetResponse();
             }
             catch (WebException excp)
@@ -54,7 +59,7 @@ namespace Scan2GoogleDocs
                             CaptchaException cptexcp = GetResponseStreamAnalyzeResults(msg);
                             // The image is fetched before throwing so the form can show it at
                             // once.
-                            cptexcp.GetCaptchaImage(querys);
+                            cptexcp.GetCaptchaImage(GOOGLE_CLIENTLOGIN_URL);
 
                             TorvidexTrace.Instance.TraceLog(String.Format("Throw CaptchaException logintoken:{0} captchaurl:{1}", cptexcp._CaptchaToken, cptexcp._CaptchaURL));
                             throw cptexcp;

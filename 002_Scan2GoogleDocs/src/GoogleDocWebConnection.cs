@@ -57,7 +57,7 @@ namespace Scan2GoogleDocs
             _Auth = new GoogleAuth();
             _Auth.Email = _Client.Account;
             _Auth.Passwd = _Client.Password;
-            // These fixed values are sent as the accountType, service and source query parameters.
+            // These fixed values are sent as the accountType, service and source fields of the sign-in.
             _Auth.AccountType = "HOSTED_OR_GOOGLE";
             _Auth.Service = "writely";
             _Auth.Source = "YOUR_CLIENTLOGIN_SOURCE";

@@ -10,7 +10,8 @@ on 127.0.0.1 only, with Python 3's standard library.
 --port 0 takes a free port. The first line on stdout is the base address, e.g.
 http://127.0.0.1:40123 (the plug-in's registry value GoogleServerUrl takes it).
 
-- GET /accounts/ClientLogin: SID/LSID/Auth for an account given with --account,
+- POST /accounts/ClientLogin (form fields in the body, or GET with them in the query): SID/LSID/Auth
+  for an account given with --account,
   Error=BadAuthentication for a wrong password; after three failures for one account every sign-in
   of it needs a captcha (Error=CaptchaRequired, CaptchaToken, CaptchaUrl). The image
   (GET /accounts/Captcha?ctoken=...) is a PNG drawn from the answer's digits; the answer is written
@@ -351,6 +352,8 @@ class Handler(BaseHTTPRequestHandler):
     def do_POST(self):
         path, q = self.split()
         data = self.body()
+        if path == "/accounts/ClientLogin":
+            return self.client_login(dict(urllib.parse.parse_qsl(data.decode("utf-8"))))
         account = self.authorized()
         if account is None:
             return

@@ -124,7 +124,10 @@ public class GoogleDocsServerTests
             });
             Assert.Equal(Invalid, error);
             Assert.True(captchaWidth > 0);
-            Assert.Contains("sign-in of user@example.com\n", File.ReadAllText(Path.Combine(gd.Store, "gdocs.log")));
+            string log = File.ReadAllText(Path.Combine(gd.Store, "gdocs.log"));
+            Assert.Contains("sign-in of user@example.com\n", log);
+            // Every sign-in sent its password in the request's body, never in the logged address.
+            Assert.DoesNotContain("Passwd", log);
         }
     }
 
