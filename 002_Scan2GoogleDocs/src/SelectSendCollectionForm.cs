@@ -388,9 +388,10 @@ namespace Scan2GoogleDocs
             DialogResult gret = gf.ShowDialog();
             if (gret == DialogResult.OK)
             {
-                // Items[0] is read as the created folder. Update then reloads the folders so it
-                // shows in the tree.
+                // Items[0] is read as the created folder. With no node selected, Update keeps it as
+                // the target, reloads the folders so it shows in the tree and selects it.
                 Client.SetTarget(gf.Items[0].ItemId, gf.Items[0].Name);
+                treeView_Collections.SelectedNode = null;
                 button_Update.PerformClick();
             }
             else

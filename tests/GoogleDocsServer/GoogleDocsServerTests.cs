@@ -38,7 +38,7 @@ public class GoogleDocsServerTests
             var p = gd.Connect(Guid.NewGuid(), "", "", "", false);
             Guid id = Guid.Empty;
             p.CreateID(ref id);
-            string before = null, after = null, archiveFiles = null;
+            string before = null, after = null, selected = null, archiveFiles = null;
             OnScreen.While(() => Assert.Equal(0, p.ShowSetting(id, IntPtr.Zero)), () =>
             {
                 Form settings = OnScreen.WaitFor("UserSettingsForm");
@@ -54,6 +54,7 @@ public class GoogleDocsServerTests
                 // Made, then Update reloads the tree.
                 DateTime until = DateTime.Now.AddSeconds(20);
                 while ((after = OnScreen.On(select, () => Tree(tree.Nodes))) == before && DateTime.Now < until) System.Threading.Thread.Sleep(20);
+                selected = OnScreen.On(select, () => tree.SelectedNode.Text);
                 archiveFiles = OnScreen.On(select, () =>
                 {
                     tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive");
@@ -71,6 +72,8 @@ public class GoogleDocsServerTests
             Assert.Equal("My Drive(Archive)", before);
             // Newest first, as the stand-in lists them.
             Assert.Equal("My Drive(Scans,Archive)", after);
+            // The new folder is selected.
+            Assert.Equal("Scans", selected);
             Assert.Equal("old.txt", archiveFiles);
             Assert.True(Directory.Exists(Path.Combine(gd.AccountDir, "Scans")));
             string summary = null;
