@@ -540,7 +540,15 @@ namespace Scan2GoogleDocs
                 Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(key);
                 if (stream != null)
                 {
-                    pictureBox_Progress.Image = new Bitmap(stream);
+                    // The picture box belongs to the UI thread. BeginInvoke does not wait, so the
+                    // Join in form_closing_cancel cannot block this loop; the replaced frame is freed.
+                    Bitmap frame = new Bitmap(stream);
+                    BeginInvoke(new MethodInvoker(delegate
+                    {
+                        Image old = pictureBox_Progress.Image;
+                        pictureBox_Progress.Image = frame;
+                        if (old != null) old.Dispose();
+                    }));
                 }
                 Thread.Sleep(100);
 
