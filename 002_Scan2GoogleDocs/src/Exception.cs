@@ -109,6 +109,7 @@ namespace Scan2GoogleDocs
                 var Form = new ShowErrorForm();
                 Form.SetError(ExceptionList);
                 Form.ShowDialog();
+                Form.Dispose();
             }
         }
     }

@@ -80,6 +80,7 @@ namespace Scan2GoogleDocs
                 _Auth.LoginToken = excp._CaptchaToken;
                 res = true;
             }
+            Form.Dispose();
             return res;
         }
 

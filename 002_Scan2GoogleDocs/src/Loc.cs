@@ -24,9 +24,9 @@ namespace Scan2GoogleDocs
             string execute = Assembly.GetExecutingAssembly().Location;
             
             //locの読み込み先をdllのロケーションを元に求める
-            string loc = execute.Replace("dll", "loc");
+            string loc = Path.ChangeExtension(execute, "loc");
 
-            // Every "dll" in the path is replaced, not only the extension. C:\Apps\Plugin.dll
+            // Only the extension is replaced, whatever its case. C:\Apps\Plugin.dll
             // becomes C:\Apps\Plugin.loc.
             TorvidexTrace.Instance.TraceLog(string.Format("execute : {0}, loc : {1}", execute, loc));
 

@@ -65,9 +65,11 @@ namespace Scan2GoogleDocs
                 // Cancelling leaves this dialog open with nothing copied.
                 if (result != DialogResult.OK)
                 {
+                    fbd.Dispose();
                     return;
                 }
                 string Destination = fbd.SelectedPath;
+                fbd.Dispose();
 
                 foreach (SendItem item in SendItems)
                 {

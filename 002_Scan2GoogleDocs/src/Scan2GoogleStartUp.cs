@@ -29,6 +29,7 @@ namespace Scan2GoogleDocs
             //接続先サーバー(例 http://127.0.0.1:8080)を取得
             //未設定の場合はGoogleのアドレスのまま、設定されている場合は各URLのホスト部分を置き換える
             string ServerUrl = (string)key.GetValue("GoogleServerUrl", string.Empty);
+            key.Close();
             if (ServerUrl != string.Empty)
             {
                 Func<string, string> at = url => ServerUrl.TrimEnd('/') + new Uri(url).AbsolutePath;

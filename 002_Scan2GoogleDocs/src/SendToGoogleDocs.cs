@@ -75,6 +75,7 @@ namespace Scan2GoogleDocs
             Form.StartPosition = FormStartPosition.CenterParent;
             Form.SendItems = senditemlist;
             DialogResult res = Form.ShowDialog(new WindowWrapper(hWindow));
+            Form.Dispose();
 
             if (res == DialogResult.Retry)
             {
@@ -129,6 +130,7 @@ namespace Scan2GoogleDocs
                         // the old account.
                         RetryCheck(client, sendfilelist, hWindow);
                     }
+                    Setting_Form.Dispose();
                 }
                 else
                 {
@@ -136,6 +138,7 @@ namespace Scan2GoogleDocs
                     RetryCheck(client, sendfilelist, hWindow);
                 }
             }
+            Form.Dispose();
         }
 
         // 送信処理メイン

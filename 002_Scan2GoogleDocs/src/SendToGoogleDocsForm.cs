@@ -188,6 +188,7 @@ namespace Scan2GoogleDocs
                 auth.LoginToken = excp._CaptchaToken;
                 haveCaptcha = true;
             }
+            captchaForm.Dispose();
             return haveCaptcha;
         }
 

@@ -580,10 +580,12 @@ namespace Scan2GoogleDocs
                 // 取得フォルダフィードを保存しておく
                 folderList = sendToForm.Items;
                 fileList = sendToForm.Files;
+                sendToForm.Dispose();
             }
             else
             {
                 ShowError.Proc(sendToForm.ExceptionList);
+                sendToForm.Dispose();
                 return;
             }
 
@@ -605,6 +607,7 @@ namespace Scan2GoogleDocs
                 // pair to SetTarget.
                 textBox_Sendto_Id = selSendCollectionForm.SelectedCollectionId;
             }
+            selSendCollectionForm.Dispose();
         }
 
         private void button_Help_Click(object sender, EventArgs e)
