@@ -29,9 +29,9 @@ namespace Scan2GoogleDocs
         {
             foreach (SendItem item in itemlist)
             {
-                // Every listed file is deleted, including ones whose upload failed or was never
-                // retried.
-                File.Delete(item.FilePath);
+                // Only files that were sent are deleted; a failed or never retried upload keeps
+                // its file.
+                if (item.SendSucceeded) File.Delete(item.FilePath);
             }
         }
 
@@ -75,6 +75,7 @@ namespace Scan2GoogleDocs
             Form.StartPosition = FormStartPosition.CenterParent;
             Form.SendItems = senditemlist;
             DialogResult res = Form.ShowDialog(new WindowWrapper(hWindow));
+            Form.Dispose();
 
             if (res == DialogResult.Retry)
             {
@@ -129,6 +130,7 @@ namespace Scan2GoogleDocs
                         // the old account.
                         RetryCheck(client, sendfilelist, hWindow);
                     }
+                    Setting_Form.Dispose();
                 }
                 else
                 {
@@ -136,6 +138,7 @@ namespace Scan2GoogleDocs
                     RetryCheck(client, sendfilelist, hWindow);
                 }
             }
+            Form.Dispose();
         }
 
         // 送信処理メイン

@@ -38,7 +38,7 @@ public class GoogleDocsServerTests
             var p = gd.Connect(Guid.NewGuid(), "", "", "", false);
             Guid id = Guid.Empty;
             p.CreateID(ref id);
-            string before = null, after = null, archiveFiles = null;
+            string before = null, after = null, selected = null, archiveFiles = null;
             OnScreen.While(() => Assert.Equal(0, p.ShowSetting(id, IntPtr.Zero)), () =>
             {
                 Form settings = OnScreen.WaitFor("UserSettingsForm");
@@ -54,6 +54,7 @@ public class GoogleDocsServerTests
                 // Made, then Update reloads the tree.
                 DateTime until = DateTime.Now.AddSeconds(20);
                 while ((after = OnScreen.On(select, () => Tree(tree.Nodes))) == before && DateTime.Now < until) System.Threading.Thread.Sleep(20);
+                selected = OnScreen.On(select, () => tree.SelectedNode.Text);
                 archiveFiles = OnScreen.On(select, () =>
                 {
                     tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Archive");
@@ -71,6 +72,8 @@ public class GoogleDocsServerTests
             Assert.Equal("My Drive(Archive)", before);
             // Newest first, as the stand-in lists them.
             Assert.Equal("My Drive(Scans,Archive)", after);
+            // The new folder is selected.
+            Assert.Equal("Scans", selected);
             Assert.Equal("old.txt", archiveFiles);
             Assert.True(Directory.Exists(Path.Combine(gd.AccountDir, "Scans")));
             string summary = null;
@@ -124,7 +127,10 @@ public class GoogleDocsServerTests
             });
             Assert.Equal(Invalid, error);
             Assert.True(captchaWidth > 0);
-            Assert.Contains("sign-in of user@example.com\n", File.ReadAllText(Path.Combine(gd.Store, "gdocs.log")));
+            string log = File.ReadAllText(Path.Combine(gd.Store, "gdocs.log"));
+            Assert.Contains("sign-in of user@example.com\n", log);
+            // Every sign-in sent its password in the request's body, never in the logged address.
+            Assert.DoesNotContain("Passwd", log);
         }
     }
 
@@ -153,6 +159,27 @@ public class GoogleDocsServerTests
             Assert.Equal(2, Regex.Matches(gd.Index, "\"starred\": true").Count);
             Assert.False(File.Exists(a));
             Assert.False(File.Exists(b));
+        }
+    }
+
+    [Fact]
+    public void ExecuteDeletesOnlyTheFilesItSent()
+    {
+        using (var gd = new GoogleDocsServerScope())
+        {
+            Guid id = Guid.NewGuid();
+            var p = gd.Connect(id, GoogleDocsServerScope.Password, "", "", false);
+            // The second is not sent: Google Docs takes no .xyz.
+            string a = gd.Write("a.txt", "one"), b = gd.Write("b.xyz", "two");
+            string list = gd.Write("list.txt", a + "\n" + b);
+            OnScreen.While(() => Assert.Equal(0, p.Execute(id, list, true, IntPtr.Zero)), () =>
+            {
+                OnScreen.CloseMessageBox();
+                OnScreen.Click(OnScreen.WaitFor("RetryCheckForm"), "button_Finish");
+            });
+            Assert.Equal("one", File.ReadAllText(Path.Combine(gd.AccountDir, "a.txt")));
+            Assert.False(File.Exists(a));
+            Assert.Equal("two", File.ReadAllText(b));
         }
     }
 
