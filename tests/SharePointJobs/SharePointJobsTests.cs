@@ -212,6 +212,32 @@ public class SharePointJobsTests
         }
     }
 
+    // A preset saved before the site renamed its content type: the editor's content type box starts
+    // empty; Default puts back the defaults and OK closes the editor.
+    [Fact]
+    public void EditFieldFormWithARenamedContentTypeResetsAndCloses()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", true, "scan-pass", "ContentType=Scans", "DocNumber=N-3");
+            scope.ConnectV2();
+            WhileOpen("SettingWizardForm", wizard =>
+            {
+                Until(wizard, () => Find(wizard, "panel_Checkin").Visible);
+                Click(wizard, "button_EditIndex");
+                Form editor = SharePointScope.WaitFor("EditFieldForm");
+                Until(editor, () => editor.Controls.Find("DocNumber", true).Length > 0);
+                Click(editor, "button_Init");
+                Until(editor, () => Find(editor, "DocNumber").Text == "");
+                Click(editor, "button_OK");
+                Closed(editor);
+                Click(wizard, "button_Finish");
+                return 0;
+            }, () => Assert.Equal(0, new CPP_SPPlugin().ShowFilePropetyDialog(id, IntPtr.Zero)));
+        }
+    }
+
     static string ResultRows(int files)
     {
         Form result = SharePointScope.WaitFor("UploadResultForm");

@@ -668,7 +668,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             SPWriteLog.Instance.Debug("Start");
             //表示項目リストを消費貸借
             List<FieldInformation> fieldinfoList = null;
-            if (this.ContentTypeIDComboBox != null)
+            // With nothing selected (a saved content type name the library no longer has), the
+            // default content type is used below.
+            if ((this.ContentTypeIDComboBox != null) && (this.ContentTypeIDComboBox.SelectedItem != null))
             {
                 fieldinfoList = this.DocLibInfo.FindFieldInfoListFromName(this.ContentTypeIDComboBox.SelectedItem.ToString());
             }
@@ -678,6 +680,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 // This fallback uses the default content type, while the selection-change handler
                 // falls back to the selected one.
                 fieldinfoList = this.DocLibInfo.FindDefaultContentTypeFieldInfoList();
+            }
+            //どちらのフィールド情報も取得できない場合は何もしない
+            if (fieldinfoList == null)
+            {
+                SPWriteLog.Instance.Debug("End");
+                return;
             }
             //初期化前の値
             List<FieldNameValue> undoValue = new List<FieldNameValue>();

@@ -829,8 +829,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             }
 
             // The validation rules come from the fields of the chosen content type, looked up by
-            // its Name.
-            List<SPField.FieldInformation> checkContentInfoList = this.DocLibInfo.FindFieldInfoListFromName(selectContentType.Name);
+            // its Name. With no content type found, there are none.
+            List<SPField.FieldInformation> checkContentInfoList = (selectContentType != null) ? this.DocLibInfo.FindFieldInfoListFromName(selectContentType.Name) : null;
             
             // CheckInputFieldValue rewrites user and multi-user entries in ret_list into
             // "id;#name;#" form, so the store below must stay after it and receives the resolved
