@@ -16,11 +16,19 @@ sealed class SharePointStandIn : IDisposable
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "spsite-" + Guid.NewGuid().ToString("N"));
     public readonly string SiteUrl;
 
-    public SharePointStandIn()
+    // seed, when given, changes the seed's text (a site with other fields or list items).
+    public SharePointStandIn(Func<string, string> seed = null)
     {
+        string seedFile = Path.Combine(RepoRoot(), "stubs", "sharepoint", "seed.json");
+        if (seed != null)
+        {
+            Directory.CreateDirectory(Dir);
+            File.WriteAllText(Path.Combine(Dir, "seed.json"), seed(File.ReadAllText(seedFile)));
+            seedFile = Path.Combine(Dir, "seed.json");
+        }
         var start = new ProcessStartInfo("python3")
         {
-            Arguments = "\"" + Path.Combine(RepoRoot(), "stubs", "sharepoint", "server.py") + "\" --port 0 --data \"" + Dir + "\"",
+            Arguments = "\"" + Path.Combine(RepoRoot(), "stubs", "sharepoint", "server.py") + "\" --port 0 --data \"" + Dir + "\" --seed \"" + seedFile + "\"",
             UseShellExecute = false,
             RedirectStandardOutput = true,
         };

@@ -238,6 +238,38 @@ public class SharePointJobsTests
         }
     }
 
+    // A looked-up value whose name holds "Choice" is kept on OK like any other.
+    [Fact]
+    public void EditFieldFormKeepsALookedUpValueNamedChoice()
+    {
+        using (var sp = new SharePointStandIn(seed => seed.Replace("\"Support\"", "\"First Choice\"")))
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", true, "scan-pass", "DocNumber=N-4");
+            var p = scope.ConnectV2();
+            WhileOpen("SettingWizardForm", wizard =>
+            {
+                Until(wizard, () => Find(wizard, "panel_Checkin").Visible);
+                Click(wizard, "button_EditIndex");
+                Form editor = SharePointScope.WaitFor("EditFieldForm");
+                Until(editor, () => editor.Controls.Find("Department", true).Length > 0);
+                Click(editor, On(editor, () => ButtonWithText(editor, "Look up...")));
+                Form lookup = SharePointScope.WaitFor("ReferenceLookupForm");
+                var values = (ListView)Find(lookup, "listView_LookupValue");
+                Until(lookup, () => values.Items.Count > 2);
+                Do(lookup, () => values.Items[2].Selected = true);
+                Click(lookup, "button_OK");
+                Until(editor, () => editor.Controls.Find("Department", true).OfType<TextBox>().Single().Text.StartsWith("First Choice"));
+                Click(editor, "button_OK");
+                Closed(editor);
+                Click(wizard, "button_Finish");
+                return 0;
+            }, () => Assert.Equal(0, new CPP_SPPlugin().ShowFilePropetyDialog(id, IntPtr.Zero)));
+            p.Disconnect();
+            Assert.Equal("3;#First Choice", Value(Saved(id), "Department"));
+        }
+    }
+
     static string ResultRows(int files)
     {
         Form result = SharePointScope.WaitFor("UploadResultForm");

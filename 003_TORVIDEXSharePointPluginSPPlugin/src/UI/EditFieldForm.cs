@@ -706,10 +706,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     TextBox textbox = (TextBox)control;
                     if (textbox.Tag != null)
                     {
-                        if (((string)textbox.Tag).Contains(FieldType.Choice.ToString()))
+                        if (((string)textbox.Tag).StartsWith(FieldType.Choice.ToString()))
                         {
                             // Fill-in text boxes of choice fields are read through the "Choice0"
-                            // member of their group.
+                            // member of their group. A look-up box's tag holds its values after
+                            // "MultiLookup", so only the start of the tag is compared.
                             continue;
                         }
                         else if ((string)textbox.Tag == "URL")
