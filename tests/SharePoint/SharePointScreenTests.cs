@@ -72,6 +72,24 @@ public class SharePointScreenTests
         }
     }
 
+    // A style set before Show is the bar's; Dispose after Close (a using block) does not throw.
+    [Fact]
+    public void ProgressDialogTakesTheStyleSetBeforeShowAndDisposesAfterClose()
+    {
+        using (new SharePointScope())
+        {
+            var progress = new TORVIDEX.SharePointPlugin.SPPlugin.UI.ProgressDialog { Style = ProgressBarStyle.Continuous };
+            progress.Show();
+            var shown = (TORVIDEX.SharePointPlugin.SPPlugin.UI.ProgressBarForm)OnScreen.WaitFor("ProgressBarForm");
+            ProgressBarStyle style = OnScreen.On(shown, () => shown.ProgressBar.Style);
+            progress.Close();
+            // Disposed later, as when a result window is shown between the two.
+            for (DateTime until = DateTime.Now.AddSeconds(20); !shown.IsDisposed && DateTime.Now < until; ) System.Threading.Thread.Sleep(20);
+            progress.Dispose();
+            Assert.Equal(ProgressBarStyle.Continuous, style);
+        }
+    }
+
     [Fact]
     public void IsExecutableIsFalseWhileAnUploadRuns()
     {

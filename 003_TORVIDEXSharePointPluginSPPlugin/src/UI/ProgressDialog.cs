@@ -204,6 +204,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 form.ProgressBar.Minimum = _minimum;
                 form.ProgressBar.Maximum = _maximum;
                 form.ProgressBar.Value = _value;
+                form.ProgressBar.Style = _style;
                 // The form shows the button by default, so a resize is needed only when it is
                 // hidden.
                 if (!_cancelbtn_visible)
@@ -395,6 +396,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // Show returns the form exists and setters can marshal to it. If the form never
             // activates, this wait never ends.
             startEvent.WaitOne();
+            // The handler that set it has removed itself, so the event is not needed again.
+            startEvent.Close();
             SPWriteLog.Instance.Debug("End");
         }
 
@@ -424,7 +427,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         public void Dispose()
         {
             SPWriteLog.Instance.Debug("Start");
-            form.Invoke(new MethodInvoker(form.Dispose));
+            // After Close, Run has disposed the form itself once ShowDialog returned.
+            if (!closing)
+            {
+                form.Invoke(new MethodInvoker(form.Dispose));
+            }
             SPWriteLog.Instance.Debug("End");
         }
     }
