@@ -89,7 +89,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     // The combo box is moved down by half the height difference so it lines up
                     // with the radio button, for example (24 - 16) / 2 = 4.
                     locationXOffs = (Math.Abs(buff1.Height - (new ComboBox().Height))) / 2;
-                    Location = new Point(buff1.Height, buff1.Location.Y + locationXOffs);
+                    Location = new Point(buff1.Location.X + buff1.Height, buff1.Location.Y + locationXOffs);
                     MaxWidth = TextBoxWidth - buff1.Height;
                     return true;
                 }
@@ -97,9 +97,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 else if (AddedControlCount == 1)
                 {
                     AddedControlCount++;
-                    // The height is used as the Y position here; the caller is expected to place
-                    // the next row itself.
-                    Location = new Point(buff1.Location.X, buff1.Height);
+                    // The "Specify value:" button goes below the first radio button.
+                    Location = new Point(buff1.Location.X, buff1.Location.Y + buff1.Height);
                     // -1 is passed on as the width for the "Specify value:" button, which sizes
                     // itself through AutoSize.
                     MaxWidth = -1;

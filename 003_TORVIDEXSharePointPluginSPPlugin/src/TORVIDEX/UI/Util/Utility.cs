@@ -71,15 +71,15 @@ namespace TORVIDEX.UI.Util
 			}
 
 			Control ancestor = null;
-			// The X position is mirrored only inside the nearest Panel or GroupBox. SplitterPanel
-			// is left alone because the SplitContainer places it. Calling this method twice on the
-			// same tree mirrors the positions back.
+			// The X position is mirrored only below a Panel or GroupBox. SplitterPanel is left
+			// alone because the SplitContainer places it. Calling this method twice on the same
+			// tree mirrors the positions back.
 			if (IsContainerDescendant(ctrl, out ancestor) &&
 				!(ctrl is SplitterPanel)) {
 
-					// The position is computed against the nearest Panel or GroupBox ancestor,
-					// which may not be the direct parent.
-					ctrl.Location = CalculateRTL(ctrl.Location, ancestor.ClientSize, ctrl.Size);
+					// The position is relative to the direct parent, so it is mirrored within the
+					// parent, which may lie inside that Panel or GroupBox.
+					ctrl.Location = CalculateRTL(ctrl.Location, ctrl.Parent.ClientSize, ctrl.Size);
 			}
 
 			// The tree is walked depth-first, so each child is mirrored after its parent has
