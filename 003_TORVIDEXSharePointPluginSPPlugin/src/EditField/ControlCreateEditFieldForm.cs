@@ -793,7 +793,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             }
 
             //フィールド編集パネルの大まかな表示位置を決める
-            this.FieldSettingPanelLocation = new Point(this.EditFormPanel.Location.X, titleY);
+            this.FieldSettingPanelLocation = new Point(0, titleY);
 
             //フィールド編集パネル作成
             InitializePanelControlProperty init = new InitializePanelControlProperty(

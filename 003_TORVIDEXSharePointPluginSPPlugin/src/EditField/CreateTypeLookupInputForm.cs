@@ -158,6 +158,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
                 // then left unchanged.
                 SelectLookupValueList = lookupFormClass.SelectLookupValueList;
             }
+            lookupFormClass.Dispose();
 
             SPWriteLog.Instance.Debug("End");
             return;

@@ -90,6 +90,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             Graphics g = write_label.CreateGraphics();
             System.Drawing.SizeF sz = g.MeasureString(labelText, write_label.Font);
             g.Dispose();
+            write_label.Dispose();
 
             // The width is rounded up so that the text is not clipped, for example 11.2 becomes
             // 12.

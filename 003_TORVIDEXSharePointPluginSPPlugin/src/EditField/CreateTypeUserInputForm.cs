@@ -101,6 +101,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     UsrGrpTextBox.Text = GetTextPropertyFromSelectUserAndGroupNameList(form.SelectUserAndGroupNameList);
                 }
             }
+            form.Dispose();
 
             SPWriteLog.Instance.Debug("End");
         }

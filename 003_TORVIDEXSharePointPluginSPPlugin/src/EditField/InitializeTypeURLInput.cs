@@ -61,8 +61,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
           URL, 説明 の形で入っている。
     */
         ctrl.Name = DocLibFieldInfo.FieldName;
-        string fieldValue  = DocLibFieldInfo.FieldValue.Replace( ", ",
-                                                                 "," );
+        string fieldValue  = DocLibFieldInfo.FieldValue;
         string url         = string.Empty;
         string description = string.Empty;
 
@@ -81,7 +80,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
           {
             // URL と 説明
             url         = result[0];
-            description = result[1];
+            // Only the ", " after the URL separates; the description keeps its own.
+            description = result[1].StartsWith( " " ) ? result[1].Substring( 1 ) : result[1];
           }
         }
         else

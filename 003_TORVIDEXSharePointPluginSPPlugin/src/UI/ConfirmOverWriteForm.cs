@@ -179,6 +179,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 Close();
             }
+            renameForm.Dispose();
 
             SPWriteLog.Instance.Debug("End");
         }

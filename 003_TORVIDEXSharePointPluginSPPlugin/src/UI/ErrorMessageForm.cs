@@ -52,6 +52,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       Graphics imgGraphics = Graphics.FromImage(errImage);
       // Drawn into a 32x32 bitmap to match the picture box size.
       imgGraphics.DrawIcon(SystemIcons.Error, 0, 0);
+      imgGraphics.Dispose();
       pictureBox_Icon.Image = errImage;
 
       this.Load += new EventHandler(this.Event_ErrorMessageForm_Load);
