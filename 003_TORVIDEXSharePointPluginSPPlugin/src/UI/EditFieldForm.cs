@@ -706,10 +706,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     TextBox textbox = (TextBox)control;
                     if (textbox.Tag != null)
                     {
-                        if (((string)textbox.Tag).Contains(FieldType.Choice.ToString()))
+                        if (((string)textbox.Tag).StartsWith(FieldType.Choice.ToString()))
                         {
                             // Fill-in text boxes of choice fields are read through the "Choice0"
-                            // member of their group.
+                            // member of their group. A look-up box's tag holds its values after
+                            // "MultiLookup", so only the start of the tag is compared.
                             continue;
                         }
                         else if ((string)textbox.Tag == "URL")
@@ -829,8 +830,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             }
 
             // The validation rules come from the fields of the chosen content type, looked up by
-            // its Name.
-            List<SPField.FieldInformation> checkContentInfoList = this.DocLibInfo.FindFieldInfoListFromName(selectContentType.Name);
+            // its Name. With no content type found, there are none.
+            List<SPField.FieldInformation> checkContentInfoList = (selectContentType != null) ? this.DocLibInfo.FindFieldInfoListFromName(selectContentType.Name) : null;
             
             // CheckInputFieldValue rewrites user and multi-user entries in ret_list into
             // "id;#name;#" form, so the store below must stay after it and receives the resolved
