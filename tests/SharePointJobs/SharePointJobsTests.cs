@@ -315,6 +315,65 @@ public class SharePointJobsTests
     }
 
     [Fact]
+    public void AFailedFileIsKeptAndItsSavedCopyOverwritesNothingOnCancel()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", true, "scan-pass", "DocNumber=N-1");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("new.pdf", "%PDF new"), scope.Write("contract-a.txt", "scanned contract"));
+            string saved = Path.Combine(scope.Dir, "saved");
+            Directory.CreateDirectory(saved);
+            File.WriteAllText(Path.Combine(saved, "contract-a.txt"), "kept");
+            string seen = WhileOpen("ConfirmOverWriteForm", confirm =>
+            {
+                // Yes: contract-a.txt is checked out by boss, so it fails.
+                Click(confirm, "button_Yes");
+                Dismiss(SharePointScope.WaitFor("ErrorMessageForm"));
+                Form result = SharePointScope.WaitFor("UploadResultForm");
+                Do(result, () => ((CheckBox)Find(result, "checkBox_FileSave")).Checked = true);
+                Click(result, "button_OK");
+                Form folders = SharePointScope.WaitFor("DialogForm");
+                var dialog = (FolderBrowserDialog)folders.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(folders);
+                Do(folders, () => { dialog.SelectedPath = saved; folders.DialogResult = DialogResult.OK; });
+                string exists = Answer();
+                // The save dialog for another name is cancelled.
+                Form saveAs = SharePointScope.WaitFor("DialogForm");
+                Do(saveAs, () => saveAs.DialogResult = DialogResult.Cancel);
+                Closed(result);
+                return exists;
+            }, () => Assert.Equal(0, p.Execute(id, list, true, IntPtr.Zero)));
+            Assert.Equal("File with the same name already exists.", seen);
+            Assert.Equal("kept", File.ReadAllText(Path.Combine(saved, "contract-a.txt")));
+            // Sent with the delete flag: only the file that went up is deleted.
+            Assert.Equal("False True", File.Exists(Path.Combine(scope.Dir, "new.pdf")) + " " + File.Exists(Path.Combine(scope.Dir, "contract-a.txt")));
+        }
+    }
+
+    [Fact]
+    public void ExecuteStopsWhenTheAccountFormIsCancelled()
+    {
+        using (var sp = new SharePointStandIn())
+        using (var scope = new SharePointScope())
+        {
+            Guid id = Preset(scope, sp, "Documents\\Contracts", "", true, "old-pass", "DocNumber=N-1");
+            var p = scope.ConnectV2();
+            string list = scope.Write("list.txt", scope.Write("new.pdf", "%PDF"));
+            string shown = WhileOpen("LoginForm", login =>
+            {
+                Click(login, "button_Cancel");
+                Form error = SharePointScope.WaitFor("ErrorMessageForm");
+                string text = SharePointScope.TextOf(error, "label_ErrorMessage");
+                Dismiss(error);
+                return text;
+            }, () => Assert.Equal("COT_ExecuteException", Record.Exception(() => p.Execute(id, list, true, IntPtr.Zero)).GetType().Name));
+            Assert.Equal("File upload cancelled.", shown);
+            Assert.True(File.Exists(Path.Combine(scope.Dir, "new.pdf")));
+        }
+    }
+
+    [Fact]
     public void InputAtUploadOpensTheEditorForEachFile()
     {
         using (var sp = new SharePointStandIn())

@@ -13,7 +13,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
     /// <summary>
     /// Runs one upload batch: sign in, list the target folder, upload each file with conflict
-    /// handling, show results, and optionally delete the local files.
+    /// handling, show results, and optionally delete the local files that were uploaded.
     /// </summary>
     internal class ControlFileUpload {
 
@@ -439,6 +439,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                             // the user kept the save option.
                             ControlApplicationSetting.SetAccountInfoSetting(fileUploadSetting.GUID, fileUploadSetting.AccountInfo);
                         }
+                    } else {
+                        //ログインがキャンセルされた場合は、アップロードを中止する。
+                        throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8200), 8200);
                     }
 
                     DocLibInformation doclibInfo = this.GetDocLibInfoFromSendSetting(fileUploadSetting);
@@ -459,11 +462,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         uploadResultForm.ShowDialog();
                     }
 
-                    //控えファイルを削除する。
+                    //控えファイルを削除する。(アップロードに成功したファイルのみ)
                     if( IsFileDelete ) {
-                        foreach( string deleteFile in uploadFilePathList ) {
-                            if( File.Exists(deleteFile) ) {
-                                File.Delete(deleteFile);
+                        foreach( UploadResultInformation uploadResultInfo in uploadResultInfoList ) {
+                            if( uploadResultInfo.ErrorCode == 8192 && File.Exists(uploadResultInfo.UploadFileFullPath) ) {
+                                File.Delete(uploadResultInfo.UploadFileFullPath);
                             }
                         }
                     }

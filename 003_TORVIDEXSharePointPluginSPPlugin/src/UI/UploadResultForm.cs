@@ -121,7 +121,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
     /// ファイルが存在したら、別名を付けて保存ダイアログを開く
     /// </summary>
     /// <param name="destFilename">ファイル名</param>
-    /// <returns>変換後のファイル名</returns>
+    /// <returns>変換後のファイル名 (保存ダイアログがキャンセルされた場合は null)</returns>
     private string CheckFileExists(string destFilename) {
       SPWriteLog.Instance.Debug("Start");
 
@@ -136,16 +136,20 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
         // "*.docx|*.docx". With no extension it is empty and no filter is set.
         var preParentFileName = (
           Path.GetFileNameWithoutExtension(destFilename).Length != Path.GetFileName(destFilename).Length
-          ? Path.GetFileName(destFilename).Replace(Path.GetFileNameWithoutExtension(destFilename), string.Empty)
+          ? Path.GetFileName(destFilename).Substring(Path.GetFileNameWithoutExtension(destFilename).Length)
           : string.Empty);
         if (!string.IsNullOrEmpty(preParentFileName)) {
           dlg.Filter = "*" + preParentFileName + "|*" + preParentFileName;
         }
-        // If the dialog is cancelled, the original path is returned. The caller's copy then
-        // overwrites the existing file.
+        // If the dialog is cancelled, null is returned and the caller copies nothing, so the
+        // existing file is kept.
         if (dlg.ShowDialog() == DialogResult.OK) {
           destFilename = dlg.FileName;
         }
+        else {
+          destFilename = null;
+        }
+        dlg.Dispose();
       }
 
       SPWriteLog.Instance.Debug("End");
@@ -228,7 +232,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
                 outputFileFullPath = dlg.SelectedPath + "\\" + Path.GetFileName(resultInfo.UploadFileFullPath);
                 outputFileFullPath = CheckFileExists(outputFileFullPath);
                 // Overwrite is allowed, so a name confirmed in the dialog replaces that file.
-                File.Copy(resultInfo.UploadFileFullPath, outputFileFullPath, true);
+                if (outputFileFullPath != null) {
+                  File.Copy(resultInfo.UploadFileFullPath, outputFileFullPath, true);
+                }
               } catch (IOException ex) {
                 TorvidexMessageBox.Show(ex.Message, BelreLio.localeID);
               } catch (Exception ex) {
