@@ -227,6 +227,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             {
                 result = e.Result;
             }
+            catch (COT_GuidNotFoundException e)
+            {
+                result = e.Result;
+            }
             finally
             {
                 SPWriteLog.Instance.Trace(retVal ? "return true" : "return false");

@@ -133,6 +133,16 @@ public class SharePointPluginTests
     }
 
     [Fact]
+    public void CppSetAccountInfoOfAnUnknownIdReturnsGuidNotFound()
+    {
+        using (var scope = new SharePointScope())
+        {
+            scope.Connect();
+            Assert.Equal(unchecked((int)0x8FFC0200), new CPP_SPPlugin().SetAccountInfo(Guid.NewGuid(), "http://127.0.0.1:8080/sites/scan", "bob", "pw", "CORP"));
+        }
+    }
+
+    [Fact]
     public void CppAccountInfoIsNormalisedAndSavedForNtlm()
     {
         using (var scope = new SharePointScope())

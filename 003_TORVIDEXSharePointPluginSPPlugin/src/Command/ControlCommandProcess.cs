@@ -31,8 +31,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 			// True is returned only when no handler reports failure; with an empty handler array
 			// any known command would succeed.
 			bool blResult = true;
+			// 前回の実行結果を引き継がない
+			ResultParam = null;
 			// An unknown command skips the handler loop, returns false and leaves ResultParam
-			// untouched from the previous call.
+			// null.
 			if (commandType == CommandType.Unknown)
 			{
 				// 処理無し
@@ -49,7 +51,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 					{
 						// On failure the failing handler's result replaces the stored one only
 						// when it is non-null; otherwise ResultParam keeps whatever an earlier
-						// handler or an earlier call left there.
+						// handler of this call left there.
 						ResultParam tmpResultParam = command.GetResultParam();
 						if (tmpResultParam != null)
 						{
