@@ -55,7 +55,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             AccessEnv.SPWriteLog.Instance.Debug("Start");
             // The count is static, so it spans every instance in the process. COT_SPPluginV2 also
             // creates one of these for each of its own instances.
-            COT_SPPlugin._reference_count++;
+            Interlocked.Increment(ref COT_SPPlugin._reference_count);
             AccessEnv.SPWriteLog.Instance.Trace("ReferenceCount + 1:" + COT_SPPlugin._reference_count);
             AccessEnv.SPWriteLog.Instance.Debug("End");
         }
@@ -67,7 +67,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
         ~COT_SPPlugin()
         {
             AccessEnv.SPWriteLog.Instance.Debug("Start");
-            COT_SPPlugin._reference_count--;
+            Interlocked.Decrement(ref COT_SPPlugin._reference_count);
             AccessEnv.SPWriteLog.Instance.Trace("ReferenceCount - 1:" + COT_SPPlugin._reference_count);
             AccessEnv.SPWriteLog.Instance.Trace("ConnectedCount:" + COT_SPPlugin._connected_count);
 
@@ -319,8 +319,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             catch (System.Exception e)
             {
                 AccessEnv.SPWriteLog.Instance.Error(e);
-                // Any failure becomes COT_ConnectException. The connected count has already been
-                // incremented by then.
+                // Any failure becomes COT_ConnectException. The connected count is taken back, so
+                // the next Connect loads settings, logging and localization again.
+                COT_SPPlugin._connected_count--;
                 throw (new Exception.COT_ConnectException());
             }
             finally
@@ -625,8 +626,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             try
             {
                 // Any non-Win32 exception raised in this block is logged and rethrown as
-                // COT_ExecuteException. This includes exceptions raised by
-                // CheckGuidNotFoundErrorCode.
+                // COT_ExecuteException, except the GUID-not-found exception raised by
+                // CheckGuidNotFoundErrorCode, which reaches the host as it is.
                 rtn = ControlCommandProcess.Execute(
                     CommandType.UploadFile,
                     new RequestParam(id, uploadFileListPath, isFileDelete, hWindow)
@@ -641,6 +642,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             catch (Win32Exception)
             {
                 throw (new Exception.COT_Win32Exception());
+            }
+            catch (Exception.COT_GuidNotFoundException)
+            {
+                throw;
             }
             catch (System.Exception e)
             {

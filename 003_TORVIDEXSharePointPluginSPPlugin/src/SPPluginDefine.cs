@@ -34,6 +34,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                     if (key != null)
                     {
                         path = (string)key.GetValue("InstallRoot");
+                        key.Close();
                     }
 
                     // A null InstallRoot value throws here and the catch returns an empty string,
@@ -73,21 +74,20 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 res_str = res_str.Trim();
                 res_str = res_str.TrimEnd(new char[] { '/' });
 
-                // Searches the untrimmed input, so a value with trailing spaces or slashes after
-                // ".aspx" does not match and keeps only the trimmed result.
-                int last_asx_pos = src_str.LastIndexOf(".aspx", System.StringComparison.OrdinalIgnoreCase);
+                // Searches the trimmed value, so trailing spaces or slashes after ".aspx" do not
+                // keep the page name.
+                int last_asx_pos = res_str.LastIndexOf(".aspx", System.StringComparison.OrdinalIgnoreCase);
 
                 if (last_asx_pos > 0)
                 {
-                    if (src_str.Length - ".aspx".Length == last_asx_pos)
+                    if (res_str.Length - ".aspx".Length == last_asx_pos)
                     {
-                        int last_lashes_pos = src_str.LastIndexOf('/');
+                        int last_lashes_pos = res_str.LastIndexOf('/');
 
                         if (last_lashes_pos > 0)
                         {
-                            // Cut from the untrimmed input, so leading whitespace survives in this
-                            // branch.
-                            res_str = src_str.Substring(0, last_lashes_pos);
+                            // Cut from the trimmed value, so no surrounding whitespace survives.
+                            res_str = res_str.Substring(0, last_lashes_pos);
                         }
                     }
                 }

@@ -419,6 +419,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             }
             catch (SPAccessLibException exc)
             {
+                // 展開を取り消し、仮のサブノードを表示しない
+                e.Cancel = true;
                 ErrorMessageForm form = new ErrorMessageForm(exc);
 
                 Form.Activate();

@@ -50,6 +50,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             // it.
             ErrorMessageForm windowCommunication = new ErrorMessageForm(e);
             windowCommunication.ShowDialog();
+            windowCommunication.Dispose();
 
             SPWriteLog.Instance.Debug("End");
         }

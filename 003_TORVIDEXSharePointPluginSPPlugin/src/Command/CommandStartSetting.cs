@@ -56,6 +56,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             // that.
             SettingWizardForm settingWizardForm = new SettingWizardForm(guidWithSendingFolderPath, wizardType);
             settingWizardForm.ShowDialog();
+            settingWizardForm.Dispose();
 
             // ファイルアップロードのウィザードからファイルアップロードのセットを行った場合はアップロード元のフォルダパスを返す
             {

@@ -89,6 +89,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             } else if( result == DialogResult.Cancel ) {
                 this.ResultType = ConfirmOverWriteDialogResultType.Cancel;//キャンセル
             }
+            confirmForm.Dispose();
 
             // Any other DialogResult leaves ResultType as it was after the previous file.
             SPWriteLog.Instance.Trace("IsAllOverWriteSelect:" + this.IsAllOverWriteSelect);

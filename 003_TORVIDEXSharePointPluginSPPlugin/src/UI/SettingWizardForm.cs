@@ -409,6 +409,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 ErrorMessageForm err_msgform = new ErrorMessageForm(ex);
                 BringToFrontAndActivate.SetPluginClientWindowHandle();
                 err_msgform.ShowDialog();
+                err_msgform.Dispose();
                 // フォーム終了
                 this.Close();
             }
@@ -504,7 +505,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // callers keep sharing it.
             SPWriteLog.Instance.Debug("Start");
             //ログインアカウント情報の初期化・取得について
-            if ((this.LoginAccountInfo.SiteUrl != this.textBox_url.Text) || (this.LoginAccountInfo.UserName != this.textBox_user.Text) ||
+            if ((this.LoginAccountInfo.SiteUrl != Uri.UnescapeDataString(this.textBox_url.Text)) || (this.LoginAccountInfo.UserName != this.textBox_user.Text) ||
                    (this.LoginAccountInfo.Password != this.textBox_password.Text) || (this.LoginAccountInfo.Domain != this.textBox_domain.Text))
             {
                 this.LoginAccountInfo = new LoginAccountInformation(Uri.UnescapeDataString(this.textBox_url.Text), this.textBox_user.Text,
