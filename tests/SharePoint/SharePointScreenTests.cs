@@ -84,7 +84,7 @@ public class SharePointScreenTests
             ProgressBarStyle style = OnScreen.On(shown, () => shown.ProgressBar.Style);
             progress.Close();
             // Disposed later, as when a result window is shown between the two.
-            for (DateTime until = DateTime.Now.AddSeconds(20); !shown.IsDisposed && DateTime.Now < until; ) System.Threading.Thread.Sleep(20);
+            SharePointJob.Closed(shown);
             progress.Dispose();
             Assert.Equal(ProgressBarStyle.Continuous, style);
         }

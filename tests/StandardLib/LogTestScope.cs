@@ -27,7 +27,6 @@ sealed class LogTestScope : IDisposable
         // Lines that earlier code left buffered would be written with this test's: write them out
         // to a scratch file first.
         FilePath.SetValue(WriteLog.Instance, PathOf("drain.log"));
-        WriteLog.Instance.DisableWriteLog();
         WriteLog.Instance.SetLogSetting(new LogWriteSetting { Level = LogWriteLevel.Fatal, BufferSizeLimit = 0 }, new LogRotateSetting());
         WriteLog.Instance.EnableWriteLog(PathOf("drain.log"));
         WriteLog.Instance.Fatal("drain");

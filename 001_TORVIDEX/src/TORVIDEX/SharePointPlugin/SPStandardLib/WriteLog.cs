@@ -201,14 +201,22 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 			Output(string.Format("StackTrace : {0}", e.StackTrace));
 
             // ログ出力モードがバッファを使用合
+            this.FlushLogBuffer();
+		}
+
+        /// <summary>
+        /// ログ出力モードがバッファを使用の場合、バッファの内容を書き込む
+        /// </summary>
+        private void FlushLogBuffer()
+        {
             lock (this.lockObj)
             {
-                if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
+                if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
                 {
                     this.Flush(this.logBuffer.ToString());
                 }
             }
-		}
+        }
 
         /// <summary>
         /// ログ出力の設定をセットします。
@@ -286,10 +294,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
             lock (this.lockObj)
             {
                 // バッファの内容は無効化する前に書き込む
-                if (this.logWriteSetting.Mode == LogWriteMode.UseLogBuffer && 0 < this.logBuffer.Length)
-                {
-                    this.Flush(this.logBuffer.ToString());
-                }
+                this.FlushLogBuffer();
                 this.filePath = string.Empty;
             }
         }
