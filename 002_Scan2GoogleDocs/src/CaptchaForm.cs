@@ -16,23 +16,23 @@ namespace Scan2GoogleDocs
 
         public CaptchaForm()
         {
-            this.Font = new Font(BelreLio.Instance.FontStyle, BelreLio.Instance.FontSize);
-            this.Text = BelreLio.Instance.Loc("Enter the characters shown");
+            this.Font = new Font(Localizer.Instance.FontStyle, Localizer.Instance.FontSize);
+            this.Text = Localizer.Instance.Loc("Enter the characters shown");
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
             this.ClientSize = new Size(320, 170);
 
-            label_Description.Text = BelreLio.Instance.Loc("Type the characters you see in the picture.");
+            label_Description.Text = Localizer.Instance.Loc("Type the characters you see in the picture.");
             label_Description.SetBounds(10, 8, 300, 20);
             pictureBox_Captcha.SetBounds(10, 30, 300, 70);
             pictureBox_Captcha.SizeMode = PictureBoxSizeMode.Zoom;
             textBox_Captcha.SetBounds(10, 106, 300, 22);
-            button_OK.Text = BelreLio.Instance.Loc("OK");
+            button_OK.Text = Localizer.Instance.Loc("OK");
             button_OK.SetBounds(154, 136, 75, 25);
             button_OK.DialogResult = DialogResult.OK;
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
             button_Cancel.SetBounds(235, 136, 75, 25);
             button_Cancel.DialogResult = DialogResult.Cancel;
 

@@ -14,21 +14,21 @@ namespace Scan2GoogleDocs
 
         public CreateCollectionForm()
         {
-            this.Font = new Font(BelreLio.Instance.FontStyle, BelreLio.Instance.FontSize);
-            this.Text = BelreLio.Instance.Loc("Create new folder");
+            this.Font = new Font(Localizer.Instance.FontStyle, Localizer.Instance.FontSize);
+            this.Text = Localizer.Instance.Loc("Create new folder");
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
             this.ClientSize = new Size(320, 90);
 
-            label_Description.Text = BelreLio.Instance.Loc("Enter the name of the new folder.");
+            label_Description.Text = Localizer.Instance.Loc("Enter the name of the new folder.");
             label_Description.SetBounds(10, 8, 300, 20);
             textBox_Name.SetBounds(10, 30, 300, 22);
-            button_OK.Text = BelreLio.Instance.Loc("OK");
+            button_OK.Text = Localizer.Instance.Loc("OK");
             button_OK.SetBounds(154, 58, 75, 25);
             button_OK.DialogResult = DialogResult.OK;
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
             button_Cancel.SetBounds(235, 58, 75, 25);
             button_Cancel.DialogResult = DialogResult.Cancel;
 

@@ -34,18 +34,18 @@ namespace Scan2GoogleDocs
                 // gets the folder text.
                 if (gexcp.IsFolderNotExist)
                 {
-                    msg += BelreLio.Instance.Loc("Server error.");
-                    msg += BelreLio.Instance.Loc("Specified folder does not exist.");
+                    msg += Localizer.Instance.Loc("Server error.");
+                    msg += Localizer.Instance.Loc("Specified folder does not exist.");
                 }
                 else if (gexcp.IsDocumentCoundNotConvert)
                 {
-                    msg += BelreLio.Instance.Loc("Server error.");
-                    msg += BelreLio.Instance.Loc("Try again after a few moments.");
+                    msg += Localizer.Instance.Loc("Server error.");
+                    msg += Localizer.Instance.Loc("Try again after a few moments.");
                 }
                 else
                 {
-                    msg += BelreLio.Instance.Loc("Server error.");
-                    msg += BelreLio.Instance.Loc("Try again after a few moments.");
+                    msg += Localizer.Instance.Loc("Server error.");
+                    msg += Localizer.Instance.Loc("Try again after a few moments.");
                 }
             }
             else if (type == typeof(GoogleClientLoginException))
@@ -53,29 +53,29 @@ namespace Scan2GoogleDocs
                 var gexcp = (GoogleClientLoginException)excp;
                 if (gexcp.IsInvalidAccount)
                 {
-                    msg += BelreLio.Instance.Loc("Account information invalid.");
-                    msg += BelreLio.Instance.Loc("Check that the account is correct.");
+                    msg += Localizer.Instance.Loc("Account information invalid.");
+                    msg += Localizer.Instance.Loc("Check that the account is correct.");
                 }
                 else if (gexcp.IsServiceNotAvailable)
                 {
-                    msg += BelreLio.Instance.Loc("The server is temporarily disabled.");
-                    msg += BelreLio.Instance.Loc("Try again after a few moments.");
+                    msg += Localizer.Instance.Loc("The server is temporarily disabled.");
+                    msg += Localizer.Instance.Loc("Try again after a few moments.");
                 }
                 else if (gexcp.IsUnknownError)
                 {
-                    msg += BelreLio.Instance.Loc("Server error.");
-                    msg += BelreLio.Instance.Loc("Try again after a few moments.");
+                    msg += Localizer.Instance.Loc("Server error.");
+                    msg += Localizer.Instance.Loc("Try again after a few moments.");
                 }
                 else
                 {
-                    msg += BelreLio.Instance.Loc("Server error.");
+                    msg += Localizer.Instance.Loc("Server error.");
                 }
             }
             else if (type == typeof(CaptchaException))
             {
                 // Assigned rather than appended, because a CAPTCHA exception reaches here only
                 // after the user declined to answer it.
-                msg = BelreLio.Instance.Loc("The process was canceled.");
+                msg = Localizer.Instance.Loc("The process was canceled.");
             }
             else
             {
@@ -95,14 +95,14 @@ namespace Scan2GoogleDocs
             {
                 System.Windows.Forms.MessageBox.Show(
                     GetMessageFromException(ExceptionList[0]),
-                    BelreLio.Instance.Loc("Error"));
+                    Localizer.Instance.Loc("Error"));
             }
             else if (ExceptionList.Count == 0)
             {
                 // This text is not passed through localization, unlike the title.
                 System.Windows.Forms.MessageBox.Show(
                     "Unknown Error",
-                    BelreLio.Instance.Loc("Error"));
+                    Localizer.Instance.Loc("Error"));
             }
             else
             {

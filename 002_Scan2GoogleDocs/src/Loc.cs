@@ -40,12 +40,12 @@ namespace Scan2GoogleDocs
 
             //locファイルを読みこむ
             int lcid = System.Globalization.CultureInfo.CurrentCulture.LCID;
-            int li = BelreLio.GetStandardLCID(lcid);
+            int li = Localizer.GetStandardLCID(lcid);
             TorvidexTrace.Instance.TraceLog(string.Format("Locale : {0}", li));
 
-            BelreLio.Instance.Locale = li;
+            Localizer.Instance.Locale = li;
 
-            BelreLio.Instance.AddLocalizeSrc(loc);
+            Localizer.Instance.AddLocalizeSrc(loc);
         }
 
     }

@@ -14,14 +14,14 @@ namespace Scan2GoogleDocs
         public RetryCheckForm()
         {
             InitializeComponent();
-            this.Font = new System.Drawing.Font(BelreLio.Instance.FontStyle, BelreLio.Instance.FontSize);
-            button_Retry.Text = BelreLio.Instance.Loc("&Retry");
-            label_Retry.Text = BelreLio.Instance.Loc("Execute the upload procedure again.");
-            button_SaveToAnother.Text = BelreLio.Instance.Loc("&Save");
-            label_SaveTo.Text = BelreLio.Instance.Loc("Specify a folder and save the file.");
-            button_Finish.Text = BelreLio.Instance.Loc("&Finish");
-            label_Finish.Text = BelreLio.Instance.Loc("End the procedure.");
-            this.Text = BelreLio.Instance.Loc("Upload failed.");
+            this.Font = new System.Drawing.Font(Localizer.Instance.FontStyle, Localizer.Instance.FontSize);
+            button_Retry.Text = Localizer.Instance.Loc("&Retry");
+            label_Retry.Text = Localizer.Instance.Loc("Execute the upload procedure again.");
+            button_SaveToAnother.Text = Localizer.Instance.Loc("&Save");
+            label_SaveTo.Text = Localizer.Instance.Loc("Specify a folder and save the file.");
+            button_Finish.Text = Localizer.Instance.Loc("&Finish");
+            label_Finish.Text = Localizer.Instance.Loc("End the procedure.");
+            this.Text = Localizer.Instance.Loc("Upload failed.");
 
             List<Button> button_list = new List<Button>();
             button_list.Add(button_Retry);
@@ -59,7 +59,7 @@ namespace Scan2GoogleDocs
             try
             {
                 FolderBrowserDialog fbd = new FolderBrowserDialog();
-                fbd.Description = BelreLio.Instance.Loc("Specify a folder as a storage location.");
+                fbd.Description = Localizer.Instance.Loc("Specify a folder as a storage location.");
                 fbd.ShowNewFolderButton = true;
                 DialogResult result = fbd.ShowDialog();
                 // Cancelling leaves this dialog open with nothing copied.
@@ -120,11 +120,11 @@ namespace Scan2GoogleDocs
             // Zero also takes the singular text.
             if (NotSentCount <= 1)
             {
-                label_Description.Text = String.Format(BelreLio.Instance.Loc("{0} file could not be sent."), NotSentCount);
+                label_Description.Text = String.Format(Localizer.Instance.Loc("{0} file could not be sent."), NotSentCount);
             }
             else
             {
-                label_Description.Text = String.Format(BelreLio.Instance.Loc("{0} files could not be sent."), NotSentCount);
+                label_Description.Text = String.Format(Localizer.Instance.Loc("{0} files could not be sent."), NotSentCount);
             }
         }
 

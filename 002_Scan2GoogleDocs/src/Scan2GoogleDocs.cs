@@ -30,12 +30,12 @@ namespace Scan2GoogleDocs
 
         public string Title
         {
-            get { return BelreLio.Instance.Loc("Save in Google Docs"); }
+            get { return Localizer.Instance.Loc("Save in Google Docs"); }
         }
 
         public string Description
         {
-            get { return BelreLio.Instance.Loc("Sends the scanned files to Google Docs."); }
+            get { return Localizer.Instance.Loc("Sends the scanned files to Google Docs."); }
         }
 
         public string Version
@@ -121,7 +121,7 @@ namespace Scan2GoogleDocs
         public int SetLanguageID(UInt16 LanguageID)
         {
             TorvidexTrace.Instance.TraceLog(string.Format("Scan2GoogleDocs SetLanguageID {0}", LanguageID));
-            BelreLio.Instance.Locale = BelreLio.GetStandardLCID(LanguageID);
+            Localizer.Instance.Locale = Localizer.GetStandardLCID(LanguageID);
             return 0;
         }
 

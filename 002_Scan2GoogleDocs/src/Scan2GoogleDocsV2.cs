@@ -191,16 +191,16 @@ namespace Scan2GoogleDocs
                 if (user == null)
                 {
                     Text = string.Format("{0}:{1}",
-                       BelreLio.Instance.Loc("Account"), BelreLio.Instance.Loc("No setting"));
+                       Localizer.Instance.Loc("Account"), Localizer.Instance.Loc("No setting"));
                 }
                 else
                 {
                     // Example with account "a" and an empty collection name: "Account:a\r\nUpload
                     // destination:No setting", with the labels localized.
                     Text = string.Format("{0}:{1}\r\n{2}:{3}",
-                        BelreLio.Instance.Loc("Account"), user.Account,
-                        BelreLio.Instance.Loc("Upload destination"),
-                        string.IsNullOrEmpty(user.TargetCollectionName) ? BelreLio.Instance.Loc("No setting") : user.TargetCollectionName);
+                        Localizer.Instance.Loc("Account"), user.Account,
+                        Localizer.Instance.Loc("Upload destination"),
+                        string.IsNullOrEmpty(user.TargetCollectionName) ? Localizer.Instance.Loc("No setting") : user.TargetCollectionName);
                 }
             }
             catch (Exception)

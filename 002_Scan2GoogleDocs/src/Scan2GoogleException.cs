@@ -12,7 +12,7 @@ namespace Scan2GoogleDocs
         /// must keep that placeholder.
         /// </summary>
         public Scan2Google_NotSupportedExtensionException(string extension)
-            : base(string.Format(BelreLio.Instance.Loc("The specified {0} file format is not supported."), extension))
+            : base(string.Format(Localizer.Instance.Loc("The specified {0} file format is not supported."), extension))
         {
 
         }

@@ -20,7 +20,7 @@ namespace Scan2GoogleDocs
                 var dllDir = Path.GetDirectoryName(dllpath);
                 // The localized help file is chosen from the current country code; the English
                 // file is the fallback.
-                var helpPath = dllDir + "\\" + "GDOCPLUGIN_" + BelreLio.Instance.CountryCode + ".chm";
+                var helpPath = dllDir + "\\" + "GDOCPLUGIN_" + Localizer.Instance.CountryCode + ".chm";
                 if (File.Exists(helpPath))
                     return helpPath;
 

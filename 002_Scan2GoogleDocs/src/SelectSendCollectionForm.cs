@@ -18,17 +18,17 @@ namespace Scan2GoogleDocs
 
             // The form takes the font of the current translation. AutoScaleMode is Font, so the
             // layout scales to match it.
-            Font = new Font( BelreLio.Instance.FontStyle, (float)BelreLio.Instance.FontSize );
+            Font = new Font( Localizer.Instance.FontStyle, (float)Localizer.Instance.FontSize );
 
-            Text = BelreLio.Instance.Loc("Select upload destination");
+            Text = Localizer.Instance.Loc("Select upload destination");
 
-            label_Description.Text = BelreLio.Instance.Loc("Select a folder to upload to.");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
-            button_Update.Text = BelreLio.Instance.Loc("&Update");
+            label_Description.Text = Localizer.Instance.Loc("Select a folder to upload to.");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
+            button_OK.Text = Localizer.Instance.Loc("OK");
+            button_Update.Text = Localizer.Instance.Loc("&Update");
             // The ellipsis is added outside Loc, so the translation key carries no "...". The "&"
             // marks the Alt access key.
-            button_CreateCollection.Text = BelreLio.Instance.Loc("&Create new folder") + "...";
+            button_CreateCollection.Text = Localizer.Instance.Loc("&Create new folder") + "...";
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Scan2GoogleDocs
 
         protected void BuildTree()
         {
-            TreeNode myDriveNode = new TreeNode(BelreLio.Instance.Loc("My Drive"));
+            TreeNode myDriveNode = new TreeNode(Localizer.Instance.Loc("My Drive"));
             // An empty Tag marks the root. Folders whose parent id is empty hang under it,
             // ShowFileList lists every file for it, and SetTargetToSelectedNode turns it into an
             // empty target.

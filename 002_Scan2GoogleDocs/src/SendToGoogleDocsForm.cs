@@ -79,10 +79,10 @@ namespace Scan2GoogleDocs
         public SendToGoogleDocsForm()
         {
             InitializeComponent();
-            this.Font = new Font(BelreLio.Instance.FontStyle, (float)BelreLio.Instance.FontSize);
-            this.Text = BelreLio.Instance.Loc("Processing");
-            label_NowProcessing.Text = BelreLio.Instance.Loc("Processing...");
-            button_Abort.Text = BelreLio.Instance.Loc("&Cancel");
+            this.Font = new Font(Localizer.Instance.FontStyle, (float)Localizer.Instance.FontSize);
+            this.Text = Localizer.Instance.Loc("Processing");
+            label_NowProcessing.Text = Localizer.Instance.Loc("Processing...");
+            button_Abort.Text = Localizer.Instance.Loc("&Cancel");
         }
 
         protected override void Dispose(bool disposing)
@@ -357,7 +357,7 @@ namespace Scan2GoogleDocs
                     // its own entry.
                     AbortCheck();
                     Invoke(setLabelTextDelegate, new object[] { 
-                        string.Format(BelreLio.Instance.Loc("Processing")+ " : {0} / {1}... {2}",
+                        string.Format(Localizer.Instance.Loc("Processing")+ " : {0} / {1}... {2}",
                         i + 1, _SendFileList.Count, fileInfo.Name) });
 
                     // The extension is checked before existence, so a missing file with an
@@ -434,7 +434,7 @@ namespace Scan2GoogleDocs
             ref GoogleDocWebConnection connector)
         {
             SendToGoogleDocsForm.SetLabelTextDelegate setLabelTextDelegate = new SetLabelTextDelegate(SetLabelText);
-            Invoke(setLabelTextDelegate, new object[] {BelreLio.Instance.Loc("Processing...")});
+            Invoke(setLabelTextDelegate, new object[] {Localizer.Instance.Loc("Processing...")});
             _Items = connector.GetCollections();
             _Files = connector.GetFiles();
         }       
@@ -445,7 +445,7 @@ namespace Scan2GoogleDocs
             ref GoogleDocWebConnection connector)
         {
             SendToGoogleDocsForm.SetLabelTextDelegate setLabelTextDelegate = new SetLabelTextDelegate(SetLabelText);
-            Invoke(setLabelTextDelegate, new object[] {BelreLio.Instance.Loc("Creating a folder...")});
+            Invoke(setLabelTextDelegate, new object[] {Localizer.Instance.Loc("Creating a folder...")});
             _Items = connector.CreateCollection(_CreateFolderName, _ParentFolderId);
         }
 
@@ -483,9 +483,9 @@ namespace Scan2GoogleDocs
             try
             {
                 SendToGoogleDocsForm.SetLabelTextDelegate setLabelTextDelegate = new SetLabelTextDelegate(SetLabelText);
-                Invoke(setLabelTextDelegate, new object[]{BelreLio.Instance.Loc("Processing...")});
+                Invoke(setLabelTextDelegate, new object[]{Localizer.Instance.Loc("Processing...")});
 
-                Invoke(setLabelTextDelegate, new object[] {BelreLio.Instance.Loc("Logging in...")});  
+                Invoke(setLabelTextDelegate, new object[] {Localizer.Instance.Loc("Logging in...")});  
                 // This is the only abort check that folder retrieval and folder creation go
                 // through.
                 AbortCheck();

@@ -9,10 +9,10 @@ namespace Scan2GoogleDocs
         public ShowErrorForm()
         {
             InitializeComponent();
-            this.Font = new System.Drawing.Font(BelreLio.Instance.FontStyle, BelreLio.Instance.FontSize);
-            this.Text = BelreLio.Instance.Loc("Error");
-            label_Description.Text = BelreLio.Instance.Loc("The following error occurred. Confirm the error and click [OK].");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
+            this.Font = new System.Drawing.Font(Localizer.Instance.FontStyle, Localizer.Instance.FontSize);
+            this.Text = Localizer.Instance.Loc("Error");
+            label_Description.Text = Localizer.Instance.Loc("The following error occurred. Confirm the error and click [OK].");
+            button_OK.Text = Localizer.Instance.Loc("OK");
         }
 
         /// <summary>

@@ -379,8 +379,8 @@ namespace Scan2GoogleDocs
             TorvidexTrace.Instance.TraceLog("UserSettingsForm");
 
             // オブジェクトの多言語化対応を設定
-            this.Font = new System.Drawing.Font(BelreLio.Instance.FontStyle,
-                                                                (float)BelreLio.Instance.FontSize);
+            this.Font = new System.Drawing.Font(Localizer.Instance.FontStyle,
+                                                                (float)Localizer.Instance.FontSize);
 
             // Localized texts are assigned after InitializeComponent, because the designer code
             // would otherwise overwrite them with its fixed English strings.
@@ -388,26 +388,26 @@ namespace Scan2GoogleDocs
 
             // ユーザ設定・画面オブジェクトの文字列パラメタを設定
             // アカウント設定
-            groupBox_GoogleAccount.Text = BelreLio.Instance.Loc("Account settings");
+            groupBox_GoogleAccount.Text = Localizer.Instance.Loc("Account settings");
             // The & marks the access-key letter. It is part of the lookup key, so translations
             // must carry their own &.
-            label_Account.Text = BelreLio.Instance.Loc("&Account") + " :";
-            label_Password.Text = BelreLio.Instance.Loc("&Password") + " :";
+            label_Account.Text = Localizer.Instance.Loc("&Account") + " :";
+            label_Password.Text = Localizer.Instance.Loc("&Password") + " :";
             // 送信先
-            groupBox_UploadSettings.Text = BelreLio.Instance.Loc("Upload settings");
-            label_UploadTo.Text = BelreLio.Instance.Loc("&Upload destination") + " :";
-            button_Search.Text = BelreLio.Instance.Loc("&Browse") + "...";
+            groupBox_UploadSettings.Text = Localizer.Instance.Loc("Upload settings");
+            label_UploadTo.Text = Localizer.Instance.Loc("&Upload destination") + " :";
+            button_Search.Text = Localizer.Instance.Loc("&Browse") + "...";
             // オプション
-            checkBox_AddStar.Text = BelreLio.Instance.Loc("Add &star");
+            checkBox_AddStar.Text = Localizer.Instance.Loc("Add &star");
 
             // OK,Candelボタンのテキスト
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
+            button_OK.Text = Localizer.Instance.Loc("OK");
             // The ellipsis is appended outside the lookup, so translations need not include it.
-            button_Help.Text = BelreLio.Instance.Loc("&Help") + "...";
+            button_Help.Text = Localizer.Instance.Loc("&Help") + "...";
 
             // 画面タイトルを翻訳して表示
-            this.Text = BelreLio.Instance.Loc(System.IO.Path.GetFileName("Settings"));
+            this.Text = Localizer.Instance.Loc(System.IO.Path.GetFileName("Settings"));
 
             // 説明メッセージを表示する
             ShowDescriptionMessage();
@@ -418,7 +418,7 @@ namespace Scan2GoogleDocs
         /// </summary>
         public void ShowDescriptionMessage()
         {
-            String defaultMessage = BelreLio.Instance.Loc("Enter the information necessary for sending data.");
+            String defaultMessage = Localizer.Instance.Loc("Enter the information necessary for sending data.");
             // A non-empty custom message replaces the localized default.
             if (CustomDescriptionMessage != String.Empty)
             {

@@ -118,15 +118,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             CultureInfo current = Thread.CurrentThread.CurrentCulture;
             // The thread culture's LCID goes through GetStandardLCID before it is passed to the
             // localizer, rather than being used directly.
-            int lang_id = LocEnv.BelreLio.GetStandardLCID(current.LCID);
+            int lang_id = LocEnv.Localizer.GetStandardLCID(current.LCID);
             AccessEnv.SPWriteLog.Instance.Trace("LCID:" + lang_id);
-            LocEnv.BelreLio.Instance.SetLocaleID(lang_id);
+            LocEnv.Localizer.Instance.SetLocaleID(lang_id);
 
             // InstallDir is joined with no separator, so it is expected to end with a path
             // separator. The same holds for the icon path.
             string loc_path = PluginEnv.InstallDir + "SharePointPlugin.loc";
             AccessEnv.SPWriteLog.Instance.Trace("LocFilePath:" + loc_path);
-            LocEnv.BelreLio.Instance.AddLocalizeSrc(loc_path);
+            LocEnv.Localizer.Instance.AddLocalizeSrc(loc_path);
             AccessEnv.SPWriteLog.Instance.Info("End");
         }
 
@@ -167,7 +167,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
             {
                 // Loc takes the English text as its key and returns the text for the locale set in
                 // LocInitializeSetting.
-                return LocEnv.BelreLio.Instance.Loc("CaptureOnTouch plug-in for Microsoft SharePoint");
+                return LocEnv.Localizer.Instance.Loc("CaptureOnTouch plug-in for Microsoft SharePoint");
             }
         }
 
@@ -179,7 +179,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
         {
             get
             {
-                return LocEnv.BelreLio.Instance.Loc("Save in Microsoft SharePoint");
+                return LocEnv.Localizer.Instance.Loc("Save in Microsoft SharePoint");
             }
         }
 
@@ -191,7 +191,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
         {
             get
             {
-                return LocEnv.BelreLio.Instance.Loc("Function to link Microsoft SharePoint and CaptureOnTouch.");
+                return LocEnv.Localizer.Instance.Loc("Function to link Microsoft SharePoint and CaptureOnTouch.");
             }
         }
 

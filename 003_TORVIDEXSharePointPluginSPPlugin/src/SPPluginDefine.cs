@@ -116,7 +116,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                     path = InstallDir;
                     if (!string.IsNullOrEmpty(path))
                     {
-                        int lcid = BelreLio.localeID;
+                        int lcid = Localizer.localeID;
                         switch (lcid)
                         {
                             case 1033:

@@ -9,7 +9,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
     {
         /// <summary>
         /// Returns one line when no user name is set, otherwise two lines separated by CRLF with
-        /// user name and upload destination. Labels go through BelreLio for localization.
+        /// user name and upload destination. Labels go through Localizer for localization.
         /// </summary>
         public string Get(FileUploadSetting fileUploadSetting)
         {
@@ -17,7 +17,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
 
             if (string.IsNullOrEmpty(fileUploadSetting.AccountInfo.UserName))
             {
-                setting_str = string.Format("{0}:{1}", BelreLio.Instance.Loc("User name"), BelreLio.Instance.Loc("No setting"));
+                setting_str = string.Format("{0}:{1}", Localizer.Instance.Loc("User name"), Localizer.Instance.Loc("No setting"));
             }
             else
             {
@@ -25,8 +25,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 // node has no name.
                 setting_str =
                     string.Format("{0}:{1}\r\n{2}:{3}",
-                        BelreLio.Instance.Loc("User name"), fileUploadSetting.AccountInfo.UserName,
-                        BelreLio.Instance.Loc("Upload destination"), string.IsNullOrEmpty(fileUploadSetting.SelectedFileUploadTreeNodeInfo.Name) ? BelreLio.Instance.Loc("No setting") : fileUploadSetting.SelectedFileUploadTreeNodeInfo.Name);
+                        Localizer.Instance.Loc("User name"), fileUploadSetting.AccountInfo.UserName,
+                        Localizer.Instance.Loc("Upload destination"), string.IsNullOrEmpty(fileUploadSetting.SelectedFileUploadTreeNodeInfo.Name) ? Localizer.Instance.Loc("No setting") : fileUploadSetting.SelectedFileUploadTreeNodeInfo.Name);
             }
 
             return setting_str;

@@ -21,18 +21,18 @@ static class Program
         }
 
         // As the plug-ins do: the standard LCID of the language, then the .loc source.
-        BelreLio.Instance.SetLocaleID(BelreLio.GetStandardLCID(lcid));
-        BelreLio.Instance.AddLocalizeSrc(args[0]);
-        Console.WriteLine("LCID: " + BelreLio.localeID);
+        Localizer.Instance.SetLocaleID(Localizer.GetStandardLCID(lcid));
+        Localizer.Instance.AddLocalizeSrc(args[0]);
+        Console.WriteLine("LCID: " + Localizer.localeID);
 
-        Print("LocFileDuplicateCheck", BelreLio.Instance.LocFileDuplicateCheck());
-        Print("LocFileAmpersandCheck", BelreLio.Instance.LocFileAmpersandCheck());
-        Print("LocFileDialogAccessKeyCheck", BelreLio.Instance.LocFileDialogAccessKeyCheck());
+        Print("LocFileDuplicateCheck", Localizer.Instance.LocFileDuplicateCheck());
+        Print("LocFileAmpersandCheck", Localizer.Instance.LocFileAmpersandCheck());
+        Print("LocFileDialogAccessKeyCheck", Localizer.Instance.LocFileDialogAccessKeyCheck());
 
         Console.WriteLine("== Loc");
         for (int i = 2; i < args.Length; i++)
         {
-            Console.WriteLine(args[i] + " => " + BelreLio.Instance.Loc(args[i]));
+            Console.WriteLine(args[i] + " => " + Localizer.Instance.Loc(args[i]));
         }
         return 0;
     }

@@ -108,7 +108,7 @@ public class PluginTests
     public void SetLanguageIDWithLocBesideDll()
     {
         string loc = Path.ChangeExtension(typeof(Plugin).Assembly.Location, ".loc");
-        int savedLocale = BelreLio.Instance.Locale;
+        int savedLocale = Localizer.Instance.Locale;
         File.WriteAllLines(loc, new[] { "1033=ENG", "1041=JPN", "", "English=Account", "JPN=アカウント", "",
             "English=No setting", "JPN=設定なし", "" });
         try
@@ -125,8 +125,8 @@ public class PluginTests
         finally
         {
             File.Delete(loc);
-            BelreLio.Instance.ClearLocalizeSrc();
-            BelreLio.Instance.Locale = savedLocale;
+            Localizer.Instance.ClearLocalizeSrc();
+            Localizer.Instance.Locale = savedLocale;
         }
     }
 }

@@ -22,7 +22,7 @@ sealed class SharePointScope : IDisposable
 
     readonly Dictionary<string, byte[]> savedFiles = new Dictionary<string, byte[]>();
     readonly List<Func<int>> disconnects = new List<Func<int>>();
-    readonly int savedLocaleID = BelreLio.localeID;
+    readonly int savedLocaleID = Localizer.localeID;
     readonly object savedInstallRoot;
     readonly bool installKeyExisted;
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "sp-" + Guid.NewGuid().ToString("N"));
@@ -135,8 +135,8 @@ sealed class SharePointScope : IDisposable
             if (savedInstallRoot == null) key.DeleteValue("InstallRoot", false);
             else key.SetValue("InstallRoot", savedInstallRoot);
         }
-        BelreLio.Instance.ClearLocalizeSrc();
-        BelreLio.Instance.SetLocaleID(savedLocaleID);
+        Localizer.Instance.ClearLocalizeSrc();
+        Localizer.Instance.SetLocaleID(savedLocaleID);
         Directory.Delete(Dir, true);
     }
 }

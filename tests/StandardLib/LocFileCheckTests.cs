@@ -11,9 +11,9 @@ public class LocFileCheckTests
         {
             switch (check)
             {
-                case "duplicate": return BelreLio.Instance.LocFileDuplicateCheck();
-                case "ampersand": return BelreLio.Instance.LocFileAmpersandCheck();
-                default: return BelreLio.Instance.LocFileDialogAccessKeyCheck();
+                case "duplicate": return Localizer.Instance.LocFileDuplicateCheck();
+                case "ampersand": return Localizer.Instance.LocFileAmpersandCheck();
+                default: return Localizer.Instance.LocFileDialogAccessKeyCheck();
             }
         }
     }

@@ -3,19 +3,19 @@ using System.IO;
 using TORVIDEX.SharePointPlugin.SPStandardLib;
 
 /// <summary>
-/// Writes a .loc text to a temp dir and loads it into BelreLio.Instance; Dispose clears the
+/// Writes a .loc text to a temp dir and loads it into Localizer.Instance; Dispose clears the
 /// source, restores the LCID found and deletes the dir.
 /// </summary>
 sealed class LocTestFile : IDisposable
 {
-    readonly int savedLocaleID = BelreLio.localeID;
+    readonly int savedLocaleID = Localizer.localeID;
     public readonly string Dir = Path.Combine(Path.GetTempPath(), "loc-" + Guid.NewGuid().ToString("N"));
 
     public LocTestFile(int lcid, params string[] lines)
     {
         Directory.CreateDirectory(Dir);
-        BelreLio.Instance.SetLocaleID(lcid);
-        BelreLio.Instance.AddLocalizeSrc(Write("test.loc", lines));
+        Localizer.Instance.SetLocaleID(lcid);
+        Localizer.Instance.AddLocalizeSrc(Write("test.loc", lines));
     }
 
     public string Write(string name, params string[] lines)
@@ -27,8 +27,8 @@ sealed class LocTestFile : IDisposable
 
     public void Dispose()
     {
-        BelreLio.Instance.ClearLocalizeSrc();
-        BelreLio.Instance.SetLocaleID(savedLocaleID);
+        Localizer.Instance.ClearLocalizeSrc();
+        Localizer.Instance.SetLocaleID(savedLocaleID);
         Directory.Delete(Dir, true);
     }
 }

@@ -34,7 +34,7 @@ public class LocalisationTests
     {
         using (new LocTestFile(0x0411, Source))
         {
-            Assert.Equal("開く", BelreLio.Instance.Loc("Open"));
+            Assert.Equal("開く", Localizer.Instance.Loc("Open"));
         }
     }
 
@@ -51,8 +51,8 @@ public class LocalisationTests
         // The LCID is set after loading here, before it in the test above: both orders work.
         using (new LocTestFile(0, Source))
         {
-            BelreLio.Instance.SetLocaleID(lcid);
-            Assert.Equal(expected, BelreLio.Instance.Loc(text));
+            Localizer.Instance.SetLocaleID(lcid);
+            Assert.Equal(expected, Localizer.Instance.Loc(text));
         }
     }
 
@@ -61,15 +61,15 @@ public class LocalisationTests
     {
         using (var loc = new LocTestFile(1041, Source))
         {
-            BelreLio.Instance.AddLocalizeSrc(System.IO.Path.Combine(loc.Dir, "missing.loc"));
-            Assert.Equal("開く", BelreLio.Instance.Loc("Open"));
+            Localizer.Instance.AddLocalizeSrc(System.IO.Path.Combine(loc.Dir, "missing.loc"));
+            Assert.Equal("開く", Localizer.Instance.Loc("Open"));
 
-            BelreLio.Instance.AddLocalizeSrc(loc.Write("other.loc", "1041=Japanese", "", "English=Close", "Japanese=閉じる", ""));
-            Assert.Equal("閉じる", BelreLio.Instance.Loc("Close"));
-            Assert.Equal("Open", BelreLio.Instance.Loc("Open"));
+            Localizer.Instance.AddLocalizeSrc(loc.Write("other.loc", "1041=Japanese", "", "English=Close", "Japanese=閉じる", ""));
+            Assert.Equal("閉じる", Localizer.Instance.Loc("Close"));
+            Assert.Equal("Open", Localizer.Instance.Loc("Open"));
 
-            BelreLio.Instance.ClearLocalizeSrc();
-            Assert.Equal("Close", BelreLio.Instance.Loc("Close"));
+            Localizer.Instance.ClearLocalizeSrc();
+            Assert.Equal("Close", Localizer.Instance.Loc("Close"));
         }
     }
 
@@ -81,7 +81,7 @@ public class LocalisationTests
     {
         using (new LocTestFile(1041, Source))
         {
-            Assert.Equal(expected, BelreLio.Instance.LocMultiline(text));
+            Assert.Equal(expected, Localizer.Instance.LocMultiline(text));
         }
     }
 
@@ -94,7 +94,7 @@ public class LocalisationTests
     [InlineData(0x0804, 0x0804)]   // Chinese (PRC): unchanged
     public void GetStandardLCIDMapsVariantsToTheStandardLanguage(int lcid, int expected)
     {
-        Assert.Equal(expected, BelreLio.GetStandardLCID(lcid));
+        Assert.Equal(expected, Localizer.GetStandardLCID(lcid));
     }
 
     [Theory]
@@ -105,8 +105,8 @@ public class LocalisationTests
     {
         using (new LocTestFile(lcid, Source))
         {
-            Assert.Equal(style, BelreLio.FontStyle);
-            Assert.Equal(size, BelreLio.FontSize);
+            Assert.Equal(style, Localizer.FontStyle);
+            Assert.Equal(size, Localizer.FontSize);
         }
     }
 }

@@ -151,13 +151,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 }
                 ListViewItem item = listView.Items.Add(EscapeListViewItemText(info.DisplayName));
                 bool required = (info.Required == "TRUE");
-                item.SubItems.Add((required) ? BelreLio.Instance.Loc("Yes") : BelreLio.Instance.Loc("No"));
+                item.SubItems.Add((required) ? Localizer.Instance.Loc("Yes") : Localizer.Instance.Loc("No"));
                 // フィールド型ごとに表示値を制御する
                 if (info.Type == FieldType.Boolean.ToString())
                 {
                     // Only "1" shows Yes. Any other value, including empty, shows No.
                     item.SubItems.Add(info.FieldValue == "1"
-                                      ? BelreLio.Instance.Loc("Yes") : BelreLio.Instance.Loc("No"));
+                                      ? Localizer.Instance.Loc("Yes") : Localizer.Instance.Loc("No"));
                 }
                 else if (info.Type == FieldType.MultiChoice.ToString())
                 {
@@ -201,7 +201,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     // of the yellow required highlight below.
                     if (((TypeUserInfo)info).IsUnauthorized(Form.GetAccountInformationFromSettingWizardForm()) == true)
                     {
-                        dspVal = BelreLio.Instance.Loc("Setting cannot be changed without appropriate privileges.");
+                        dspVal = Localizer.Instance.Loc("Setting cannot be changed without appropriate privileges.");
                         item.SubItems.Add(EscapeListViewItemText(dspVal),Color.Red, item.BackColor, item.Font);
                         listView.Items[listView.Items.Count - 1].UseItemStyleForSubItems = false;
                     }
@@ -261,7 +261,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     // "DateTimeToday" is a placeholder rather than a date, so localized text is
                     // shown instead of the raw value.
-                    item.SubItems.Add(BelreLio.Instance.Loc("Date file is sent"));
+                    item.SubItems.Add(Localizer.Instance.Loc("Date file is sent"));
                 }
                 else
                 {

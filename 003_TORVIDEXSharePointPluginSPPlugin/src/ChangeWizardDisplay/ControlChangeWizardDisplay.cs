@@ -406,8 +406,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                  && (Form.TextBox_User.Text != string.Empty))
                 {
                     progress = new ProgressDialog();
-                    progress.Message = BelreLio.Instance.Loc("Connecting to site...");
-                    progress.Title = BelreLio.Instance.Loc("Connection confirmation");
+                    progress.Message = Localizer.Instance.Loc("Connecting to site...");
+                    progress.Title = Localizer.Instance.Loc("Connection confirmation");
                     progress.CancelButtonVisible = false;
                     progress.Show(Form);
                 }

@@ -367,12 +367,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                         // Columns are found by their localized header text, so the Required and
                         // Value positions depend on the current UI language. If no header matches,
                         // its index stays -1.
-                        if (member.Text == BelreLio.Instance.Loc("Required"))
+                        if (member.Text == Localizer.Instance.Loc("Required"))
                         {
                             requiredMemberIndex = index;
                         }
 
-                        if (member.Text == BelreLio.Instance.Loc("Value"))
+                        if (member.Text == Localizer.Instance.Loc("Value"))
                         {
                             dataMemberIndex = index;
                         }
@@ -388,7 +388,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                         // localized "Yes". Rows with fewer subitems are treated as optional.
                         if ((0 <= requiredMemberIndex)
                             && (requiredMemberIndex < itemLines.SubItems.Count)
-                            && (itemLines.SubItems[requiredMemberIndex].Text == BelreLio.Instance.Loc("Yes")))
+                            && (itemLines.SubItems[requiredMemberIndex].Text == Localizer.Instance.Loc("Yes")))
                         {
                             // A required row fails if there is no Value column, no Value cell, or
                             // the cell is empty. A value made only of spaces passes.
@@ -406,13 +406,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     if (isRequiredInputError)
                     {
                         // 必須入力項目が入力できていないことを通知する。
-                        string message = BelreLio.Instance.Loc("Item that needs to be input has not been input.");
+                        string message = Localizer.Instance.Loc("Item that needs to be input has not been input.");
                         TorvidexMessageBox.Show(
                             message,
-                            BelreLio.Instance.Loc("Error"),
+                            Localizer.Instance.Loc("Error"),
                             MessageBoxButtons.OK,
                             MessageBoxIcon.Error,
-                            BelreLio.localeID);
+                            Localizer.localeID);
 
                         SPWriteLog.Instance.Error(message);
                         // Returning false keeps the wizard open on this page. The End log line is

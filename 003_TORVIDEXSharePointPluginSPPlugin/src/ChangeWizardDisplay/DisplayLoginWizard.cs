@@ -239,8 +239,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                              && Form.TextBox_User.Text != string.Empty)
                             {
                                 ld = new ProgressDialog();
-                                ld.Message = BelreLio.Instance.Loc("Connecting to site...");
-                                ld.Title = BelreLio.Instance.Loc("Connection confirmation");
+                                ld.Message = Localizer.Instance.Loc("Connecting to site...");
+                                ld.Title = Localizer.Instance.Loc("Connection confirmation");
                                 ld.CancelButtonVisible = false;
 
                                 ld.Show(Form);

@@ -332,12 +332,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             // 対象のツリーノードを選択していない場合
             if (Form.TreeView_Document.SelectedNode == null)
             {
-                string message = BelreLio.Instance.Loc("No upload destination has been selected.");
+                string message = Localizer.Instance.Loc("No upload destination has been selected.");
                 TORVIDEX.UI.TorvidexMessageBox.Show(message, 
-                                          BelreLio.Instance.Loc("Error"), 
+                                          Localizer.Instance.Loc("Error"), 
                                           MessageBoxButtons.OK, 
                                           MessageBoxIcon.Error,
-                                            BelreLio.localeID);
+                                            Localizer.localeID);
 
                 SPWriteLog.Instance.Error(message);
                 ret = true;
@@ -346,12 +346,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             else if (Form.TreeView_Document.SelectedNode.Parent == null
                      || Form.TreeView_Document.SelectedNode.Checked == true)
             {
-                string message = BelreLio.Instance.Loc("Selected upload destination is not valid.");
+                string message = Localizer.Instance.Loc("Selected upload destination is not valid.");
                 TORVIDEX.UI.TorvidexMessageBox.Show(message, 
-                                          BelreLio.Instance.Loc("Error"), 
+                                          Localizer.Instance.Loc("Error"), 
                                           MessageBoxButtons.OK, 
                                           MessageBoxIcon.Error,
-                                            BelreLio.localeID);
+                                            Localizer.localeID);
 
                 SPWriteLog.Instance.Error(message);
                 ret = true;
@@ -462,12 +462,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             // ツリーノードが取得できない場合
             if (target_node == null && tv.SelectedNode == null)
             {
-                string message = BelreLio.Instance.Loc("Could not acquire information for selected folder. Select folder again.");
+                string message = Localizer.Instance.Loc("Could not acquire information for selected folder. Select folder again.");
                 TORVIDEX.UI.TorvidexMessageBox.Show(message, 
-                                          BelreLio.Instance.Loc("Warning"), 
+                                          Localizer.Instance.Loc("Warning"), 
                                           MessageBoxButtons.OK, 
                                           MessageBoxIcon.Warning,
-                                            BelreLio.localeID);
+                                            Localizer.localeID);
 
                 SPWriteLog.Instance.Error(message);
                 return;

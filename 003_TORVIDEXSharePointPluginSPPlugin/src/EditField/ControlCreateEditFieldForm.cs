@@ -139,15 +139,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             if (this.IsAutoInputFileProperty)
             {
                 description  = string.Format(
-                    BelreLio.Instance.Loc("Enter file property settings and then press the [{0}] button."),
-                                             BelreLio.Instance.Loc("OK"));
+                    Localizer.Instance.Loc("Enter file property settings and then press the [{0}] button."),
+                                             Localizer.Instance.Loc("OK"));
             }
             else
             {
-                description = BelreLio.Instance.Loc("Upload completed.") + "\r\n"
+                description = Localizer.Instance.Loc("Upload completed.") + "\r\n"
                             + string.Format(
-                    BelreLio.Instance.Loc("Enter file property settings and then press the [{0}] button."),
-                                            BelreLio.Instance.Loc("OK"));
+                    Localizer.Instance.Loc("Enter file property settings and then press the [{0}] button."),
+                                            Localizer.Instance.Loc("OK"));
             }
 
             InitializeLabelControlProperty initLabel = new InitializeLabelControlProperty(
@@ -173,7 +173,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             //初期化処理
             InitializeLabelControlProperty initLabelRM = null;
             // In right-to-left layouts the star is anchored to the top-left explicitly.
-            if (Utility.isLayoutRightToLeftEnv(BelreLio.localeID))
+            if (Utility.isLayoutRightToLeftEnv(Localizer.localeID))
             {
                 initLabelRM = new InitializeLabelControlProperty(
                     AnchorStyles.Top | AnchorStyles.Left,
@@ -192,7 +192,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             AddControl2Panel(requiredMessage1, this.EditFormPanel, initLabelRM);
 
             //説明文
-            string description = BelreLio.Instance.Loc("is a file that needs to be input.");
+            string description = Localizer.Instance.Loc("is a file that needs to be input.");
             // The star label uses AutoSize, so its Width after it is added is its text width. The
             // description is placed directly to its right on the same line.
             Point description2Point = new Point(startDrawLocation.X + requiredMessage1.Width, startDrawLocation.Y);
@@ -572,7 +572,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             this.FieldSettingPanel.Size = new Size(this.FieldSettingPanel.Width, height);
 
             //RightToLeftレイアウト適用
-            if (Utility.isLayoutRightToLeftEnv(BelreLio.localeID))
+            if (Utility.isLayoutRightToLeftEnv(Localizer.localeID))
             {
                 // Only the new field panel is mirrored here. EditFormPanel was already mirrored
                 // when the form was first created.
@@ -811,7 +811,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             this.FieldSettingPanel.Size = new Size(this.FieldSettingPanel.Width, titleY);
 
             //RightToLeftレイアウト適用
-            if (Utility.isLayoutRightToLeftEnv(BelreLio.localeID))
+            if (Utility.isLayoutRightToLeftEnv(Localizer.localeID))
             {
                 // Mirroring EditFormPanel also covers the instructions, the content-type row and
                 // the field panel created above.

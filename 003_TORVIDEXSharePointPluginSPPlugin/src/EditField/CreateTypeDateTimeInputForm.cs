@@ -169,7 +169,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             DateTimeTodayCheckBox.CheckedChanged += new EventHandler(Event_DateTimeCheckBox_CheckedChanged);
 
             //発送日ボタン作成
-            var checkBoxControlPropertyInit = new InitializeTypeDateTimeCheckBoxInput(BelreLio.Instance.Loc("Date file is sent"), location, DocLibFieldInfo, true);
+            var checkBoxControlPropertyInit = new InitializeTypeDateTimeCheckBoxInput(Localizer.Instance.Loc("Date file is sent"), location, DocLibFieldInfo, true);
             int checkY = AddControl2Panel(DateTimeTodayCheckBox, panel, checkBoxControlPropertyInit);
 
             //必須項目ではない時は日付未設定ボタンを表示する
@@ -178,7 +178,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
                 // The No setting box goes to the right of the Today box with a 3-pixel gap, on the
                 // same row.
                 var pt = new Point(location.X + DateTimeTodayCheckBox.Width + 3, location.Y);
-                var noSettingCheckControlPropertyInit = new InitializeTypeDateTimeCheckBoxInput(BelreLio.Instance.Loc("No setting"), pt, DocLibFieldInfo, false);
+                var noSettingCheckControlPropertyInit = new InitializeTypeDateTimeCheckBoxInput(Localizer.Instance.Loc("No setting"), pt, DocLibFieldInfo, false);
                 noSettingCheckY = AddControl2Panel(DateTimeNoSettingCheckBox, panel, noSettingCheckControlPropertyInit);
             }
 

@@ -179,7 +179,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             var referenceButton = new Button();
 
             //ボタンコントロールプロパティ簡易セット
-            var buttonControlPropertyInit = new InitializeButtonControlProperty(BelreLio.Instance.Loc("Look up") + "...", referenceButton.Width, new Point(0, 0), DocLibFieldInfo);
+            var buttonControlPropertyInit = new InitializeButtonControlProperty(Localizer.Instance.Loc("Look up") + "...", referenceButton.Width, new Point(0, 0), DocLibFieldInfo);
 
             //入力フォーム作成
             maxY_1 = AddControl2Panel(referenceButton, inputcontrol_panel, buttonControlPropertyInit);

@@ -78,12 +78,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             SPWriteLog.Instance.Debug("Start");
 
             //インストラクション「Input a web address:」の表示
-            int inputControlY = AddLabelInputForms(BelreLio.Instance.Loc("Input a web address:"), maxWidth, new Point(0, 3), inputcontrol_panel);
+            int inputControlY = AddLabelInputForms(Localizer.Instance.Loc("Input a web address:"), maxWidth, new Point(0, 3), inputcontrol_panel);
             //ウェブ（http://）のテキストボックスの表示
             inputControlY = AddTextBoxInputForms(maxWidth, new Point(0, inputControlY), inputcontrol_panel, "URL");
 
             //インストラクション「Input a description:」の表示
-            inputControlY = AddLabelInputForms(BelreLio.Instance.Loc("Input a description:"), maxWidth, new Point(0, inputControlY + 6), inputcontrol_panel);
+            inputControlY = AddLabelInputForms(Localizer.Instance.Loc("Input a description:"), maxWidth, new Point(0, inputControlY + 6), inputcontrol_panel);
             //説明（省略可）のテキストボックスの表示
             inputControlY = AddTextBoxInputForms(maxWidth, new Point(0, inputControlY), inputcontrol_panel, "Description");
 

@@ -34,7 +34,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             SPWriteLog.Instance.Debug("Start");
 
             //InitializeControlProperty初期化オブジェクト作成
-            InitializeLabelControlProperty init = new InitializeLabelControlProperty(BelreLio.Instance.Loc("Editing of this field is not supported."), maxWidth ,new Point(0, 3));
+            InitializeLabelControlProperty init = new InitializeLabelControlProperty(Localizer.Instance.Loc("Editing of this field is not supported."), maxWidth ,new Point(0, 3));
             Label label = new Label();
 
             int control_y = AddControl2Panel(label, panel, init);

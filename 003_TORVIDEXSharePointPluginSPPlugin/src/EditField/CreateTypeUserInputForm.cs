@@ -199,7 +199,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             int y2;
             // The button's current default width is passed as maxWidth, so base initialization
             // keeps that width; AutoSize then adjusts it to fit the text.
-            InitializeButtonControlProperty initBtn = new InitializeButtonControlProperty(BelreLio.Instance.Loc("Name search..."), SearchButton.Width, new Point(0, 0), DocLibFieldInfo);
+            InitializeButtonControlProperty initBtn = new InitializeButtonControlProperty(Localizer.Instance.Loc("Name search..."), SearchButton.Width, new Point(0, 0), DocLibFieldInfo);
             y2 = AddControl2Panel(SearchButton, panel, initBtn);
             // This must run after AddControl2Panel, which places the button at x 0; here it is
             // moved against the right edge.
@@ -217,7 +217,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             {
                 // The notice is placed below whichever is lower, the text box or the button.
                 InitializeLabelControlProperty initLblApply = new
-                    InitializeLabelControlProperty(BelreLio.Instance.Loc("Setting cannot be changed without appropriate privileges."), maxWidth, new Point(0, ((y2 > y) ? y2 : y)));
+                    InitializeLabelControlProperty(Localizer.Instance.Loc("Setting cannot be changed without appropriate privileges."), maxWidth, new Point(0, ((y2 > y) ? y2 : y)));
                 y = AddControl2Panel(new Label(), panel, initLblApply);
                 SearchButton.Enabled = false;
                 UsrGrpTextBox.Enabled = false;
@@ -228,7 +228,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             //複数選択が可能ならば
             else if (IsMultiSelect)
             {
-                InitializeLabelControlProperty initLblSemicoron = new InitializeLabelControlProperty(BelreLio.Instance.Loc("Input a semicolon to separate " +
+                InitializeLabelControlProperty initLblSemicoron = new InitializeLabelControlProperty(Localizer.Instance.Loc("Input a semicolon to separate " +
                     "the names of users and groups."), maxWidth, new Point(0, ((y2 > y) ? y2 : y)));
                 y = AddControl2Panel(new Label(), panel, initLblSemicoron);
             }

@@ -164,7 +164,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             else if (ChoiceMenuList.Count == AddedControlCount)
             {
                 ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + "FC";
-                ctrl.Text = SPStandardLib.BelreLio.Instance.Loc("Specify value:");
+                ctrl.Text = SPStandardLib.Localizer.Instance.Loc("Specify value:");
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
                 FillInChoiceControlIndex = AddedControlCount;
             }

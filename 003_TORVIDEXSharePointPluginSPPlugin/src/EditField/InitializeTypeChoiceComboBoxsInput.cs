@@ -203,7 +203,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             else if (AddedControlCount == 2)
             {
                 ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + "FC";
-                ctrl.Text = SPStandardLib.BelreLio.Instance.Loc("Specify value:");
+                ctrl.Text = SPStandardLib.Localizer.Instance.Loc("Specify value:");
                 ((RadioButton)ctrl).AutoSize = true;
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 

@@ -167,7 +167,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       {
         // 手入力用ラジオボタン
         ctrl.Tag    = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + "FC";
-        ctrl.Text   = BelreLio.Instance.Loc( "Specify value:" );
+        ctrl.Text   = Localizer.Instance.Loc( "Specify value:" );
         ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
         // Remembered so the text box step and the value-matching step can find the fill-in radio
         // button again.

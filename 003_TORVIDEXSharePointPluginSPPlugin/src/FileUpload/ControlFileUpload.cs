@@ -410,7 +410,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 //プログレスバー起動
                 ProgressDialog pd = new ProgressDialog();
                 pd.Maximum = uploadFilePathList.Count;//プログレスバー最大値を選択ファイル数にする
-                pd.Message = BelreLio.Instance.Loc("Connecting to site...");
+                pd.Message = Localizer.Instance.Loc("Connecting to site...");
                 pd.Show();
 
                 try {

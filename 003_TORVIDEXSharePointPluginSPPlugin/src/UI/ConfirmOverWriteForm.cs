@@ -51,7 +51,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             Load += Event_ConfirmOverWriteForm_Load;
 
             //言語切り替え
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -64,26 +64,26 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
 
-            Text = BelreLio.Instance.Loc("File overwrite confirmation");
+            Text = Localizer.Instance.Loc("File overwrite confirmation");
             // Names longer than 100 characters are cut. A 150-character name shows its first 100
             // characters plus "...".
             var fileName = FileName.Length > 100 ? FileName.Substring(0, 100) + "..." : FileName;
-            label_FileName.Text = string.Format(BelreLio.Instance.Loc("File name: {0}"), fileName);
-            label_OverWriteComment.Text = BelreLio.Instance.Loc("already exists in storage location.");
-            label_OverWriteComment2.Text = BelreLio.Instance.Loc("Overwrite existing file with new file?");
-            button_Yes.Text = BelreLio.Instance.Loc("&Yes");
-            label_ButtonYes.Text = BelreLio.Instance.Loc("Overwrite and register at upload destination.");
-            button_Rename.Text = BelreLio.Instance.Loc("&Change name...");
-            label_ButtonRename.Text = BelreLio.Instance.Loc("Change name and register at upload destination.");
-            button_No.Text = BelreLio.Instance.Loc("&No");
-            label_ButtonNo.Text = BelreLio.Instance.Loc("Do not upload file, skip to next file to upload.");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
-            label_ButtonCancel.Text = BelreLio.Instance.Loc("Cancel uploading. Do not upload remaining files.");
-            checkBox_AllSameProcess.Text = BelreLio.Instance.Loc("&Execute same process from next");
-            label_CheckBoxAllSameProcess.Text = BelreLio.Instance.Loc("Turn on to execute same process as process selected as confirmed for overwriting of remaining files.");
+            label_FileName.Text = string.Format(Localizer.Instance.Loc("File name: {0}"), fileName);
+            label_OverWriteComment.Text = Localizer.Instance.Loc("already exists in storage location.");
+            label_OverWriteComment2.Text = Localizer.Instance.Loc("Overwrite existing file with new file?");
+            button_Yes.Text = Localizer.Instance.Loc("&Yes");
+            label_ButtonYes.Text = Localizer.Instance.Loc("Overwrite and register at upload destination.");
+            button_Rename.Text = Localizer.Instance.Loc("&Change name...");
+            label_ButtonRename.Text = Localizer.Instance.Loc("Change name and register at upload destination.");
+            button_No.Text = Localizer.Instance.Loc("&No");
+            label_ButtonNo.Text = Localizer.Instance.Loc("Do not upload file, skip to next file to upload.");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
+            label_ButtonCancel.Text = Localizer.Instance.Loc("Cancel uploading. Do not upload remaining files.");
+            checkBox_AllSameProcess.Text = Localizer.Instance.Loc("&Execute same process from next");
+            label_CheckBoxAllSameProcess.Text = Localizer.Instance.Loc("Turn on to execute same process as process selected as confirmed for overwriting of remaining files.");
 
             //フォント設定
-            Font = new System.Drawing.Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            Font = new System.Drawing.Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }

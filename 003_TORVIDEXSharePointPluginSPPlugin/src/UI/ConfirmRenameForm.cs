@@ -77,7 +77,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             ((WriteLog)SPWriteLog.Instance).Debug("Start");
             InitializeComponent(filename, filenameList);
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
             ((WriteLog)SPWriteLog.Instance).Debug("End");
         }
 
@@ -89,7 +89,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             ((WriteLog)SPWriteLog.Instance).Debug("Start");
             InitializeComponent(filename, null);
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
             ((WriteLog)SPWriteLog.Instance).Debug("End");
         }
 
@@ -120,18 +120,18 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             ((WriteLog)SPWriteLog.Instance).Debug("Start");
 
             // 言語ファイルからタイトル文言取得
-            this.Text = BelreLio.Instance.Loc("File name input");
+            this.Text = Localizer.Instance.Loc("File name input");
 
             // 言語ファイルからコントロール文言取得
-            labelComment.Text = string.Format(BelreLio.Instance.Loc("&Change file name and click [{0}] button:"), BelreLio.Instance.Loc("OK"));
-            button_OK.Text = BelreLio.Instance.Loc("OK");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            labelComment.Text = string.Format(Localizer.Instance.Loc("&Change file name and click [{0}] button:"), Localizer.Instance.Loc("OK"));
+            button_OK.Text = Localizer.Instance.Loc("OK");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
             // Splitting at the last dot: "a.b.txt" shows "a.b" in the box and ".txt" in the label.
             textBox_FileName.Text = Path.GetFileNameWithoutExtension(FileName);
             label_Ext.Text = Path.GetExtension(FileName);
 
             // 言語情報に応じてフォント設定
-            this.Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
             ((WriteLog)SPWriteLog.Instance).Debug("End");
         }
@@ -195,11 +195,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             {
                 // ファイル名未入力時にエラー
                 TorvidexMessageBox.Show(
-                  BelreLio.Instance.Loc("File name has not been entered. Please enter.")
-                  , BelreLio.Instance.Loc("Error")
+                  Localizer.Instance.Loc("File name has not been entered. Please enter.")
+                  , Localizer.Instance.Loc("Error")
                   , MessageBoxButtons.OK
                   , MessageBoxIcon.Error
-                  , BelreLio.localeID);
+                  , Localizer.localeID);
                 return;
             }
 
@@ -210,11 +210,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             {
                 string errorfilename = "( ~ \" # % & * : < > ? / \\ { | } .. )";
                 TorvidexMessageBox.Show(
-                  string.Format(BelreLio.Instance.Loc("The character string in the file name includes invalid characters {0}"), errorfilename)
-                  , BelreLio.Instance.Loc("Error")
+                  string.Format(Localizer.Instance.Loc("The character string in the file name includes invalid characters {0}"), errorfilename)
+                  , Localizer.Instance.Loc("Error")
                   , MessageBoxButtons.OK
                   , MessageBoxIcon.Error
-                  , BelreLio.localeID);
+                  , Localizer.localeID);
                 return;
             }
             // ファイル名重複確認
@@ -226,11 +226,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 {
                     // ファイル名重複時にエラー
                     TorvidexMessageBox.Show(
-                      string.Format(BelreLio.Instance.Loc("File name: [{0}] already exists in storage location."), filename)
-                      , BelreLio.Instance.Loc("Error")
+                      string.Format(Localizer.Instance.Loc("File name: [{0}] already exists in storage location."), filename)
+                      , Localizer.Instance.Loc("Error")
                       , MessageBoxButtons.OK
                       , MessageBoxIcon.Error
-                      , BelreLio.localeID);
+                      , Localizer.localeID);
                     return;
                 }
             }

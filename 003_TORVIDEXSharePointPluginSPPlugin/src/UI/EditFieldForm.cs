@@ -96,7 +96,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             this.IsAutoInput = isAutoInput;
 
             InitializeControlsText();
-            SetR2LOrL2R( BelreLio.localeID );
+            SetR2LOrL2R( Localizer.localeID );
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -108,10 +108,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
             // These localized texts replace the Japanese texts set by the designer method.
-            this.Text = BelreLio.Instance.Loc("Property settings of file");
-            this.button_Init.Text = BelreLio.Instance.Loc("&Default");
-            this.button_OK.Text = BelreLio.Instance.Loc("OK");
-            this.button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            this.Text = Localizer.Instance.Loc("Property settings of file");
+            this.button_Init.Text = Localizer.Instance.Loc("&Default");
+            this.button_OK.Text = Localizer.Instance.Loc("OK");
+            this.button_Cancel.Text = Localizer.Instance.Loc("Cancel");
             SPWriteLog.Instance.Debug("End");
         }
 
@@ -125,7 +125,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
             // The font must be set before the field controls are built, because the builder
             // receives this.Font.
-            this.Font = new Font( BelreLio.FontStyle, (float)BelreLio.FontSize );
+            this.Font = new Font( Localizer.FontStyle, (float)Localizer.FontSize );
             ControlCreateEditFieldForm createEditFieldForm = new ControlCreateEditFieldForm(this.Font, this.FileName, this.panel_EditFieldForm, this.DocLibInfo, this.AccountInfo, this.IsAutoInput);
             createEditFieldForm.CreateField();
             this.panel_EditFieldForm.AutoScroll = true;
@@ -203,12 +203,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // Yes returns to the form and No closes it.
             if (this.IsAutoInput == false)
             { 
-                dialogResult = TorvidexMessageBox.Show(BelreLio.Instance.Loc("If a file is checked out, the property settings must be input and the file must be checked in to allow other users to access the file.") + "\r\n\r\n" +
-                                                BelreLio.Instance.Loc("Do you want to return to file property settings?"),
-                                                BelreLio.Instance.Loc("Warning"),
+                dialogResult = TorvidexMessageBox.Show(Localizer.Instance.Loc("If a file is checked out, the property settings must be input and the file must be checked in to allow other users to access the file.") + "\r\n\r\n" +
+                                                Localizer.Instance.Loc("Do you want to return to file property settings?"),
+                                                Localizer.Instance.Loc("Warning"),
                                                 MessageBoxButtons.YesNo,
                                                 MessageBoxIcon.Exclamation,
-                                                BelreLio.localeID
+                                                Localizer.localeID
                                                 );
             }
             if (dialogResult == System.Windows.Forms.DialogResult.Yes)
@@ -885,22 +885,22 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                         // a URL whose address part is just the prefix.
                         if (content_fnvalue.FieldValue == string.Empty)
                         {
-                            TorvidexMessageBox.Show(BelreLio.Instance.Loc("Data has not been input in field that requires input."),
+                            TorvidexMessageBox.Show(Localizer.Instance.Loc("Data has not been input in field that requires input."),
                                                             string.Empty,
                                                             MessageBoxButtons.OK,
                                                             MessageBoxIcon.Hand,
-                                                            BelreLio.localeID);
+                                                            Localizer.localeID);
                             return false;
                         }
 
                         string checkSpace = content_fnvalue.FieldValue.TrimStart();
                         if (checkSpace.Length == 0)
                         {
-                            TorvidexMessageBox.Show(BelreLio.Instance.Loc("Data has not been input in field that requires input."),
+                            TorvidexMessageBox.Show(Localizer.Instance.Loc("Data has not been input in field that requires input."),
                                                             string.Empty,
                                                             MessageBoxButtons.OK,
                                                             MessageBoxIcon.Hand,
-                                                            BelreLio.localeID);
+                                                            Localizer.localeID);
                             return false;
                         }
 
@@ -910,11 +910,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                             string value = callSplit[0].Replace(" ", "");
                             if (value == "http://")
                             {
-                                TorvidexMessageBox.Show(BelreLio.Instance.Loc("Data has not been input in field that requires input."),
+                                TorvidexMessageBox.Show(Localizer.Instance.Loc("Data has not been input in field that requires input."),
                                                             string.Empty,
                                                             MessageBoxButtons.OK,
                                                             MessageBoxIcon.Hand,
-                                                            BelreLio.localeID);
+                                                            Localizer.localeID);
                                 return false;
                             }
                         }
@@ -1038,11 +1038,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 double num = 0;
                 if(double.TryParse(fieldvalue, out num) == false)
                 {
-                    TorvidexMessageBox.Show(string.Format(BelreLio.Instance.Loc("Value in the [{0}] field is not a valid value."), fieldInfo.DisplayName),
+                    TorvidexMessageBox.Show(string.Format(Localizer.Instance.Loc("Value in the [{0}] field is not a valid value."), fieldInfo.DisplayName),
                                         string.Empty,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Hand,
-                                        BelreLio.localeID);
+                                        Localizer.localeID);
                     return false;
                 }
                 // Parsing again with the same culture rules yields the number TryParse already
@@ -1075,12 +1075,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                         if (cnt != 1)
                         {
                             string message = null;
-                            message = string.Format(BelreLio.Instance.Loc("Multiple selections are not allowed in the [{0}] field."), fieldInfo.DisplayName);
+                            message = string.Format(Localizer.Instance.Loc("Multiple selections are not allowed in the [{0}] field."), fieldInfo.DisplayName);
                             TorvidexMessageBox.Show(message,
                                                 string.Empty,
                                                 MessageBoxButtons.OK,
                                                 MessageBoxIcon.Hand,
-                                                BelreLio.localeID);
+                                                Localizer.localeID);
                             return false;
                         }
                     }
@@ -1127,12 +1127,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                 if (IsFindUserFromSharePoint(writtenUserOrGroup, usernameList) == false)
                                 {//Microsoft SharePoint Foundationのユーザーに登録されていないアカウントの場合は登録させない
                                     string message = null;
-                                    message = string.Format(BelreLio.Instance.Loc("There is no name registered on the Microsoft SharePoint site that perfectly matches the value [{0}] set in the [{1}] field."), writtenUserOrGroup, fieldInfo.DisplayName);
+                                    message = string.Format(Localizer.Instance.Loc("There is no name registered on the Microsoft SharePoint site that perfectly matches the value [{0}] set in the [{1}] field."), writtenUserOrGroup, fieldInfo.DisplayName);
                                     TorvidexMessageBox.Show(message,
                                                         string.Empty,
                                                         MessageBoxButtons.OK,
                                                         MessageBoxIcon.Hand,
-                                                        BelreLio.localeID);
+                                                        Localizer.localeID);
                                     return false;
                                 }
                             }
@@ -1141,12 +1141,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                 if (IsFindUserAndGroupFromSharePoint(writtenUserOrGroup, usernameList, groupnameList) == false)
                                 {//Microsoft SharePoint Foundationのユーザーに登録されていないアカウントの場合は登録させない
                                     string message = null;
-                                    message = string.Format(BelreLio.Instance.Loc("There is no name registered on the Microsoft SharePoint site that perfectly matches the value [{0}] set in the [{1}] field."), writtenUserOrGroup, fieldInfo.DisplayName);
+                                    message = string.Format(Localizer.Instance.Loc("There is no name registered on the Microsoft SharePoint site that perfectly matches the value [{0}] set in the [{1}] field."), writtenUserOrGroup, fieldInfo.DisplayName);
                                     TorvidexMessageBox.Show(message,
                                                         string.Empty,
                                                         MessageBoxButtons.OK,
                                                         MessageBoxIcon.Hand,
-                                                        BelreLio.localeID);
+                                                        Localizer.localeID);
                                     return false;
                                 }
                             }
@@ -1403,11 +1403,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // 1.7977e308), such as 1.795e308, and infinities.
             if ((-1.79e+308 > num) || (1.79e+308 < num))
             {
-                TorvidexMessageBox.Show(string.Format(BelreLio.Instance.Loc("Value in the [{0}] field is not a valid value."), fieldname),
+                TorvidexMessageBox.Show(string.Format(Localizer.Instance.Loc("Value in the [{0}] field is not a valid value."), fieldname),
                                                 string.Empty,
                                                 MessageBoxButtons.OK,
                                                 MessageBoxIcon.Hand,
-                                                BelreLio.localeID);
+                                                Localizer.localeID);
                 return false;
             }
             SPWriteLog.Instance.Debug("End");
@@ -1460,12 +1460,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                         }
                     }
 
-                    string message = string.Format(BelreLio.Instance.Loc("Value in the [{0}] field must be between {1} and {2}."),fieldInfo.DisplayName, min, max);
+                    string message = string.Format(Localizer.Instance.Loc("Value in the [{0}] field must be between {1} and {2}."),fieldInfo.DisplayName, min, max);
                     TorvidexMessageBox.Show(message,
                                         string.Empty,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Hand,
-                                        BelreLio.localeID);
+                                        Localizer.localeID);
                     return false;
                 }
             }
@@ -1484,12 +1484,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                             }
                         }
 
-                        string message = string.Format(BelreLio.Instance.Loc("Value in the [{0}] field must be less than or equal to {1}."), fieldInfo.DisplayName, max);
+                        string message = string.Format(Localizer.Instance.Loc("Value in the [{0}] field must be less than or equal to {1}."), fieldInfo.DisplayName, max);
                         TorvidexMessageBox.Show(message,
                                             string.Empty,
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Hand,
-                                            BelreLio.localeID);
+                                            Localizer.localeID);
                         return false;
                     }
                 }
@@ -1507,12 +1507,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                             }
                         }
 
-                        string message = string.Format(BelreLio.Instance.Loc("Value in the [{0}] field must be greater than or equal to {1}."), fieldInfo.DisplayName, min);
+                        string message = string.Format(Localizer.Instance.Loc("Value in the [{0}] field must be greater than or equal to {1}."), fieldInfo.DisplayName, min);
                         TorvidexMessageBox.Show(message,
                                             string.Empty,
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Hand,
-                                            BelreLio.localeID);
+                                            Localizer.localeID);
                         return false;
                     }
                 }

@@ -62,7 +62,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       //
       
       // 左右の表示を言語によって反対にする
-      this.SetR2LOrL2R(BelreLio.localeID);
+      this.SetR2LOrL2R(Localizer.localeID);
 
       SPWriteLog.Instance.Debug("End");
     }
@@ -75,16 +75,16 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
     {
       SPWriteLog.Instance.Debug("Start");
 
-      button_OK.Text = BelreLio.Instance.Loc("OK");
-      button_Detail.Text = BelreLio.Instance.Loc("&Details") + " >>";
-      this.Text = BelreLio.Instance.Loc("Error occurred.");
+      button_OK.Text = Localizer.Instance.Loc("OK");
+      button_Detail.Text = Localizer.Instance.Loc("&Details") + " >>";
+      this.Text = Localizer.Instance.Loc("Error occurred.");
 
       // Exact type match, so subclasses of these exceptions fall through to the generic branch.
       if (typeof(SPControlException) == e.GetType())
       {
         // プラグインが出す例外
         SPControlException spControlException = (SPControlException)e;
-        this.label_ErrorMessage.Text = BelreLio.Instance.Loc(spControlException.SimpleError);
+        this.label_ErrorMessage.Text = Localizer.Instance.Loc(spControlException.SimpleError);
         // No detail text is built for plugin exceptions, so the button is hidden.
         button_Detail.Visible = false;
       }
@@ -92,23 +92,23 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       {
         // AccessLibが出す例外
         SPAccessLibException spAccessLibException = (SPAccessLibException)e;
-        this.label_ErrorMessage.Text = BelreLio.Instance.Loc(spAccessLibException.SimpleError);
+        this.label_ErrorMessage.Text = Localizer.Instance.Loc(spAccessLibException.SimpleError);
         // X4 pads to at least four hex digits, e.g. 255 becomes 0x00FF.
-        this.textBox_ErrorDetail.Text = BelreLio.Instance.Loc("Error code:") + "\r\n0x" + spAccessLibException.ErrorCode.ToString("X4") + "\r\n\r\n"
-            + BelreLio.Instance.Loc("Error message:") + "\r\n" + BelreLio.Instance.Loc(spAccessLibException.Message) + "\r\n\r\n"
-            + BelreLio.Instance.Loc("Error details:") + "\r\n" + BelreLio.Instance.LocMultiline(spAccessLibException.DetailError);
+        this.textBox_ErrorDetail.Text = Localizer.Instance.Loc("Error code:") + "\r\n0x" + spAccessLibException.ErrorCode.ToString("X4") + "\r\n\r\n"
+            + Localizer.Instance.Loc("Error message:") + "\r\n" + Localizer.Instance.Loc(spAccessLibException.Message) + "\r\n\r\n"
+            + Localizer.Instance.Loc("Error details:") + "\r\n" + Localizer.Instance.LocMultiline(spAccessLibException.DetailError);
       }
       else
       {
         // システムが出す例外とか
-        this.label_ErrorMessage.Text = BelreLio.Instance.Loc("An unknown error has occurred.");
-        this.textBox_ErrorDetail.Text = BelreLio.Instance.Loc("Error code:") + "\r\n" + 65535 + "\r\n\r\n"
-            + BelreLio.Instance.Loc("Error message:") + "\r\n" + e.Message + "\r\n\r\n"
-            + BelreLio.Instance.Loc("Error details:") + "\r\n" + String.Empty;
+        this.label_ErrorMessage.Text = Localizer.Instance.Loc("An unknown error has occurred.");
+        this.textBox_ErrorDetail.Text = Localizer.Instance.Loc("Error code:") + "\r\n" + 65535 + "\r\n\r\n"
+            + Localizer.Instance.Loc("Error message:") + "\r\n" + e.Message + "\r\n\r\n"
+            + Localizer.Instance.Loc("Error details:") + "\r\n" + String.Empty;
       }
 
       // The font is set here, before the constructor measures heights.
-      Font = new Font(BelreLio.FontStyle, BelreLio.FontSize);
+      Font = new Font(Localizer.FontStyle, Localizer.FontSize);
 
       SPWriteLog.Instance.Debug("End");
     }
@@ -139,13 +139,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       Size size = Size;
       if (IsOpendDetailPanel)
       {
-        button_Detail.Text = BelreLio.Instance.Loc("&Details") + " >>";
+        button_Detail.Text = Localizer.Instance.Loc("&Details") + " >>";
         // Same amount added and removed, so repeated toggling returns to the original size.
         Size = new Size(size.Width, size.Height - DetailPanelHeight);
       }
       else
       {
-        button_Detail.Text = "<< " + BelreLio.Instance.Loc("&Details");
+        button_Detail.Text = "<< " + Localizer.Instance.Loc("&Details");
         Size = new Size(size.Width, size.Height + DetailPanelHeight);
       }
       // Flipped after resizing, so the branch above reads the old state.

@@ -46,7 +46,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             checkBox_AccountSave.CheckedChanged += new EventHandler(Event_CheckBoxAccountSave_CheckedChanged);
             this.Load += new EventHandler(Event_LoginForm_Load);
 
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -58,18 +58,18 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
 
-            this.Text = BelreLio.Instance.Loc("Connection confirmation");
-            label_AccountDescription.Text = BelreLio.Instance.Loc("Input account information that can log in to Microsoft SharePoint site.");
-            label_URL.Text = BelreLio.Instance.Loc("&URL:");
-            groupBox_LoginAccount.Text = BelreLio.Instance.Loc("Information for logged in account");
-            label_User.Text = BelreLio.Instance.Loc("Us&er name:");
-            label_Password.Text = BelreLio.Instance.Loc("&Password:");
-            label_Domain.Text = BelreLio.Instance.Loc("&Domain:");
-            checkBox_AccountSave.Text = BelreLio.Instance.Loc("&Record account information");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            this.Text = Localizer.Instance.Loc("Connection confirmation");
+            label_AccountDescription.Text = Localizer.Instance.Loc("Input account information that can log in to Microsoft SharePoint site.");
+            label_URL.Text = Localizer.Instance.Loc("&URL:");
+            groupBox_LoginAccount.Text = Localizer.Instance.Loc("Information for logged in account");
+            label_User.Text = Localizer.Instance.Loc("Us&er name:");
+            label_Password.Text = Localizer.Instance.Loc("&Password:");
+            label_Domain.Text = Localizer.Instance.Loc("&Domain:");
+            checkBox_AccountSave.Text = Localizer.Instance.Loc("&Record account information");
+            button_OK.Text = Localizer.Instance.Loc("OK");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
 
-            this.Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }

@@ -17,9 +17,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
     /// </summary>
     public class ProgressDialog : IDisposable
     {
-        private volatile string _title = BelreLio.Instance.Loc("Progress status");
-        private volatile Font _font = new Font(BelreLio.FontStyle, BelreLio.FontSize);
-        private volatile string _cancel = BelreLio.Instance.Loc("Cancel");
+        private volatile string _title = Localizer.Instance.Loc("Progress status");
+        private volatile Font _font = new Font(Localizer.FontStyle, Localizer.FontSize);
+        private volatile string _cancel = Localizer.Instance.Loc("Cancel");
         private volatile int _minimum = 0;
         private volatile int _maximum = 100;
         private volatile int _value = 0;

@@ -49,7 +49,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             listView_LookupValue.DoubleClick += new EventHandler(Event_ButtonOK_Click);
             this.Load += new EventHandler(Event_ReferenceLookupForm_Load);
 
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -61,13 +61,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
 
-            this.Text = BelreLio.Instance.Loc("Look up");
-            label_Description.Text = string.Format(BelreLio.Instance.Loc("Select the value of [{0}]:"), LookupFieldInfo.DisplayName);
-            columnHeader_Value.Text = BelreLio.Instance.Loc("Value");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            this.Text = Localizer.Instance.Loc("Look up");
+            label_Description.Text = string.Format(Localizer.Instance.Loc("Select the value of [{0}]:"), LookupFieldInfo.DisplayName);
+            columnHeader_Value.Text = Localizer.Instance.Loc("Value");
+            button_OK.Text = Localizer.Instance.Loc("OK");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
 
-            this.Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }

@@ -50,7 +50,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             listView_Result.DoubleClick += new EventHandler(Event_ButtonOK_Click);
             this.Load += new EventHandler(Event_SearchUserAndGroupForm_Load);
 
-            SetR2LOrL2R(BelreLio.localeID);
+            SetR2LOrL2R(Localizer.localeID);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -62,15 +62,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
 
-            this.Text = BelreLio.Instance.Loc("Name search");
-            label_Search.Text = BelreLio.Instance.Loc("Input the name of the user or group to search for:");
-            button_Search.Text = BelreLio.Instance.Loc("&Search");
-            columnHeader_Name.Text = BelreLio.Instance.Loc("Name");
-            columnHeader_Type.Text = BelreLio.Instance.Loc("Type");
-            button_OK.Text = BelreLio.Instance.Loc("OK");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            this.Text = Localizer.Instance.Loc("Name search");
+            label_Search.Text = Localizer.Instance.Loc("Input the name of the user or group to search for:");
+            button_Search.Text = Localizer.Instance.Loc("&Search");
+            columnHeader_Name.Text = Localizer.Instance.Loc("Name");
+            columnHeader_Type.Text = Localizer.Instance.Loc("Type");
+            button_OK.Text = Localizer.Instance.Loc("OK");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
 
-            this.Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -134,7 +134,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 {
                     if (userinfo.LoginName.ToUpper().Contains(keyword))
                     {
-                        listView_Result.Items.Add(new ListViewItem(new string[] { userinfo.LoginName, BelreLio.Instance.Loc("User") }));
+                        listView_Result.Items.Add(new ListViewItem(new string[] { userinfo.LoginName, Localizer.Instance.Loc("User") }));
                     }
                 }
 
@@ -145,7 +145,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     {
                         if (groupinfo.Name.ToUpper().Contains(keyword))
                         {
-                            listView_Result.Items.Add(new ListViewItem(new string[] { groupinfo.Name, BelreLio.Instance.Loc("Group") }));
+                            listView_Result.Items.Add(new ListViewItem(new string[] { groupinfo.Name, Localizer.Instance.Loc("Group") }));
                         }
                     }
                 }

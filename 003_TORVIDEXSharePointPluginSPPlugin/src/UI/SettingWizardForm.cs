@@ -311,9 +311,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             //設定ウィザードフォームに使われる文言を初期化
             this.InitializeControlsText();
             //強制R2LOrL2R表示
-            this.SetR2LOrL2R(BelreLio.localeID);
+            this.SetR2LOrL2R(Localizer.localeID);
             // 右から左へ環境で実行時ダイアログのレイアウトを変更する。
-            if (this.isLayoutRithToLeftEnv(BelreLio.localeID) == true)
+            if (this.isLayoutRithToLeftEnv(Localizer.localeID) == true)
             {
                 // レイアウトの変更
                 this.tableLayoutPanel_Buttons.Anchor = AnchorStyles.Left;
@@ -337,53 +337,53 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
             // These localized strings overwrite the Japanese texts set in InitializeComponent, so
             // the designer texts are only seen until this method runs.
-            this.Text = BelreLio.Instance.Loc("Detail Settings");
-            label_AccountDescription.Text = BelreLio.Instance.Loc("Input account information that can log in to Microsoft SharePoint site.");
-            label_URL.Text = BelreLio.Instance.Loc("&URL:");
-            label_SiteUrlDscript.Text = BelreLio.Instance.Loc("Input URL of Microsoft SharePoint site to connect to.");
-            groupBox_LoginAccount.Text = BelreLio.Instance.Loc("Information for logged in account");
-            label_User.Text = BelreLio.Instance.Loc("Us&er name:");
-            label_Password.Text = BelreLio.Instance.Loc("&Password:");
-            label_Domain.Text = BelreLio.Instance.Loc("&Domain:");
-            checkBox_AccountSave.Text = BelreLio.Instance.Loc("&Record account information");
+            this.Text = Localizer.Instance.Loc("Detail Settings");
+            label_AccountDescription.Text = Localizer.Instance.Loc("Input account information that can log in to Microsoft SharePoint site.");
+            label_URL.Text = Localizer.Instance.Loc("&URL:");
+            label_SiteUrlDscript.Text = Localizer.Instance.Loc("Input URL of Microsoft SharePoint site to connect to.");
+            groupBox_LoginAccount.Text = Localizer.Instance.Loc("Information for logged in account");
+            label_User.Text = Localizer.Instance.Loc("Us&er name:");
+            label_Password.Text = Localizer.Instance.Loc("&Password:");
+            label_Domain.Text = Localizer.Instance.Loc("&Domain:");
+            checkBox_AccountSave.Text = Localizer.Instance.Loc("&Record account information");
 
             // 送信先のフォルダを選択し、[次へ]ボタンを押して下さい。
-            this.label_UploadDiscript.Text = BelreLio.Instance.Loc("Select folder to upload file to and click the [Next] button.");
+            this.label_UploadDiscript.Text = Localizer.Instance.Loc("Select folder to upload file to and click the [Next] button.");
             //ウィザードの表示分の処理
             if (InitializeWizardPanelType != WizardType.Login)
             {
                 // When the wizard was not started as the full wizard (Login), the localized word for Next
                 // in the description is swapped for the localized word for Finish. If the
                 // localized sentence does not contain that word, the text stays unchanged.
-                this.label_UploadDiscript.Text = this.label_UploadDiscript.Text.Replace(BelreLio.Instance.Loc("Next"), BelreLio.Instance.Loc("Finish"));
+                this.label_UploadDiscript.Text = this.label_UploadDiscript.Text.Replace(Localizer.Instance.Loc("Next"), Localizer.Instance.Loc("Finish"));
             }
-            columnHeader_Name.Text = BelreLio.Instance.Loc("FileName");
-            columnHeader_CheckoutUser.Text = BelreLio.Instance.Loc("CheckOutUser");
-            columnHeader_FileSize.Text = BelreLio.Instance.Loc("FileSize");
-            columnHeader_Modified.Text = BelreLio.Instance.Loc("Modified");
-            columnHeader_Editor.Text = BelreLio.Instance.Loc("Editor");
+            columnHeader_Name.Text = Localizer.Instance.Loc("FileName");
+            columnHeader_CheckoutUser.Text = Localizer.Instance.Loc("CheckOutUser");
+            columnHeader_FileSize.Text = Localizer.Instance.Loc("FileSize");
+            columnHeader_Modified.Text = Localizer.Instance.Loc("Modified");
+            columnHeader_Editor.Text = Localizer.Instance.Loc("Editor");
 
-            label_ChekinDescription.Text = BelreLio.Instance.Loc("Enter check in settings for the file and then press the [Finish] button.");
+            label_ChekinDescription.Text = Localizer.Instance.Loc("Enter check in settings for the file and then press the [Finish] button.");
             
-            label_CheckinComment.Text = BelreLio.Instance.Loc("&Check in comment:");
-            groupBox_FilePropertyInfo.Text = BelreLio.Instance.Loc("File property information");
-            radioButton_AutoInput.Text = BelreLio.Instance.Loc("&Automatic input of property information of files");
-            radioButton_AlwaysInput.Text = BelreLio.Instance.Loc("&Input of property information when uploading files");
-            button_EditIndex.Text = BelreLio.Instance.Loc("&Edit Properties...");
-            columnHeader_FieldName.Text = BelreLio.Instance.Loc("Field Name");
-            columnHeader_Required.Text = BelreLio.Instance.Loc("Required");
-            columnHeader_Value.Text = BelreLio.Instance.Loc("Value");
-            columnHeader_Description.Text = BelreLio.Instance.Loc("Description");
-            this.button_Help.Text = BelreLio.Instance.Loc("&Help...");
-            button_Back.Text = BelreLio.Instance.Loc("&Back");
-            button_Finish.Text = BelreLio.Instance.Loc("&Finish");
-            button_Next.Text = BelreLio.Instance.Loc("&Next");
-            button_Cancel.Text = BelreLio.Instance.Loc("Cancel");
+            label_CheckinComment.Text = Localizer.Instance.Loc("&Check in comment:");
+            groupBox_FilePropertyInfo.Text = Localizer.Instance.Loc("File property information");
+            radioButton_AutoInput.Text = Localizer.Instance.Loc("&Automatic input of property information of files");
+            radioButton_AlwaysInput.Text = Localizer.Instance.Loc("&Input of property information when uploading files");
+            button_EditIndex.Text = Localizer.Instance.Loc("&Edit Properties...");
+            columnHeader_FieldName.Text = Localizer.Instance.Loc("Field Name");
+            columnHeader_Required.Text = Localizer.Instance.Loc("Required");
+            columnHeader_Value.Text = Localizer.Instance.Loc("Value");
+            columnHeader_Description.Text = Localizer.Instance.Loc("Description");
+            this.button_Help.Text = Localizer.Instance.Loc("&Help...");
+            button_Back.Text = Localizer.Instance.Loc("&Back");
+            button_Finish.Text = Localizer.Instance.Loc("&Finish");
+            button_Next.Text = Localizer.Instance.Loc("&Next");
+            button_Cancel.Text = Localizer.Instance.Loc("Cancel");
             // The version label is blanked here. The form font is then replaced, and with
             // AutoScaleMode.Font that rescales the designer layout.
             label_version.Text = string.Empty;
             //リソースから取得したフォントをFormのフォントに設定
-            this.Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
             SPWriteLog.Instance.Debug("End");
         }
 
@@ -450,12 +450,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // Close is cancelled only when the user answers No. Yes, or any other result, lets the
             // form close and discards the input.
             e.Cancel = (TorvidexMessageBox.Show(
-                   BelreLio.Instance.Loc("Input value was not saved. Do you want to cancel?"),
-                   BelreLio.Instance.Loc("Confirmation"),
+                   Localizer.Instance.Loc("Input value was not saved. Do you want to cancel?"),
+                   Localizer.Instance.Loc("Confirmation"),
                    MessageBoxButtons.YesNo,
                    MessageBoxIcon.Exclamation,
                    MessageBoxDefaultButton.Button1,
-                   BelreLio.localeID) == DialogResult.No);
+                   Localizer.localeID) == DialogResult.No);
 
             SPWriteLog.Instance.Debug("End");
         }

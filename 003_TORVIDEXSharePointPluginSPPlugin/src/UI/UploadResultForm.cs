@@ -58,7 +58,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
       this.listView_FileList.ColumnClick += new ColumnClickEventHandler(Event_ListViewFileList_ColumnClick);
       this.Load += new EventHandler(Event_UploadResultForm_Load);
 
-      SetR2LOrL2R(BelreLio.localeID);
+      SetR2LOrL2R(Localizer.localeID);
 
       SPWriteLog.Instance.Debug("End");
     }
@@ -70,14 +70,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
     private void InitializeControlsText() {
       SPWriteLog.Instance.Debug("Start");
 
-      this.Text = BelreLio.Instance.Loc("Transmission results");
-      this.label_UploadFailed.Text = BelreLio.Instance.Loc("There is a file that failed to upload.");
-      this.label_UploadSuccess.Text = BelreLio.Instance.Loc("Upload completed.");
-      this.columnHeader_Name.Text = BelreLio.Instance.Loc("Name of file at source");
-      this.columnHeader_Result.Text = BelreLio.Instance.Loc("Transmission results");
-      this.checkBox_FileSave.Text = BelreLio.Instance.Loc("&Save file that failed to upload");
-      this.button_OK.Text = BelreLio.Instance.Loc("OK");
-      Font = new Font(BelreLio.FontStyle, (float)BelreLio.FontSize);
+      this.Text = Localizer.Instance.Loc("Transmission results");
+      this.label_UploadFailed.Text = Localizer.Instance.Loc("There is a file that failed to upload.");
+      this.label_UploadSuccess.Text = Localizer.Instance.Loc("Upload completed.");
+      this.columnHeader_Name.Text = Localizer.Instance.Loc("Name of file at source");
+      this.columnHeader_Result.Text = Localizer.Instance.Loc("Transmission results");
+      this.checkBox_FileSave.Text = Localizer.Instance.Loc("&Save file that failed to upload");
+      this.button_OK.Text = Localizer.Instance.Loc("OK");
+      Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
 
       SPWriteLog.Instance.Debug("End");
     }
@@ -97,7 +97,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
 
       foreach (var resultInfo in uploadResultInfoList) {
         ListViewItem item = listView_FileList.Items.Add(Path.GetFileName(resultInfo.UploadFileFullPath));
-        item.SubItems.Add(BelreLio.Instance.LocMultiline(resultInfo.ErrorMessage));
+        item.SubItems.Add(Localizer.Instance.LocMultiline(resultInfo.ErrorMessage));
         // The tag keeps the raw error code with each row.
         item.Tag = resultInfo.ErrorCode;
         if (resultInfo.IsFileUploadCompleted == false) {
@@ -127,7 +127,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
 
       // Only the first name is checked. A name chosen in the dialog is not checked again.
       if (File.Exists(destFilename)) {   //ファイルの存在確認
-        TorvidexMessageBox.Show(BelreLio.Instance.Loc("File with the same name already exists."), BelreLio.localeID);
+        TorvidexMessageBox.Show(Localizer.Instance.Loc("File with the same name already exists."), Localizer.localeID);
 
         var dlg = new System.Windows.Forms.SaveFileDialog();
         dlg.FileName = destFilename;
@@ -174,7 +174,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
         if (resultInfo.ErrorCode == 4100 ||
             resultInfo.ErrorCode == 4105 ||
             resultInfo.ErrorCode == 2) {
-          this.label_UploadFailed.Text = BelreLio.Instance.Loc("Operation failed.") + BelreLio.Instance.Loc("The file may be checked out.") + BelreLio.Instance.Loc("Check the destination.");
+          this.label_UploadFailed.Text = Localizer.Instance.Loc("Operation failed.") + Localizer.Instance.Loc("The file may be checked out.") + Localizer.Instance.Loc("Check the destination.");
           break;
         }
       }
@@ -221,7 +221,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
 
         // フォルダ選択ダイアログを表示
         var dlg = new FolderBrowserDialog();
-        dlg.Description = BelreLio.Instance.Loc("Specify a folder as a storage location.");
+        dlg.Description = Localizer.Instance.Loc("Specify a folder as a storage location.");
         // If the folder dialog is cancelled, the form stays open so the user can try again.
         if (dlg.ShowDialog(this) == DialogResult.OK) {
 
@@ -236,9 +236,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
                   File.Copy(resultInfo.UploadFileFullPath, outputFileFullPath, true);
                 }
               } catch (IOException ex) {
-                TorvidexMessageBox.Show(ex.Message, BelreLio.localeID);
+                TorvidexMessageBox.Show(ex.Message, Localizer.localeID);
               } catch (Exception ex) {
-                TorvidexMessageBox.Show(ex.Message, BelreLio.localeID);
+                TorvidexMessageBox.Show(ex.Message, Localizer.localeID);
               }
             }
           }

@@ -4,7 +4,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib
 {
     /// <summary>
     /// SharePoint アクセスライブラリの例外クラス。
-    /// エラー文字列は BelreLio で翻訳するための英語のキー
+    /// エラー文字列は Localizer で翻訳するための英語のキー
     /// </summary>
     public class SPAccessLibException : Exception
     {

@@ -119,9 +119,9 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
     /// <summary>
     /// リソースから任意文字列を取得するクラス
     /// </summary>
-    public sealed class BelreLio
+    public sealed class Localizer
     {
-        private static BelreLio locInstance { get; set; }
+        private static Localizer locInstance { get; set; }
 
         /// <summary>
         /// ローカライズ時に使用する、言語毎のローカライズ先情報
@@ -142,14 +142,14 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         /// <summary>
         /// ローカライズ済み文字列。
         /// </summary>
-        public static BelreLio Instance
+        public static Localizer Instance
         {
             get
             {
                 // 未生成の場合はここで生成する
                 if (locInstance == null)
                 {
-                    locInstance = new BelreLio();
+                    locInstance = new Localizer();
                 }
 
                 return locInstance;
@@ -163,7 +163,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                 // "MS Sans Serif/8" is looked up as a translation key; a result of "Name/Size"
                 // sets the font, and anything not splitting into exactly two parts falls back.
                 // FontSize reads the same entry.
-                string str = BelreLio.Instance.Loc("MS Sans Serif/8");
+                string str = Localizer.Instance.Loc("MS Sans Serif/8");
                 string[] font = str.Split(new char[] { '/' });
                 if (font.Length == 2)
                 {
@@ -177,7 +177,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         {
             get
             {
-                string str = BelreLio.Instance.Loc("MS Sans Serif/8");
+                string str = Localizer.Instance.Loc("MS Sans Serif/8");
                 string[] font = str.Split(new char[] { '/' });
                 if (font.Length == 2)
                 {
@@ -192,9 +192,9 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         /// <summary>
         /// クラスを共有しない為、プライベート化
         /// </summary>
-        private BelreLio()
+        private Localizer()
         {
-            BelreLio.localeID = 0;
+            Localizer.localeID = 0;
             this.searchKey = string.Empty;
             this.locSource = string.Empty;
         }
@@ -217,7 +217,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                         break;
                     }
                     // LCID文字列から始まる行を確認
-                    if (line.StartsWith(BelreLio.localeID.ToString()))
+                    if (line.StartsWith(Localizer.localeID.ToString()))
                     {
                         this.searchKey = line.Substring(line.IndexOf('=') + 1);
                         return;
@@ -237,7 +237,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         {
             // The key depends on both the id and the loaded source, so it is recomputed here and
             // in AddLocalizeSrc; either call order works.
-            BelreLio.localeID = lcid;
+            Localizer.localeID = lcid;
 
             this.FindSearchKey();
         }
@@ -289,7 +289,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
             List<string> strLines = new List<string>(str_multiline.Replace("\r\n", "\n").Split(new char[] { '\n' }));
             foreach (string str in strLines)
             {
-                retVal += BelreLio.Instance.Loc(str) + "\r\n";
+                retVal += Localizer.Instance.Loc(str) + "\r\n";
             }
             retVal = retVal.Substring(0, retVal.Length - 2);
             if (!string.IsNullOrEmpty(retVal))

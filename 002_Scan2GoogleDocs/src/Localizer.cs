@@ -8,7 +8,7 @@ namespace Scan2GoogleDocs
     /// Singleton that translates interface text for the current locale, using localization sources
     /// loaded with AddLocalizeSrc.
     /// </summary>
-    public class BelreLio
+    public class Localizer
     {
         /// <summary>
         /// Windows locale IDs. The low 10 bits hold the primary language and the upper bits the
@@ -125,18 +125,18 @@ namespace Scan2GoogleDocs
             #endregion
         }
 
-        static BelreLio _theLoc;
+        static Localizer _theLoc;
 
         /// <summary>
         /// Created on first read. The constructor is private, so this is the only instance.
         /// </summary>
-        public static BelreLio Instance 
+        public static Localizer Instance 
         {
             get
             {
                 if (_theLoc == null)
                 {
-                    _theLoc = new BelreLio();
+                    _theLoc = new Localizer();
                 }
                 return _theLoc;
             }
@@ -302,7 +302,7 @@ namespace Scan2GoogleDocs
         string _SearchKey = string.Empty;
         List<string> _LocSourceList = new List<string>();
         
-        private BelreLio()
+        private Localizer()
         {
             
         }
