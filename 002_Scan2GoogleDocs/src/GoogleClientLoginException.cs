@@ -26,7 +26,7 @@ namespace Scan2GoogleDocs
             // Matches enum names such as "BadAuthentication" inside the server message text.
             get
             {
-                bool iscox = false;
+                bool ret = false;
 
                 // ACCOUNT_DELETED, ACCOUNT_DISABLED, BAD_AUTHENTICATION, NOT_VERIFIED,TERMS_NOT_AGREED
                 if (Message.Contains(GoogleClientLoginError.AccountDeleted.ToString()) ||
@@ -35,10 +35,10 @@ namespace Scan2GoogleDocs
                     Message.Contains(GoogleClientLoginError.NotVerified.ToString()) ||
                     Message.Contains(GoogleClientLoginError.TermsNotAgreed.ToString()))
                 {
-                    iscox = true;
+                    ret = true;
                 }
 
-                return iscox;
+                return ret;
             }
         }
 
@@ -47,16 +47,16 @@ namespace Scan2GoogleDocs
         {
             get
             {
-                bool iscox = false;
+                bool ret = false;
 
                 // SERVICE_DISABLED, SERVICE_UNAVAILABLE,
                 if (Message.Contains(GoogleClientLoginError.ServiceDisabled.ToString()) ||
                     Message.Contains(GoogleClientLoginError.ServiceUnavailable.ToString()))
                 {
-                    iscox = true;
+                    ret = true;
                 }
 
-                return iscox;
+                return ret;
             }
         }
 
@@ -67,12 +67,12 @@ namespace Scan2GoogleDocs
             // CAPTCHA failures.
             get
             {
-                bool iscox = false;
+                bool ret = false;
                 if (!IsServiceNotAvailable && !IsInvalidAccount)
                 {
-                    iscox = true;
+                    ret = true;
                 }
-                return iscox;
+                return ret;
             }
         }
 

@@ -16,15 +16,15 @@ namespace Scan2GoogleDocs
         {
             get
             {
-                bool kob = false;
+                bool ret = false;
                 // Both words must appear, so a not-found error about something other than a folder
                 // is not matched.
                 if( this.Message.Contains("ResourceNotFoundException") &&
                     this.Message.Contains("folder"))
                 {
-                    kob = true;
+                    ret = true;
                 }
-                return kob;
+                return ret;
             }
         }
 
@@ -38,13 +38,13 @@ namespace Scan2GoogleDocs
         {
             get
             {
-                bool kob = false;
+                bool ret = false;
                 // Any message naming this exception type counts, whatever the cause.
                 if (this.Message.Contains("InvalidEntryException"))
                 {
-                    kob = true;
+                    ret = true;
                 }
-                return kob;
+                return ret;
             }
         }
 
@@ -58,14 +58,14 @@ namespace Scan2GoogleDocs
         {
             get
             {
-                bool kob = false;
+                bool ret = false;
                 // Matches on the text alone, so any parse error message is reported as a folder
                 // creation failure.
                 if (this.Message.Contains("ParseException"))
                 {
-                    kob = true;
+                    ret = true;
                 }
-                return kob;
+                return ret;
             }
         }
 
