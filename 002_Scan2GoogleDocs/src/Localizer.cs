@@ -185,49 +185,49 @@ namespace Scan2GoogleDocs
         /// </summary>
         public static int GetStandardLCID(int lcid)
         {
-            int w = lcid;
-            int wl = (lcid & 0x3FF);
-            if (wl == 0x09)
+            int retLCID = lcid;
+            int langID = (lcid & 0x3FF);
+            if (langID == 0x09)
             {
-                w = 1033;
+                retLCID = (int)LCID.English_UnitedStates;
             } 
-            else if (wl == 0x13)
+            else if (langID == 0x13)
             {
-                w = 1043;
+                retLCID = (int)LCID.Dutch_Standard;
             }
-            else if (wl == 0x10)
+            else if (langID == 0x10)
             {
-                w = 1040;
+                retLCID = (int)LCID.Italian_Standard;
             }
-            else if (wl == 0x07)
+            else if (langID == 0x07)
             {
-                w = 1031;
+                retLCID = (int)LCID.German_Standard;
             }
-            else if (wl == 0x0C)
+            else if (langID == 0x0C)
             {
-                w = 1036;
+                retLCID = (int)LCID.French_Standard;
             }
-            else if (wl == 0x0A)
+            else if (langID == 0x0A)
             {
-                w = 1034;
+                retLCID = (int)LCID.Spanish_TraditionalSort;
             }
-            else if (wl == 0x1D)
+            else if (langID == 0x1D)
             {
-                w = 1053;
+                retLCID = (int)LCID.Swedish;
             }
-            else if (wl == 0x16)
+            else if (langID == 0x16)
             {
-                w = 1046;
+                retLCID = (int)LCID.Portuguese_Brazil;
             }
-            else if (wl == 0x12)
+            else if (langID == 0x12)
             {
-                w = 1042;
+                retLCID = (int)LCID.Korean;
             }
-            else if (wl == 0x18)
+            else if (langID == 0x18)
             {
-                w = 1048;
+                retLCID = (int)LCID.Romanian;
             }
-            return w;
+            return retLCID;
         }
 
         /// <summary>
