@@ -18,7 +18,7 @@ namespace Scan2GoogleDocs
 
             // The form takes the font of the current translation. AutoScaleMode is Font, so the
             // layout scales to match it.
-            Font = new Font( Localizer.Instance.FontStyle, (float)Localizer.Instance.FontSize );
+            Font = new Font( Localizer.Instance.FontStyle, Localizer.Instance.FontSize );
 
             Text = Localizer.Instance.Loc("Select upload destination");
 

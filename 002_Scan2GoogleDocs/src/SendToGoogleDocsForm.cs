@@ -79,7 +79,7 @@ namespace Scan2GoogleDocs
         public SendToGoogleDocsForm()
         {
             InitializeComponent();
-            this.Font = new Font(Localizer.Instance.FontStyle, (float)Localizer.Instance.FontSize);
+            this.Font = new Font(Localizer.Instance.FontStyle, Localizer.Instance.FontSize);
             this.Text = Localizer.Instance.Loc("Processing");
             label_NowProcessing.Text = Localizer.Instance.Loc("Processing...");
             button_Abort.Text = Localizer.Instance.Loc("&Cancel");

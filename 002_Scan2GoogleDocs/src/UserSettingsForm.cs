@@ -380,7 +380,7 @@ namespace Scan2GoogleDocs
 
             // オブジェクトの多言語化対応を設定
             this.Font = new System.Drawing.Font(Localizer.Instance.FontStyle,
-                                                                (float)Localizer.Instance.FontSize);
+                                                                Localizer.Instance.FontSize);
 
             // Localized texts are assigned after InitializeComponent, because the designer code
             // would otherwise overwrite them with its fixed English strings.
@@ -407,7 +407,7 @@ namespace Scan2GoogleDocs
             button_Help.Text = Localizer.Instance.Loc("&Help") + "...";
 
             // 画面タイトルを翻訳して表示
-            this.Text = Localizer.Instance.Loc(System.IO.Path.GetFileName("Settings"));
+            this.Text = Localizer.Instance.Loc("Settings");
 
             // 説明メッセージを表示する
             ShowDescriptionMessage();
