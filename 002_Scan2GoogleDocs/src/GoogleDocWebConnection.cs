@@ -58,8 +58,8 @@ namespace Scan2GoogleDocs
             _Auth.Email = _Client.Account;
             _Auth.Passwd = _Client.Password;
             // These fixed values are sent as the accountType, service and source fields of the sign-in.
-            _Auth.AccountType = "HOSTED_OR_GOOGLE";
-            _Auth.Service = "writely";
+            _Auth.AccountType = GoogleAuth.ACCOUNT_TYPE_HOSTED_OR_GOOGLE;
+            _Auth.Service = GoogleAuth.SERVICE_NAME_GOOGLE_DOCUMENTS_LIST_DATA_API;
             _Auth.Source = "YOUR_CLIENTLOGIN_SOURCE";
         }
 
