@@ -133,8 +133,7 @@ namespace Scan2GoogleDocs
             {
                 string id = FeedItem.Id;
                 // With no slash, LastIndexOf gives -1 and the whole id is returned.
-                string ret = id.Substring(id.LastIndexOf('/')+1);
-                return ret;
+                return id.Substring(id.LastIndexOf('/')+1);
             }
         }
         public SyndicationItem FeedItem

@@ -164,13 +164,10 @@ namespace Scan2GoogleDocs
                 throw new Scan2Google_SoftwareInnerError("GoogleDocWebConnection.UploadFile _Auth == null");
             }
 
-            GoogleDocItem[] retfiles = null;
             TorvidexTrace.Instance.TraceLog("bChallangeResumableUpload == true, Do ResumableUploadFile");
 
             // Always uses the resumable upload path.
-            retfiles = GoogleDocumentsListDataAPI.ResumableUploadFile(_Auth, _Token, targetCollection, filePath, sendToGDocsForm);
-
-            return retfiles;
+            return GoogleDocumentsListDataAPI.ResumableUploadFile(_Auth, _Token, targetCollection, filePath, sendToGDocsForm);
         }
 
         public GoogleDocItem[] AddStar(GoogleDocItem item)

@@ -343,10 +343,8 @@ namespace Scan2GoogleDocs
 
         public static string DecideContentType(string filepath)
         {
-            string ret = string.Empty;
             FileInfo fi = new FileInfo(filepath);
-            ret = GDocContentTypeList.Instance.ExtensionToContentType(fi.Extension);
-            return ret;
+            return GDocContentTypeList.Instance.ExtensionToContentType(fi.Extension);
         }
 
         /// <summary>

@@ -7,8 +7,7 @@ namespace Scan2GoogleDocs
         /// </summary>
         public static int Proc()
         {
-            int res = 0;
-            return res;
+            return 0;
         }
     }
 }

@@ -15,9 +15,7 @@ namespace Scan2GoogleDocs
             // Protected for the current user, so a later process of the same user reads it back.
             byte[] cipherData = ProtectedData.Protect(planData, null, DataProtectionScope.CurrentUser);
 
-            string res = Convert.ToBase64String(cipherData);
-
-            return res;
+            return Convert.ToBase64String(cipherData);
         }
 
         //文字列の復号化
@@ -28,9 +26,7 @@ namespace Scan2GoogleDocs
             // Throws on invalid Base64 or data protected for another user.
             byte[] planData = ProtectedData.Unprotect(cipherData, null, DataProtectionScope.CurrentUser);
 
-            string res =  Encoding.Unicode.GetString(planData);
-
-            return res;
+            return Encoding.Unicode.GetString(planData);
         }
 
     }
