@@ -251,8 +251,8 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 
             // Above 6 becomes Trace (9 gives Trace, 3 gives Warn); negatives are cast as they are,
             // and -1 fails every level check.
-            LogWriteLevel l = (6 < loglevel ? LogWriteLevel.Trace : (LogWriteLevel)loglevel);
-            LogWriteMode m = (1 < logmode ? LogWriteMode.AlwaysWrite : (LogWriteMode)logmode);
+            LogWriteLevel l = ((int)LogWriteLevel.Trace < loglevel ? LogWriteLevel.Trace : (LogWriteLevel)loglevel);
+            LogWriteMode m = ((int)LogWriteMode.AlwaysWrite < logmode ? LogWriteMode.AlwaysWrite : (LogWriteMode)logmode);
             // Edits the current LogWriteSetting in place, unlike the other overload, which
             // replaces it.
             this.logWriteSetting.Level = l;
