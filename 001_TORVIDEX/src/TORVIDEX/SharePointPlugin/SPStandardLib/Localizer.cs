@@ -259,9 +259,8 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
             using (StreamReader locFile = new StreamReader(stream))
             {
                 // 定義情報と翻訳文をそのまま記録するのと、外部から参照できるように登録
-                string locFileSrc = locFile.ReadToEnd();
                 // Replaces any earlier source; only the last file loaded is searched.
-                this.locSource = locFileSrc;
+                this.locSource = locFile.ReadToEnd();
             }
 
             this.FindSearchKey();

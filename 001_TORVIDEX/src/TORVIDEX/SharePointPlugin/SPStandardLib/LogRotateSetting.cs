@@ -86,14 +86,11 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                 // ログファイルのファイルサイズ取得
                 long filesize = file.Length;
 
-                // ログローテーションのファイルサイズ取得
-                long sizelimit = this.FileSizeLimit;
-
                 WriteLog.Instance.Trace("filesize:" + filesize);
                 WriteLog.Instance.Trace("rotatesize:" + this.FileSizeLimit);
 
                 // ファイルサイズ上限以上に達したか
-                if (filesize > sizelimit)
+                if (filesize > this.FileSizeLimit)
                 {
                     islimitover = true;
                 }

@@ -193,8 +193,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 		{
 			// Each line is a separate Output call, with its own caller lookup and, in direct mode,
 			// its own file write.
-			Type exType = e.GetType();
- 			Output(string.Format("Exception occured! : {0}", exType.ToString()));
+ 			Output(string.Format("Exception occured! : {0}", e.GetType().ToString()));
 			Output(string.Format("Massage : {0}", e.Message));
 			Output(string.Format("Source : {0}", e.Source));
  			Output(string.Format("TargetSite : {0}", e.TargetSite.Name));
