@@ -193,8 +193,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 		{
 			// Each line is a separate Output call, with its own caller lookup and, in direct mode,
 			// its own file write.
-			Type exType = e.GetType();
- 			Output(string.Format("Exception occured! : {0}", exType.ToString()));
+ 			Output(string.Format("Exception occured! : {0}", e.GetType().ToString()));
 			Output(string.Format("Massage : {0}", e.Message));
 			Output(string.Format("Source : {0}", e.Source));
  			Output(string.Format("TargetSite : {0}", e.TargetSite.Name));
@@ -251,8 +250,8 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
 
             // Above 6 becomes Trace (9 gives Trace, 3 gives Warn); negatives are cast as they are,
             // and -1 fails every level check.
-            LogWriteLevel l = (6 < loglevel ? LogWriteLevel.Trace : (LogWriteLevel)loglevel);
-            LogWriteMode m = (1 < logmode ? LogWriteMode.AlwaysWrite : (LogWriteMode)logmode);
+            LogWriteLevel l = ((int)LogWriteLevel.Trace < loglevel ? LogWriteLevel.Trace : (LogWriteLevel)loglevel);
+            LogWriteMode m = ((int)LogWriteMode.AlwaysWrite < logmode ? LogWriteMode.AlwaysWrite : (LogWriteMode)logmode);
             // Edits the current LogWriteSetting in place, unlike the other overload, which
             // replaces it.
             this.logWriteSetting.Level = l;
