@@ -143,7 +143,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
 
                 // Only this error code turns the failure into COT_GuidNotFoundException. The throw
                 // stops the caller before it can throw its specific exception.
-                if (8195 == error_code)
+                if (Exception.SPControlException.SPCTRL_ERROR_GUID_NOTFOUND == error_code)
                 {
                     // GIIDが無い場合は、終了させる
                     throw new Exception.COT_GuidNotFoundException();

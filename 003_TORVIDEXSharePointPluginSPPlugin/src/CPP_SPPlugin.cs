@@ -36,7 +36,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 SPWriteLog.Instance.Trace("error_code:" + errorCode);
 
                 // GUIDが見つからない場合
-                if (errorCode == 8195)
+                if (errorCode == SPControlException.SPCTRL_ERROR_GUID_NOTFOUND)
                 {
                     throw new COT_GuidNotFoundException();
                 }

@@ -243,15 +243,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             // Error 8208 marks that LoadAppSettings has not yet run.
             if (AppSetting == null)
             {
-                int errorCode = 8208;
+                int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
             FileUploadSetting fileUploadSetting = AppSetting.FindFileUploadSettng(guid);
             if (fileUploadSetting == null)
             {
-                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(8195));
-                throw new SPControlException(SPControlException.ToErrorMessage(8195), 8195);
+                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND));
+                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND), SPControlException.SPCTRL_ERROR_GUID_NOTFOUND);
             }
 
             // Callers get a copy, so edits to it do not reach the stored setting until passed back
@@ -278,7 +278,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
 
             if (AppSetting == null)
             {
-                int errorCode = 8208;
+                int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -287,8 +287,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             FileUploadSetting findFileUploadSetting = AppSetting.FindFileUploadSettng(fileUploadSetting.GUID);
             if (findFileUploadSetting == null)
             {
-                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(8195));
-                throw new SPControlException(SPControlException.ToErrorMessage(8195), 8195);
+                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND));
+                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND), SPControlException.SPCTRL_ERROR_GUID_NOTFOUND);
             }
 
             // The caller's object is copied first so that encrypting the password never changes
@@ -321,7 +321,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
 
                 if (AppSetting == null)
                 {
-                    int errorCode = 8208;
+                    int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                     throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
                 }
 
@@ -338,8 +338,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
                 }
                 else
                 {
-                    SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(8194));
-                    throw new SPControlException(SPControlException.ToErrorMessage(8194), 8194);
+                    SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_ALREADY_GUIDEXIST));
+                    throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_ALREADY_GUIDEXIST), SPControlException.SPCTRL_ERROR_ALREADY_GUIDEXIST);
                 }
             }
             catch (SPControlException ex)
@@ -352,7 +352,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             {
                 SPWriteLog.Instance.Error(ex);
                 // Any other failure is wrapped as code 8193, keeping only its message.
-                throw new SPControlException(ex.Message, 8193);
+                throw new SPControlException(ex.Message, SPControlException.SPCTRL_ERROR_GUIDCREATE_FAILED);
             }
             finally
             {
@@ -374,7 +374,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             {
                 if (AppSetting == null)
                 {
-                    int errorCode = 8208;
+                    int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                     throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
                 }
 
@@ -389,8 +389,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
                 }
                 else
                 {
-                    SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(8195));
-                    throw new SPControlException(SPControlException.ToErrorMessage(8195), 8195);
+                    SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND));
+                    throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND), SPControlException.SPCTRL_ERROR_GUID_NOTFOUND);
                 }
             }
             catch (SPControlException ex)
@@ -402,7 +402,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
             {
                 SPWriteLog.Instance.Error(ex);
                 // Any other failure here is wrapped as code 8198.
-                throw new SPControlException(ex.Message, 8198);
+                throw new SPControlException(ex.Message, SPControlException.SPCTRL_ERROR_GUIDDELETE_FAILED);
             }
             finally
             {
@@ -422,15 +422,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
 
             if (AppSetting == null)
             {
-                int errorCode = 8208;
+                int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
             FileUploadSetting fileUploadSetting = AppSetting.FindFileUploadSettng(copySrcGuid);
             if (fileUploadSetting == null)
             {
-                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(8195));
-                throw new SPControlException(SPControlException.ToErrorMessage(8195), 8195);
+                SPWriteLog.Instance.Error(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND));
+                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_GUID_NOTFOUND), SPControlException.SPCTRL_ERROR_GUID_NOTFOUND);
             }
 
             // The empty target is added before copying, and SetFileUploadSetting needs it to
@@ -532,7 +532,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ApplicationSetting
 
             if (AppSetting == null)
             {
-                int errorCode = 8208;
+                int errorCode = SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 

@@ -80,7 +80,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 this.fileInfoListInUploadFolder = fieldInformationService.GetFileTypeContentInfoList();
 
             } catch( SPAccessLibException ex ) {
-                if( ex.ErrorCode == 257 ) {//アクセス拒否
+                if( ex.ErrorCode == SPAccessLibException.SPACCESS_ERROR_ACCESS_DENIED ) {//アクセス拒否
                     return false;
                 }
                 throw ex;
@@ -183,9 +183,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         //アップロード対象ファイルが存在するかーチェック
                         if( File.Exists(uploadFilePath) == false ) {
 
-                            string errMsg = PluginException.SPControlException.ToErrorMessage(8199);
+                            string errMsg = PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_FILE_NOTFOUND);
                             SPWriteLog.Instance.Error(errMsg);
-                            throw new PluginException.SPControlException(errMsg + "File : " + uploadFilePath, 8199);
+                            throw new PluginException.SPControlException(errMsg + "File : " + uploadFilePath, PluginException.SPControlException.SPCTRL_ERROR_FILE_NOTFOUND);
                         }
 
                         //ファイル名存在チェック
@@ -245,8 +245,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                             do {
                                 isSuccess = this.FileUploadAndCheckin(fileUploadSetting, uploadFilePath, uploadFileDirFullPath, isExist, uploadFileInfo, doclibInfo, isSuccess);
                             } while( isSuccess == false );
-                            uploadResultInfo.ErrorMessage = PluginException.SPControlException.ToErrorMessage(8192);
-                            uploadResultInfo.ErrorCode = 8192;
+                            uploadResultInfo.ErrorMessage = PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE);
+                            uploadResultInfo.ErrorCode = PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE;
                         }
                     }
                 } catch( Exception ex ) {
@@ -257,12 +257,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         uploadResultInfo.ErrorMessage = spEx.SimpleError;
                         uploadResultInfo.ErrorCode = spEx.ErrorCode;
                     } else {
-                        uploadResultInfo.ErrorMessage = SPAccessLibException.ToErrorMessage(65535);
-                        uploadResultInfo.ErrorCode = 65535;
+                        uploadResultInfo.ErrorMessage = SPAccessLibException.ToErrorMessage(SPAccessLibException.SPACCESS_ERROR_UNKNOWN);
+                        uploadResultInfo.ErrorCode = SPAccessLibException.SPACCESS_ERROR_UNKNOWN;
                     }
 
                     //アップロード情報入力ダイアログでキャンセルの場合、スキップ
-                    if( uploadResultInfo.ErrorCode == 8205 ) {
+                    if( uploadResultInfo.ErrorCode == PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL ) {
                         uploadResultInfo.IsFileUploadCompleted = true;
                     } else {
                         //エラー表示
@@ -324,7 +324,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 editFormRegIndex.Dispose();
 
                 if( DialogResult.No == result ) {
-                    throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8205), 8205);
+                    throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL), PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL);
                 }
 
             } else {
@@ -369,7 +369,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             try {
                 fileUploadAndUpdateService.CheckInFile(uploadFilePath, fileUploadSetting.CheckinComment, spCheckin);
             } catch( SPAccessLibException ex ) {
-                if( ex.ErrorCode == 4105 ) {
+                if( ex.ErrorCode == SPAccessLibException.SPACCESS_ERROR_REQUIREDFIELD_EMPTY ) {
                     //エラー表示
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
@@ -441,7 +441,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         }
                     } else {
                         //ログインがキャンセルされた場合は、アップロードを中止する。
-                        throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8200), 8200);
+                        throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_FILESEND_CANCEL), PluginException.SPControlException.SPCTRL_ERROR_FILESEND_CANCEL);
                     }
 
                     DocLibInformation doclibInfo = this.GetDocLibInfoFromSendSetting(fileUploadSetting);
@@ -465,7 +465,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     //控えファイルを削除する。(アップロードに成功したファイルのみ)
                     if( IsFileDelete ) {
                         foreach( UploadResultInformation uploadResultInfo in uploadResultInfoList ) {
-                            if( uploadResultInfo.ErrorCode == 8192 && File.Exists(uploadResultInfo.UploadFileFullPath) ) {
+                            if( uploadResultInfo.ErrorCode == PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE && File.Exists(uploadResultInfo.UploadFileFullPath) ) {
                                 File.Delete(uploadResultInfo.UploadFileFullPath);
                             }
                         }

@@ -47,8 +47,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload
       // A new result starts out as a completed upload with code 8200 and its message; a failure
       // has to overwrite all three values.
       IsFileUploadCompleted    = true;
-      ErrorMessage             = SPControlException.ToErrorMessage( 8200 );
-      ErrorCode                = 8200;
+      ErrorMessage             = SPControlException.ToErrorMessage( SPControlException.SPCTRL_ERROR_FILESEND_CANCEL );
+      ErrorCode                = SPControlException.SPCTRL_ERROR_FILESEND_CANCEL;
       SPWriteLog.Instance.Debug( "End" );
     }
   }

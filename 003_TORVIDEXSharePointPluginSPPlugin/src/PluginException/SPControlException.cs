@@ -117,7 +117,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.PluginException
         public SPControlException(string message, int error_code) : base(message, error_code)
         {
             SPWriteLog.Instance.Debug("Start");
-            if (this.SimpleError == SPAccessLibException.ToErrorMessage(65535))
+            if (this.SimpleError == SPAccessLibException.ToErrorMessage(SPACCESS_ERROR_UNKNOWN))
             {
                 this.SimpleError = SPControlException.ToErrorMessage(error_code);
             }

@@ -102,7 +102,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       {
         // システムが出す例外とか
         this.label_ErrorMessage.Text = Localizer.Instance.Loc("An unknown error has occurred.");
-        this.textBox_ErrorDetail.Text = Localizer.Instance.Loc("Error code:") + "\r\n" + 65535 + "\r\n\r\n"
+        this.textBox_ErrorDetail.Text = Localizer.Instance.Loc("Error code:") + "\r\n" + SPAccessLibException.SPACCESS_ERROR_UNKNOWN + "\r\n\r\n"
             + Localizer.Instance.Loc("Error message:") + "\r\n" + e.Message + "\r\n\r\n"
             + Localizer.Instance.Loc("Error details:") + "\r\n" + String.Empty;
       }

@@ -377,7 +377,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // Each instance can be shown only once, and a second Show throws.
             if (showed)
             {
-                throw new SPControlException(65535);
+                throw new SPControlException(SPAccessLibException.SPACCESS_ERROR_UNKNOWN);
             }
             showed = true;
             // Canceled is reset here. It is set by the cancel button or by a close attempt that

@@ -158,7 +158,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             catch (Exception ex)
             {
                 SPWriteLog.Instance.Error(ex);
-                new ErrorMessageForm(new SPAccessLibException(ex.Message, 4104)).ShowDialog(this);
+                new ErrorMessageForm(new SPAccessLibException(ex.Message, SPAccessLibException.SPACCESS_ERROR_CONNECT_FAILED)).ShowDialog(this);
             }
             finally
             {

@@ -539,7 +539,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             if (ret_treenodes.Count == 0)
             {
                 // リストの空チェック
-                throw new SPControlException(SPControlException.ToErrorMessage(8203), 8203);
+                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND), SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND);
             }
 
             // ルート情報の更新

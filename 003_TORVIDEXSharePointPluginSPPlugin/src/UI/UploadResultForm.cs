@@ -104,8 +104,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
           item.BackColor = Color.Yellow;
           // Failures with error code 8199 or 8200 are still highlighted, but they alone do not
           // enable saving or show the failure label.
-          if (resultInfo.ErrorCode != 8199 &&
-              resultInfo.ErrorCode != 8200) {
+          if (resultInfo.ErrorCode != PluginException.SPControlException.SPCTRL_ERROR_FILE_NOTFOUND &&
+              resultInfo.ErrorCode != PluginException.SPControlException.SPCTRL_ERROR_FILESEND_CANCEL) {
             // The designer creates this checkbox disabled. This is the only place it is enabled,
             // and nothing disables it again.
             this.checkBox_FileSave.Enabled = true;
@@ -171,9 +171,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
         // This only changes the failure label's text. The label becomes visible only if some
         // failure has a code other than 8199 or 8200. The first matching entry is enough, so the
         // loop stops there.
-        if (resultInfo.ErrorCode == 4100 ||
-            resultInfo.ErrorCode == 4105 ||
-            resultInfo.ErrorCode == 2) {
+        if (resultInfo.ErrorCode == SPAccessLibException.SPACCESS_ERROR_CHECKEDOUT_OTHERUSER ||
+            resultInfo.ErrorCode == SPAccessLibException.SPACCESS_ERROR_REQUIREDFIELD_EMPTY ||
+            resultInfo.ErrorCode == SPAccessLibException.SPACCESS_ERROR_FILE_NOTFOUND) {
           this.label_UploadFailed.Text = Localizer.Instance.Loc("Operation failed.") + Localizer.Instance.Loc("The file may be checked out.") + Localizer.Instance.Loc("Check the destination.");
           break;
         }
