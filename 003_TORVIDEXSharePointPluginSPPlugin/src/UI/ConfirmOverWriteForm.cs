@@ -83,7 +83,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             label_CheckBoxAllSameProcess.Text = Localizer.Instance.Loc("Turn on to execute same process as process selected as confirmed for overwriting of remaining files.");
 
             //フォント設定
-            Font = new System.Drawing.Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            Font = new System.Drawing.Font(Localizer.FontStyle, Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }

@@ -75,10 +75,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// <param name="filenameList">ファイル名リスト</param>
         public ConfirmRenameForm(string filename, List<string> filenameList)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
             InitializeComponent(filename, filenameList);
             SetR2LOrL2R(Localizer.localeID);
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>
@@ -87,10 +87,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// <param name="filename">ファイル名</param>
         public ConfirmRenameForm(string filename)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
             InitializeComponent(filename, null);
             SetR2LOrL2R(Localizer.localeID);
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// <param name="filenameList">ファイル名リスト</param>
         private void InitializeComponent(string filename, List<string> filenameList)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
             InitializeComponent();
 
             this.FileName = filename;
@@ -109,7 +109,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
 
             button_OK.Click += new EventHandler(Event_ButtonOK_Click);
             this.Load += new EventHandler(this.Event_ConfirmRenameForm_Load);
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// </summary>
         private void InitializeControlsText()
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
 
             // 言語ファイルからタイトル文言取得
             this.Text = Localizer.Instance.Loc("File name input");
@@ -131,9 +131,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             label_Ext.Text = Path.GetExtension(FileName);
 
             // 言語情報に応じてフォント設定
-            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            this.Font = new Font(Localizer.FontStyle, Localizer.FontSize);
 
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// </summary>
         private void Event_ConfirmRenameForm_Load(object sender, EventArgs e)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
             // Texts are set on Load rather than in the constructor. FileName is already assigned
             // by then.
             InitializeControlsText();
@@ -150,7 +150,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
 
             BringToFrontAndActivate.Execute(this);
 
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// </summary>
         private bool IsNotSupportFileName(string filename)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
 
             // ファイル名に、( ~ " # % & * : < > ? / \ { | } .. ) のどれかが含まれている場合はエラー
             string pattern = @"^\.|\.$|\.\.|[~""#%&*:<>?/\\{|}]";
@@ -175,7 +175,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 return true;
             }
 
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
             return false;
         }
 
@@ -187,7 +187,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// </remarks>
         void Event_ButtonOK_Click(object sender, EventArgs e)
         {
-            ((WriteLog)SPWriteLog.Instance).Debug("Start");
+            SPWriteLog.Instance.Debug("Start");
             // TrimStart(null) removes only leading white space. Trailing spaces stay in the name,
             // and a name of only spaces counts as empty.
             var filename = textBox_FileName.Text.TrimStart(null);
@@ -240,7 +240,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             FileName = filename;
             this.DialogResult = DialogResult.OK;
             this.Close();
-            ((WriteLog)SPWriteLog.Instance).Debug("End");
+            SPWriteLog.Instance.Debug("End");
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
             // The font must be set before the field controls are built, because the builder
             // receives this.Font.
-            this.Font = new Font( Localizer.FontStyle, (float)Localizer.FontSize );
+            this.Font = new Font( Localizer.FontStyle, Localizer.FontSize );
             ControlCreateEditFieldForm createEditFieldForm = new ControlCreateEditFieldForm(this.Font, this.FileName, this.panel_EditFieldForm, this.DocLibInfo, this.AccountInfo, this.IsAutoInput);
             createEditFieldForm.CreateField();
             this.panel_EditFieldForm.AutoScroll = true;

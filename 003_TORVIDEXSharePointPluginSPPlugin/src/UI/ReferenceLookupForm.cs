@@ -67,7 +67,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             button_OK.Text = Localizer.Instance.Loc("OK");
             button_Cancel.Text = Localizer.Instance.Loc("Cancel");
 
-            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            this.Font = new Font(Localizer.FontStyle, Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }

@@ -383,7 +383,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // AutoScaleMode.Font that rescales the designer layout.
             label_version.Text = string.Empty;
             //リソースから取得したフォントをFormのフォントに設定
-            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            this.Font = new Font(Localizer.FontStyle, Localizer.FontSize);
             SPWriteLog.Instance.Debug("End");
         }
 

@@ -77,7 +77,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
       this.columnHeader_Result.Text = Localizer.Instance.Loc("Transmission results");
       this.checkBox_FileSave.Text = Localizer.Instance.Loc("&Save file that failed to upload");
       this.button_OK.Text = Localizer.Instance.Loc("OK");
-      Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
+      Font = new Font(Localizer.FontStyle, Localizer.FontSize);
 
       SPWriteLog.Instance.Debug("End");
     }
