@@ -98,8 +98,6 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 Directory.CreateDirectory(AppSettings.ControlApplicationSetting.FolderPath);
             }
 
-            string domains = Environment.UserDomainName;
-            string login_name = Environment.UserName;
             string log_name = AppSettings.ControlApplicationSetting.FileName + ".log";
             string log_fullpath = AppSettings.ControlApplicationSetting.FolderPath + "\\" + log_name;
             AccessEnv.SPWriteLog.Instance.EnableWriteLog(log_fullpath);
@@ -437,7 +435,6 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 // still returns 0.
                 if (null != ControlCommandProcess.ResultParam)
                 {
-                    Guid guid = ControlCommandProcess.ResultParam.GUID;
                     newid = ControlCommandProcess.ResultParam.GUID;
                     AccessEnv.SPWriteLog.Instance.Trace("create guid:" + newid);
                 }
@@ -517,7 +514,6 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                 // dstid is left unchanged.
                 if (null != ControlCommandProcess.ResultParam)
                 {
-                    Guid guid = ControlCommandProcess.ResultParam.GUID;
                     dstid = ControlCommandProcess.ResultParam.GUID;
                     AccessEnv.SPWriteLog.Instance.Trace("copy dstguid:" + dstid);
                 }
