@@ -91,7 +91,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
         /// <summary>
         /// SharePointプラグインウィンドウフォアグラウンド化
         /// </summary>
-        public static void SetPluginClientWindowHandle()
+        public static void SetPluginClientWindowForeground()
         {
 
             SPWriteLog.Instance.Debug("Start");

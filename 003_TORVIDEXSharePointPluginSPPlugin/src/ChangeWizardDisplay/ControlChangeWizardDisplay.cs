@@ -432,7 +432,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                         progress.Close();
                     }
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
-                    BringToFrontAndActivate.SetPluginClientWindowHandle();
+                    BringToFrontAndActivate.SetPluginClientWindowForeground();
                     errorMessageForm.StartPosition = FormStartPosition.CenterScreen;
                     errorMessageForm.ShowDialog();
                     SPWriteLog.Instance.Error(exc);

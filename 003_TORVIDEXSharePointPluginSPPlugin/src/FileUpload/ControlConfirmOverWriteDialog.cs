@@ -63,7 +63,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
             // Called before every modal form in this plugin, so the form shows in front of the
             // client window.
-            BringToFrontAndActivate.SetPluginClientWindowHandle();
+            BringToFrontAndActivate.SetPluginClientWindowForeground();
             DialogResult result = confirmForm.ShowDialog();
             //上書き処理確認
             if( result == DialogResult.No ) {

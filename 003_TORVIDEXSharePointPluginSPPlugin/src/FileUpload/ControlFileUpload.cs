@@ -205,7 +205,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
                         if( isExist ) {
 
-                            BringToFrontAndActivate.SetPluginClientWindowHandle();
+                            BringToFrontAndActivate.SetPluginClientWindowForeground();
                             // The rename form receives the clash list captured before the loop.
                             // Files added during this batch are not in it.
                             confirmOverWriteDialog.ShowDialog(uploadFileName, alreadyExistFileNameList);
@@ -268,7 +268,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         //エラー表示
                         ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                        BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowForeground();
                         errorMessageForm.ShowDialog();
                         uploadResultInfo.IsFileUploadCompleted = false;
                     }
@@ -318,7 +318,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 //アップロード情報登録ダイアログ表示
                 EditFieldForm editFormRegIndex = new EditFieldForm(fileUploadSetting.AccountInfo, doLibInfo, upload_filename, fileUploadSetting.IsAutoInputIndex);
 
-                BringToFrontAndActivate.SetPluginClientWindowHandle();
+                BringToFrontAndActivate.SetPluginClientWindowForeground();
                 DialogResult result = editFormRegIndex.ShowDialog();
                 // 閉じたダイアログはここで破棄する (破棄しないと終了時のファイナライザが閉じた後の親フォームに触れる)
                 editFormRegIndex.Dispose();
@@ -373,7 +373,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     //エラー表示
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                    BringToFrontAndActivate.SetPluginClientWindowHandle();
+                    BringToFrontAndActivate.SetPluginClientWindowForeground();
                     errorMessageForm.ShowDialog();
 
                     return false;
@@ -421,7 +421,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         if( isSucceedGetConntenInfo == false ) {
                             LoginForm fronWebLoginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
 
-                            BringToFrontAndActivate.SetPluginClientWindowHandle();
+                            BringToFrontAndActivate.SetPluginClientWindowForeground();
                             DialogResult result = fronWebLoginForm.ShowDialog();
                             isAccountSave = fronWebLoginForm.IsAccountSave;
                             if( DialogResult.OK != result ) {
@@ -458,7 +458,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     if( uploadFilePathList.Count > 0 ) {
                         UploadResultForm uploadResultForm = new UploadResultForm(uploadResultInfoList);
 
-                        BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowForeground();
                         uploadResultForm.ShowDialog();
                     }
 

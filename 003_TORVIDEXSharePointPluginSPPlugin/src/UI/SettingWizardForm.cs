@@ -407,7 +407,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 // Event_SettingWizardForm_FormClosing.
                 SPAccessLib.SPWriteLog.Instance.Error(ex);
                 ErrorMessageForm err_msgform = new ErrorMessageForm(ex);
-                BringToFrontAndActivate.SetPluginClientWindowHandle();
+                BringToFrontAndActivate.SetPluginClientWindowForeground();
                 err_msgform.ShowDialog();
                 err_msgform.Dispose();
                 // フォーム終了
