@@ -76,18 +76,18 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
 
                 // Searches the trimmed value, so trailing spaces or slashes after ".aspx" do not
                 // keep the page name.
-                int last_asx_pos = res_str.LastIndexOf(".aspx", System.StringComparison.OrdinalIgnoreCase);
+                int last_aspx_pos = res_str.LastIndexOf(".aspx", System.StringComparison.OrdinalIgnoreCase);
 
-                if (last_asx_pos > 0)
+                if (last_aspx_pos > 0)
                 {
-                    if (res_str.Length - ".aspx".Length == last_asx_pos)
+                    if (res_str.Length - ".aspx".Length == last_aspx_pos)
                     {
-                        int last_lashes_pos = res_str.LastIndexOf('/');
+                        int last_slash_pos = res_str.LastIndexOf('/');
 
-                        if (last_lashes_pos > 0)
+                        if (last_slash_pos > 0)
                         {
                             // Cut from the trimmed value, so no surrounding whitespace survives.
-                            res_str = res_str.Substring(0, last_lashes_pos);
+                            res_str = res_str.Substring(0, last_slash_pos);
                         }
                     }
                 }

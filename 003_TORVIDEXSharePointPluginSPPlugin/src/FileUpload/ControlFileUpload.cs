@@ -419,16 +419,16 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         //送り先のサイトに接続しとドキュメントライブラリのファイル一覧を取得する。
                         isSucceedGetConntenInfo = this.LoadContentInfoListInSendFolder(fileUploadSetting);
                         if( isSucceedGetConntenInfo == false ) {
-                            LoginForm fronWebLoginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
+                            LoginForm loginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
 
                             BringToFrontAndActivate.SetPluginClientWindowForeground();
-                            DialogResult result = fronWebLoginForm.ShowDialog();
-                            isAccountSave = fronWebLoginForm.IsAccountSave;
+                            DialogResult result = loginForm.ShowDialog();
+                            isAccountSave = loginForm.IsAccountSave;
                             if( DialogResult.OK != result ) {
                                 break;
                             }
 
-                            fileUploadSetting.AccountInfo = fronWebLoginForm.AccountInfo;
+                            fileUploadSetting.AccountInfo = loginForm.AccountInfo;
                         }
                     } while( isSucceedGetConntenInfo == false );
 

@@ -12,7 +12,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         public Button ButtonCancel { get; private set; }
 
         /// <summary> 進捗メッセージのラベル </summary>
-        public Label LavelProgressBar { get; private set; }
+        public Label LabelProgressBar { get; private set; }
 
         /// <summary> プログレスバー </summary>
         public ProgressBar ProgressBar { get; private set; }
@@ -24,7 +24,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         }
 
         /// <summary> 作業領域の高さ </summary>
-        public int ScreenHeigth
+        public int ScreenHeight
         {
             get { return Screen.PrimaryScreen.WorkingArea.Height; }
         }
@@ -44,18 +44,18 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         /// </summary>
         private void InitializeComponent()
         {
-            this.LavelProgressBar = new System.Windows.Forms.Label();
+            this.LabelProgressBar = new System.Windows.Forms.Label();
             this.ProgressBar = new System.Windows.Forms.ProgressBar();
             this.ButtonCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // LavelProgressBar
+            // LabelProgressBar
             // 
-            this.LavelProgressBar.AutoEllipsis = true;
-            this.LavelProgressBar.Location = new System.Drawing.Point(12, 9);
-            this.LavelProgressBar.Name = "LavelProgressBar";
-            this.LavelProgressBar.Size = new System.Drawing.Size(336, 18);
-            this.LavelProgressBar.TabIndex = 0;
+            this.LabelProgressBar.AutoEllipsis = true;
+            this.LabelProgressBar.Location = new System.Drawing.Point(12, 9);
+            this.LabelProgressBar.Name = "LabelProgressBar";
+            this.LabelProgressBar.Size = new System.Drawing.Size(336, 18);
+            this.LabelProgressBar.TabIndex = 0;
             // 
             // ProgressBar
             // 
@@ -81,7 +81,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
             this.ClientSize = new System.Drawing.Size(360, 93);
-            this.Controls.Add(this.LavelProgressBar);
+            this.Controls.Add(this.LabelProgressBar);
             this.Controls.Add(this.ProgressBar);
             this.Controls.Add(this.ButtonCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;

@@ -200,7 +200,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 form.Closing += new CancelEventHandler(Event_Form_Closing);
                 form.Activated += new EventHandler(Event_Form_Activated);
 
-                form.LavelProgressBar.Text = _message;
+                form.LabelProgressBar.Text = _message;
                 form.ProgressBar.Minimum = _minimum;
                 form.ProgressBar.Maximum = _maximum;
                 form.ProgressBar.Value = _value;
@@ -228,7 +228,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     // With no owner the form goes to the bottom-right corner and stays on top of
                     // other windows.
                     x = form.ScreenWidth - form.Width;
-                    y = form.ScreenHeigth - form.Height;
+                    y = form.ScreenHeight - form.Height;
                     form.TopMost = true;
                 }
                 Rectangle CenterRec = new Rectangle(x, y, form.Width, form.Height);
@@ -258,7 +258,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
             if (form != null && !form.IsDisposed)
             {
-                form.LavelProgressBar.Text = _message;
+                form.LabelProgressBar.Text = _message;
             }
             SPWriteLog.Instance.Debug("End");
         }

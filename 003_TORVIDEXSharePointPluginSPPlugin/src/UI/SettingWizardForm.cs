@@ -531,10 +531,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // GetAccountInformationFromSettingWizardForm, not from accountInfo. The argument is
             // only used for the empty check above, and LoginAccountInfo may be replaced as a side
             // effect.
-            SPAccessTreeNodeService task_Treenodes = new SPAccessTreeNodeService(this.GetAccountInformationFromSettingWizardForm());
+            SPAccessTreeNodeService treeNodeService = new SPAccessTreeNodeService(this.GetAccountInformationFromSettingWizardForm());
             // An empty node list is treated as an error and throws SPControlException 8203.
             // RootNodesTreeView then keeps its previous value.
-            List<TreeNodeInformation> ret_treenodes = task_Treenodes.GetDocLibTreeNodeInfoList();
+            List<TreeNodeInformation> ret_treenodes = treeNodeService.GetDocLibTreeNodeInfoList();
             // ツリー情報の更新
             if (ret_treenodes.Count == 0)
             {

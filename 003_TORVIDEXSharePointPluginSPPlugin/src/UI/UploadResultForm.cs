@@ -134,12 +134,12 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI {
 
         // Takes the extension with its dot, e.g. "report.docx" gives ".docx" and the filter
         // "*.docx|*.docx". With no extension it is empty and no filter is set.
-        var preParentFileName = (
+        var extension = (
           Path.GetFileNameWithoutExtension(destFilename).Length != Path.GetFileName(destFilename).Length
           ? Path.GetFileName(destFilename).Substring(Path.GetFileNameWithoutExtension(destFilename).Length)
           : string.Empty);
-        if (!string.IsNullOrEmpty(preParentFileName)) {
-          dlg.Filter = "*" + preParentFileName + "|*" + preParentFileName;
+        if (!string.IsNullOrEmpty(extension)) {
+          dlg.Filter = "*" + extension + "|*" + extension;
         }
         // If the dialog is cancelled, null is returned and the caller copies nothing, so the
         // existing file is kept.
