@@ -67,7 +67,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             Text = Localizer.Instance.Loc("File overwrite confirmation");
             // Names longer than 100 characters are cut. A 150-character name shows its first 100
             // characters plus "...".
-            var fileName = FileName.Length > 100 ? FileName.Substring(0, 100) + "..." : FileName;
+            var fileName = FileName.Length > SPPluginDefine.FileNameLabelMaxLength ? FileName.Substring(0, SPPluginDefine.FileNameLabelMaxLength) + "..." : FileName;
             label_FileName.Text = string.Format(Localizer.Instance.Loc("File name: {0}"), fileName);
             label_OverWriteComment.Text = Localizer.Instance.Loc("already exists in storage location.");
             label_OverWriteComment2.Text = Localizer.Instance.Loc("Overwrite existing file with new file?");
