@@ -133,14 +133,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
 
             var button = GetAllButtonControls(this);
-            int v = 0;
+            int maxWidth = 0;
             foreach (var b in button)
             {
-                if (v < b.Width) { v = b.Width; }
+                if (maxWidth < b.Width) { maxWidth = b.Width; }
             }
             foreach (var b in button)
             {
-                b.MinimumSize = new System.Drawing.Size(v, b.Height);
+                b.MinimumSize = new System.Drawing.Size(maxWidth, b.Height);
             }
 
             SPWriteLog.Instance.Debug("End");

@@ -208,9 +208,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // ファイル名のチェック
             if (IsNotSupportFileName(filename))
             {
-                string errorfilename = "( ~ \" # % & * : < > ? / \\ { | } .. )";
+                string invalidChars = "( ~ \" # % & * : < > ? / \\ { | } .. )";
                 TorvidexMessageBox.Show(
-                  string.Format(Localizer.Instance.Loc("The character string in the file name includes invalid characters {0}"), errorfilename)
+                  string.Format(Localizer.Instance.Loc("The character string in the file name includes invalid characters {0}"), invalidChars)
                   , Localizer.Instance.Loc("Error")
                   , MessageBoxButtons.OK
                   , MessageBoxIcon.Error

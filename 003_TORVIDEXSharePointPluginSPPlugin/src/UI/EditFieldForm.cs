@@ -1349,7 +1349,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         {
             SPWriteLog.Instance.Debug("Start");
             //存在フラグ
-            string exitFlag = string.Empty;
+            string existFlag = string.Empty;
 
             //可搬性向上のため、比較のための文字列をあらかじめ大文字に変換しておく。
             var comparativeName = usergroupname.ToUpper();
@@ -1359,9 +1359,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             {
 
                 string tmp_username = username.ToUpper(); // 可搬性向上のため、比較したい文字列をあらかじめ大文字に変換しておく。
-                if (tmp_username == comparativeName && exitFlag == string.Empty)
+                if (tmp_username == comparativeName && existFlag == string.Empty)
                 {
-                    exitFlag = username;
+                    existFlag = username;
                     break;
                 }
             }
@@ -1370,17 +1370,17 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             foreach (string groupname in groupnameList)
             {
                 string tmp_groupname = groupname.ToUpper(); // 可搬性向上のため、比較したい文字列をあらかじめ大文字に変換しておく。
-                // The exitFlag test keeps a name already found among users from being matched
-                // again among groups. exitFlag serves only as a found marker holding the matched
+                // The existFlag test keeps a name already found among users from being matched
+                // again among groups. existFlag serves only as a found marker holding the matched
                 // name.
-                if (tmp_groupname == comparativeName && exitFlag == string.Empty)
+                if (tmp_groupname == comparativeName && existFlag == string.Empty)
                 {
-                    exitFlag = groupname;
+                    existFlag = groupname;
                     break;
                 }
             }
 
-            if (exitFlag == string.Empty)
+            if (existFlag == string.Empty)
             {
                 return false;
             }

@@ -303,9 +303,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
 
                 // When the button is hidden, the form height is stretched to the button's bottom
                 // edge plus 10. With the button at Y 60 and height 23 that gives 93.
-                int newheigth =
+                int newheight =
                     (_cancelbtn_visible) ? labely : labely + form.ButtonCancel.Height;
-                form.Size = new Size(form.Width, newheigth + 10);
+                form.Size = new Size(form.Width, newheight + 10);
             }
             SPWriteLog.Instance.Debug("End");
         }
