@@ -403,7 +403,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 List<string> uploadFilePathList = this.GetUploadFilePathList(this.UploadFileListFullPath);
                 // isAccountSave starts true and then follows the login form's choice across
                 // retries.
-                bool isSucceedGetConntenInfo = false;
+                bool isSucceedGetContentInfo = false;
                 //アカウントを保存するかどうか
                 bool isAccountSave = true;
 
@@ -417,8 +417,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     //ログインできるまでログインする
                     do {
                         //送り先のサイトに接続しとドキュメントライブラリのファイル一覧を取得する。
-                        isSucceedGetConntenInfo = this.LoadContentInfoListInSendFolder(fileUploadSetting);
-                        if( isSucceedGetConntenInfo == false ) {
+                        isSucceedGetContentInfo = this.LoadContentInfoListInSendFolder(fileUploadSetting);
+                        if( isSucceedGetContentInfo == false ) {
                             LoginForm loginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
 
                             BringToFrontAndActivate.SetPluginClientWindowForeground();
@@ -430,9 +430,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
                             fileUploadSetting.AccountInfo = loginForm.AccountInfo;
                         }
-                    } while( isSucceedGetConntenInfo == false );
+                    } while( isSucceedGetContentInfo == false );
 
-                    if( isSucceedGetConntenInfo ) {
+                    if( isSucceedGetContentInfo ) {
                         //ログインに成功した場合、アカウント情報を設定に保存する。
                         if( isAccountSave ) {
                             // Credentials are saved only after a successful listing, and only if

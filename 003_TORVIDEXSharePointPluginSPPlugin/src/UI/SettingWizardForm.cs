@@ -313,7 +313,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             //強制R2LOrL2R表示
             this.SetR2LOrL2R(Localizer.localeID);
             // 右から左へ環境で実行時ダイアログのレイアウトを変更する。
-            if (this.isLayoutRithToLeftEnv(Localizer.localeID) == true)
+            if (this.isLayoutRightToLeftEnv(Localizer.localeID) == true)
             {
                 // レイアウトの変更
                 this.tableLayoutPanel_Buttons.Anchor = AnchorStyles.Left;

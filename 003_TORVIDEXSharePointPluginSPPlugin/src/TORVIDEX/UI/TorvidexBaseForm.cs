@@ -6,7 +6,7 @@ namespace TORVIDEX.UI
     public class TorvidexBaseForm : System.Windows.Forms.Form
     {
         #region R2L
-        protected bool isLayoutRithToLeftEnv(int lcid)
+        protected bool isLayoutRightToLeftEnv(int lcid)
         {
             return Utility.isLayoutRightToLeftEnv(lcid);
         }
