@@ -119,52 +119,52 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin
                         int lcid = Localizer.localeID;
                         switch (lcid)
                         {
-                            case 1033:
+                            case (int)LCID.English_UnitedStates:
                                 path = path + "ScanToSharePoint_EN.chm";
                                 break;
-                            case 1034:
+                            case (int)LCID.Spanish_TraditionalSort:
                                 path = path + "ScanToSharePoint_SP.chm";
                                 break;
-                            case 1036:
+                            case (int)LCID.French_Standard:
                                 path = path + "ScanToSharePoint_FR.chm";
                                 break;
-                            case 1040:
+                            case (int)LCID.Italian_Standard:
                                 path = path + "ScanToSharePoint_IT.chm";
                                 break;
-                            case 1043:
+                            case (int)LCID.Dutch_Standard:
                                 path = path + "ScanToSharePoint_DU.chm";
                                 break;
-                            case 1031:
+                            case (int)LCID.German_Standard:
                                 path = path + "ScanToSharePoint_GE.chm";
                                 break;
-                            case 2052:
+                            case (int)LCID.Chinese_PRC:
                                 path = path + "ScanToSharePoint_CN.chm";
                                 break;
                             // These locales have no translated help and fall back to the English
                             // file, as does the default case.
-                            case 1028:
-                            case 1029:
-                            case 1030:
-                            case 1032:
-                            case 1035:
-                            case 1037:
-                            case 1038:
-                            case 1039:
-                            case 1054:
-                            case 1066:
-                            case 2070:
+                            case (int)LCID.Chinese_Taiwan:
+                            case (int)LCID.Czech:
+                            case (int)LCID.Danish:
+                            case (int)LCID.Greek:
+                            case (int)LCID.Finnish:
+                            case (int)LCID.Hebrew:
+                            case (int)LCID.Hungarian:
+                            case (int)LCID.Icelandic:
+                            case (int)LCID.Thai:
+                            case (int)LCID.Vietnamese:
+                            case (int)LCID.Portuguese_Portugal:
                                 path = path + "ScanToSharePoint_EN.chm";
                                 break;
-                            case 1041:
+                            case (int)LCID.Japanese:
                                 path = path + "ScanToSharePoint_JP.chm";
                                 break;
-                            case 1042:
+                            case (int)LCID.Korean:
                                 path = path + "ScanToSharePoint_KR.chm";
                                 break;
-                            case 1049:
+                            case (int)LCID.Russian:
                                 path = path + "ScanToSharePoint_EN.chm";
                                 break;
-                            case 1055:
+                            case (int)LCID.Turkish:
                                 path = path + "ScanToSharePoint_TR.chm";
                                 break;
                             default:
