@@ -512,7 +512,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     {
                         if (typeof(TextBox) == cntrol.GetType())
                         {
-                            if ((string)((TextBox)cntrol).Tag == "Description")
+                            if ((string)cntrol.Tag == "Description")
                             {
                                 if (cntrol.Text == null)
                                 {
