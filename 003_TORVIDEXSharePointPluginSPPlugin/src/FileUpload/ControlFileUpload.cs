@@ -80,7 +80,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 this.fileInfoListInUploadFolder = fieldInformationService.GetFileTypeContentInfoList();
 
             } catch( SPAccessLibException ex ) {
-                if( ex.ErrorCode == 257 ) {//アクセス拒否
+                if( ex.ErrorCode == SPAccessLibException.SPACCESS_ERROR_ACCESS_DENIED ) {//アクセス拒否
                     return false;
                 }
                 throw ex;
@@ -183,9 +183,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         //アップロード対象ファイルが存在するかーチェック
                         if( File.Exists(uploadFilePath) == false ) {
 
-                            string errMsg = PluginException.SPControlException.ToErrorMessage(8199);
+                            string errMsg = PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_FILE_NOTFOUND);
                             SPWriteLog.Instance.Error(errMsg);
-                            throw new PluginException.SPControlException(errMsg + "File : " + uploadFilePath, 8199);
+                            throw new PluginException.SPControlException(errMsg + "File : " + uploadFilePath, PluginException.SPControlException.SPCTRL_ERROR_FILE_NOTFOUND);
                         }
 
                         //ファイル名存在チェック
@@ -205,7 +205,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
                         if( isExist ) {
 
-                            BringToFrontAndActivate.SetPluginClientWindowHandle();
+                            BringToFrontAndActivate.SetPluginClientWindowForeground();
                             // The rename form receives the clash list captured before the loop.
                             // Files added during this batch are not in it.
                             confirmOverWriteDialog.ShowDialog(uploadFileName, alreadyExistFileNameList);
@@ -245,8 +245,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                             do {
                                 isSuccess = this.FileUploadAndCheckin(fileUploadSetting, uploadFilePath, uploadFileDirFullPath, isExist, uploadFileInfo, doclibInfo, isSuccess);
                             } while( isSuccess == false );
-                            uploadResultInfo.ErrorMessage = PluginException.SPControlException.ToErrorMessage(8192);
-                            uploadResultInfo.ErrorCode = 8192;
+                            uploadResultInfo.ErrorMessage = PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE);
+                            uploadResultInfo.ErrorCode = PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE;
                         }
                     }
                 } catch( Exception ex ) {
@@ -257,18 +257,18 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         uploadResultInfo.ErrorMessage = spEx.SimpleError;
                         uploadResultInfo.ErrorCode = spEx.ErrorCode;
                     } else {
-                        uploadResultInfo.ErrorMessage = SPAccessLibException.ToErrorMessage(65535);
-                        uploadResultInfo.ErrorCode = 65535;
+                        uploadResultInfo.ErrorMessage = SPAccessLibException.ToErrorMessage(SPAccessLibException.SPACCESS_ERROR_UNKNOWN);
+                        uploadResultInfo.ErrorCode = SPAccessLibException.SPACCESS_ERROR_UNKNOWN;
                     }
 
                     //アップロード情報入力ダイアログでキャンセルの場合、スキップ
-                    if( uploadResultInfo.ErrorCode == 8205 ) {
+                    if( uploadResultInfo.ErrorCode == PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL ) {
                         uploadResultInfo.IsFileUploadCompleted = true;
                     } else {
                         //エラー表示
                         ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                        BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowForeground();
                         errorMessageForm.ShowDialog();
                         uploadResultInfo.IsFileUploadCompleted = false;
                     }
@@ -318,13 +318,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 //アップロード情報登録ダイアログ表示
                 EditFieldForm editFormRegIndex = new EditFieldForm(fileUploadSetting.AccountInfo, doLibInfo, upload_filename, fileUploadSetting.IsAutoInputIndex);
 
-                BringToFrontAndActivate.SetPluginClientWindowHandle();
+                BringToFrontAndActivate.SetPluginClientWindowForeground();
                 DialogResult result = editFormRegIndex.ShowDialog();
                 // 閉じたダイアログはここで破棄する (破棄しないと終了時のファイナライザが閉じた後の親フォームに触れる)
                 editFormRegIndex.Dispose();
 
                 if( DialogResult.No == result ) {
-                    throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8205), 8205);
+                    throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL), PluginException.SPControlException.SPCTRL_ERROR_SETPROPERTY_CANCEL);
                 }
 
             } else {
@@ -369,11 +369,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             try {
                 fileUploadAndUpdateService.CheckInFile(uploadFilePath, fileUploadSetting.CheckinComment, spCheckin);
             } catch( SPAccessLibException ex ) {
-                if( ex.ErrorCode == 4105 ) {
+                if( ex.ErrorCode == SPAccessLibException.SPACCESS_ERROR_REQUIREDFIELD_EMPTY ) {
                     //エラー表示
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm(ex);
 
-                    BringToFrontAndActivate.SetPluginClientWindowHandle();
+                    BringToFrontAndActivate.SetPluginClientWindowForeground();
                     errorMessageForm.ShowDialog();
 
                     return false;
@@ -403,7 +403,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 List<string> uploadFilePathList = this.GetUploadFilePathList(this.UploadFileListFullPath);
                 // isAccountSave starts true and then follows the login form's choice across
                 // retries.
-                bool isSucceedGetConntenInfo = false;
+                bool isSucceedGetContentInfo = false;
                 //アカウントを保存するかどうか
                 bool isAccountSave = true;
 
@@ -417,22 +417,22 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     //ログインできるまでログインする
                     do {
                         //送り先のサイトに接続しとドキュメントライブラリのファイル一覧を取得する。
-                        isSucceedGetConntenInfo = this.LoadContentInfoListInSendFolder(fileUploadSetting);
-                        if( isSucceedGetConntenInfo == false ) {
-                            LoginForm fronWebLoginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
+                        isSucceedGetContentInfo = this.LoadContentInfoListInSendFolder(fileUploadSetting);
+                        if( isSucceedGetContentInfo == false ) {
+                            LoginForm loginForm = new LoginForm(fileUploadSetting.AccountInfo, isAccountSave);
 
-                            BringToFrontAndActivate.SetPluginClientWindowHandle();
-                            DialogResult result = fronWebLoginForm.ShowDialog();
-                            isAccountSave = fronWebLoginForm.IsAccountSave;
+                            BringToFrontAndActivate.SetPluginClientWindowForeground();
+                            DialogResult result = loginForm.ShowDialog();
+                            isAccountSave = loginForm.IsAccountSave;
                             if( DialogResult.OK != result ) {
                                 break;
                             }
 
-                            fileUploadSetting.AccountInfo = fronWebLoginForm.AccountInfo;
+                            fileUploadSetting.AccountInfo = loginForm.AccountInfo;
                         }
-                    } while( isSucceedGetConntenInfo == false );
+                    } while( isSucceedGetContentInfo == false );
 
-                    if( isSucceedGetConntenInfo ) {
+                    if( isSucceedGetContentInfo ) {
                         //ログインに成功した場合、アカウント情報を設定に保存する。
                         if( isAccountSave ) {
                             // Credentials are saved only after a successful listing, and only if
@@ -441,7 +441,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                         }
                     } else {
                         //ログインがキャンセルされた場合は、アップロードを中止する。
-                        throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(8200), 8200);
+                        throw new PluginException.SPControlException(PluginException.SPControlException.ToErrorMessage(PluginException.SPControlException.SPCTRL_ERROR_FILESEND_CANCEL), PluginException.SPControlException.SPCTRL_ERROR_FILESEND_CANCEL);
                     }
 
                     DocLibInformation doclibInfo = this.GetDocLibInfoFromSendSetting(fileUploadSetting);
@@ -458,14 +458,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                     if( uploadFilePathList.Count > 0 ) {
                         UploadResultForm uploadResultForm = new UploadResultForm(uploadResultInfoList);
 
-                        BringToFrontAndActivate.SetPluginClientWindowHandle();
+                        BringToFrontAndActivate.SetPluginClientWindowForeground();
                         uploadResultForm.ShowDialog();
                     }
 
                     //控えファイルを削除する。(アップロードに成功したファイルのみ)
                     if( IsFileDelete ) {
                         foreach( UploadResultInformation uploadResultInfo in uploadResultInfoList ) {
-                            if( uploadResultInfo.ErrorCode == 8192 && File.Exists(uploadResultInfo.UploadFileFullPath) ) {
+                            if( uploadResultInfo.ErrorCode == PluginException.SPControlException.SPCTRL_ERROR_SUCCESS_SENDFILE && File.Exists(uploadResultInfo.UploadFileFullPath) ) {
                                 File.Delete(uploadResultInfo.UploadFileFullPath);
                             }
                         }

@@ -67,7 +67,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             Text = Localizer.Instance.Loc("File overwrite confirmation");
             // Names longer than 100 characters are cut. A 150-character name shows its first 100
             // characters plus "...".
-            var fileName = FileName.Length > 100 ? FileName.Substring(0, 100) + "..." : FileName;
+            var fileName = FileName.Length > SPPluginDefine.FileNameLabelMaxLength ? FileName.Substring(0, SPPluginDefine.FileNameLabelMaxLength) + "..." : FileName;
             label_FileName.Text = string.Format(Localizer.Instance.Loc("File name: {0}"), fileName);
             label_OverWriteComment.Text = Localizer.Instance.Loc("already exists in storage location.");
             label_OverWriteComment2.Text = Localizer.Instance.Loc("Overwrite existing file with new file?");
@@ -83,7 +83,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             label_CheckBoxAllSameProcess.Text = Localizer.Instance.Loc("Turn on to execute same process as process selected as confirmed for overwriting of remaining files.");
 
             //フォント設定
-            Font = new System.Drawing.Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            Font = new System.Drawing.Font(Localizer.FontStyle, Localizer.FontSize);
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -133,14 +133,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
 
             var button = GetAllButtonControls(this);
-            int v = 0;
+            int maxWidth = 0;
             foreach (var b in button)
             {
-                if (v < b.Width) { v = b.Width; }
+                if (maxWidth < b.Width) { maxWidth = b.Width; }
             }
             foreach (var b in button)
             {
-                b.MinimumSize = new System.Drawing.Size(v, b.Height);
+                b.MinimumSize = new System.Drawing.Size(maxWidth, b.Height);
             }
 
             SPWriteLog.Instance.Debug("End");

@@ -200,7 +200,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 form.Closing += new CancelEventHandler(Event_Form_Closing);
                 form.Activated += new EventHandler(Event_Form_Activated);
 
-                form.LavelProgressBar.Text = _message;
+                form.LabelProgressBar.Text = _message;
                 form.ProgressBar.Minimum = _minimum;
                 form.ProgressBar.Maximum = _maximum;
                 form.ProgressBar.Value = _value;
@@ -228,7 +228,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                     // With no owner the form goes to the bottom-right corner and stays on top of
                     // other windows.
                     x = form.ScreenWidth - form.Width;
-                    y = form.ScreenHeigth - form.Height;
+                    y = form.ScreenHeight - form.Height;
                     form.TopMost = true;
                 }
                 Rectangle CenterRec = new Rectangle(x, y, form.Width, form.Height);
@@ -258,7 +258,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             SPWriteLog.Instance.Debug("Start");
             if (form != null && !form.IsDisposed)
             {
-                form.LavelProgressBar.Text = _message;
+                form.LabelProgressBar.Text = _message;
             }
             SPWriteLog.Instance.Debug("End");
         }
@@ -303,9 +303,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
 
                 // When the button is hidden, the form height is stretched to the button's bottom
                 // edge plus 10. With the button at Y 60 and height 23 that gives 93.
-                int newheigth =
+                int newheight =
                     (_cancelbtn_visible) ? labely : labely + form.ButtonCancel.Height;
-                form.Size = new Size(form.Width, newheigth + 10);
+                form.Size = new Size(form.Width, newheight + 10);
             }
             SPWriteLog.Instance.Debug("End");
         }
@@ -377,7 +377,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // Each instance can be shown only once, and a second Show throws.
             if (showed)
             {
-                throw new SPControlException(65535);
+                throw new SPControlException(SPAccessLibException.SPACCESS_ERROR_UNKNOWN);
             }
             showed = true;
             // Canceled is reset here. It is set by the cancel button or by a close attempt that

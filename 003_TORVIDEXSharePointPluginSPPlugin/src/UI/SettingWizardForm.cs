@@ -313,7 +313,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             //強制R2LOrL2R表示
             this.SetR2LOrL2R(Localizer.localeID);
             // 右から左へ環境で実行時ダイアログのレイアウトを変更する。
-            if (this.isLayoutRithToLeftEnv(Localizer.localeID) == true)
+            if (this.isLayoutRightToLeftEnv(Localizer.localeID) == true)
             {
                 // レイアウトの変更
                 this.tableLayoutPanel_Buttons.Anchor = AnchorStyles.Left;
@@ -383,7 +383,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // AutoScaleMode.Font that rescales the designer layout.
             label_version.Text = string.Empty;
             //リソースから取得したフォントをFormのフォントに設定
-            this.Font = new Font(Localizer.FontStyle, (float)Localizer.FontSize);
+            this.Font = new Font(Localizer.FontStyle, Localizer.FontSize);
             SPWriteLog.Instance.Debug("End");
         }
 
@@ -407,7 +407,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                 // Event_SettingWizardForm_FormClosing.
                 SPAccessLib.SPWriteLog.Instance.Error(ex);
                 ErrorMessageForm err_msgform = new ErrorMessageForm(ex);
-                BringToFrontAndActivate.SetPluginClientWindowHandle();
+                BringToFrontAndActivate.SetPluginClientWindowForeground();
                 err_msgform.ShowDialog();
                 err_msgform.Dispose();
                 // フォーム終了
@@ -531,15 +531,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // GetAccountInformationFromSettingWizardForm, not from accountInfo. The argument is
             // only used for the empty check above, and LoginAccountInfo may be replaced as a side
             // effect.
-            SPAccessTreeNodeService task_Treenodes = new SPAccessTreeNodeService(this.GetAccountInformationFromSettingWizardForm());
+            SPAccessTreeNodeService treeNodeService = new SPAccessTreeNodeService(this.GetAccountInformationFromSettingWizardForm());
             // An empty node list is treated as an error and throws SPControlException 8203.
             // RootNodesTreeView then keeps its previous value.
-            List<TreeNodeInformation> ret_treenodes = task_Treenodes.GetDocLibTreeNodeInfoList();
+            List<TreeNodeInformation> ret_treenodes = treeNodeService.GetDocLibTreeNodeInfoList();
             // ツリー情報の更新
             if (ret_treenodes.Count == 0)
             {
                 // リストの空チェック
-                throw new SPControlException(SPControlException.ToErrorMessage(8203), 8203);
+                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND), SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND);
             }
 
             // ルート情報の更新
