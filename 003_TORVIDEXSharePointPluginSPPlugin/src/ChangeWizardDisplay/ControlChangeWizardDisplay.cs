@@ -363,8 +363,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             else if (Form.InitializeWizardPanelType != WizardType.Login)
             {
                 throw new SPControlException(
-                    SPControlException.ToErrorMessage(8202),
-                        8202);
+                    SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY),
+                        SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
             }
             SPWriteLog.Instance.Debug("End");
             return retValue;

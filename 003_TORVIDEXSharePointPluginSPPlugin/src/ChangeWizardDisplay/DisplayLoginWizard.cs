@@ -264,7 +264,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                             if (!isGotTreeViewFolder)
                             {
                                 // フォルダ一覧の取得に失敗しました。ドキュメント ライブラリかフォルダが存在しません。
-                                SPControlException ae = new SPControlException(SPControlException.ToErrorMessage(8202), 8202);
+                                SPControlException ae = new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY), SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
                                 throw ae;
                             }
                         }
@@ -297,7 +297,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     {
                         // Any other exception is wrapped with code 4104 and only its message, so
                         // the original exception type is shown only in the log.
-                        ErrorMessageForm ex = new ErrorMessageForm(new SPAccessLibException(et.Message, 4104));
+                        ErrorMessageForm ex = new ErrorMessageForm(new SPAccessLibException(et.Message, SPAccessLibException.SPACCESS_ERROR_CONNECT_FAILED));
                         Form.Activate();
                         ex.ShowDialog();
 

@@ -562,7 +562,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 		            {
 		                // A library with no subfolders is reported as an error, because a folder
 		                // below the root is required as the destination.
-		                throw new SPControlException(SPControlException.ToErrorMessage(8203), 8203);
+		                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND), SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND);
 		            }
 
                     Form.RootNodesTreeView = treenodelist;

@@ -95,7 +95,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             if (fileUploadSetting == null)
             {
                 SPWriteLog.Instance.Trace(requestParam.GUID + " is not found.");
-                int errorCode = 8195;
+                int errorCode = SPControlException.SPCTRL_ERROR_GUID_NOTFOUND;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -117,7 +117,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             if ((loginAccountInformation == null) || string.IsNullOrEmpty(loginAccountInformation.SiteUrl))
             {
                 SPWriteLog.Instance.Trace("Information of login account is not found.");
-                int errorCode = 8202;
+                int errorCode = SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -139,7 +139,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             if ((fileUploadSetting == null) || (fileUploadSetting.SelectedFileUploadTreeNodeInfo == null) || (string.IsNullOrEmpty(fileUploadSetting.SelectedFileUploadTreeNodeInfo.URL)))
             {
                 SPWriteLog.Instance.Trace("Setting of file uploading is not found.");
-                int errorCode = 8197;
+                int errorCode = SPControlException.SPCTRL_ERROR_FILEPATH_NOTSPECIFIED;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -161,7 +161,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
                 SPWriteLog.Instance.Trace("uploadfilelistpath is null or empty.");
                 // Uses the same code 8197 as a missing upload URL, so the caller cannot tell these
                 // two cases apart by code.
-                int errorCode = 8197;
+                int errorCode = SPControlException.SPCTRL_ERROR_FILEPATH_NOTSPECIFIED;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -183,7 +183,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             if (string.IsNullOrEmpty(siteUrl))
             {
                 SPWriteLog.Instance.Trace("sharepoint site url is null or empty.");
-                int errorCode = 8207;
+                int errorCode = SPControlException.SPCTRL_ERROR_URL_NOTSPECIFIED;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 
@@ -248,7 +248,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 
                         // For these four codes the caller gets the error code with no dialog and
                         // no window activation; every other failure shows a message.
-                        if ((spcEx.ErrorCode == 8206) || (spcEx.ErrorCode == 8196) || (spcEx.ErrorCode == 8195) || (spcEx.ErrorCode == 8208))
+                        if ((spcEx.ErrorCode == SPControlException.SPCTRL_ERROR_REQUEST_REJECTED) || (spcEx.ErrorCode == SPControlException.SPCTRL_ERROR_GUID_NOTSPECIFIED) || (spcEx.ErrorCode == SPControlException.SPCTRL_ERROR_GUID_NOTFOUND) || (spcEx.ErrorCode == SPControlException.SPCTRL_ERROR_APPSETTING_NOTYETLOADING))
                         {
                             SPWriteLog.Instance.Error(e);
 
@@ -269,7 +269,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
                     else
                     {
                         /* 結果情報の設定 */
-                        this.ResultParam.ErrorCode = 0xFFFF;
+                        this.ResultParam.ErrorCode = SPAccessLibException.SPACCESS_ERROR_UNKNOWN;
                     }
 
                     // Officeのダイアログの裏に隠れるのを防く。

@@ -58,7 +58,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             {
                 // Code 8206 is one of the codes Execute returns without a dialog, so "not
                 // executable" reaches the caller quietly.
-                int errorCode = 8206;
+                int errorCode = SPControlException.SPCTRL_ERROR_REQUEST_REJECTED;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 

@@ -61,7 +61,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             }
             else
             {
-                int errorCode = 8206;
+                int errorCode = SPControlException.SPCTRL_ERROR_REQUEST_REJECTED;
                 throw new SPControlException(SPControlException.ToErrorMessage(errorCode), errorCode);
             }
 

@@ -19,8 +19,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
     class ControlCreateEditFieldForm
     {
         //■定数 ******************************************************
-        private static readonly int TitleAreaMinimumPreferredWidth = 100;
-        private static readonly int TitleAreaMaximumPreferredWidth = 200;
+        private static readonly int TitleAreaMinimumPreferredWidth = SPPluginDefine.EditFieldFormLabelMinWidth;
+        private static readonly int TitleAreaMaximumPreferredWidth = SPPluginDefine.EditFieldFormLabelMaxWidth;
         //■メンバー変数 **********************************************
         private string FileName { get; set; }
         private bool IsAutoInputFileProperty { get; set; }
@@ -460,11 +460,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             if ((description != null) && (description != string.Empty))
             {
                 string shortDescription = description;
-                if (0xFFFF < description.Length)
+                if (SPPluginDefine.EditFieldFormLabelMaxLength < description.Length)
                 {    //65535より長くしようとしている場合は短くする
                     // Descriptions longer than 65535 characters are cut to 65532 characters plus
                     // "...", so the result is exactly 65535 characters long.
-                    shortDescription = description.Substring(0, 0xFFFF - ("...".Length)) + "...";
+                    shortDescription = description.Substring(0, SPPluginDefine.EditFieldFormLabelMaxLength - ("...".Length)) + "...";
                 }
                 inputY = AddAreaDescriptionControls(new Point(sLocationX, inputY), shortDescription, panel);
             }
