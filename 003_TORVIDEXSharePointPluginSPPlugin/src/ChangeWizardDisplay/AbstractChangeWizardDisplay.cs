@@ -58,7 +58,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// カーソルフォーカスを更新する
         /// </summary>
         /// <param name="wizType">表示するWizardの区分</param>
-        protected abstract void SetFoucus(WizardType wizType);
+        protected abstract void SetFocus(WizardType wizType);
 
         /// <summary>
         /// ウィザード機能を提供するFormオブジェクト
@@ -388,7 +388,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             UpdateWizardComponentBeforeChangeDisplay(wizType);
             UpdatePanelVisible(wizType);
             UpdateButtonEnable(wizType);
-            SetFoucus(wizType);
+            SetFocus(wizType);
             SPWriteLog.Instance.Debug("End");
         }
     }

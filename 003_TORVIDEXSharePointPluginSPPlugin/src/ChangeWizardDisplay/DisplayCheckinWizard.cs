@@ -236,7 +236,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
         /// <summary>この Display に表示 WizardType 情報を指定して設定 Form の フォーカス状態を操作します。</summary>
         /// <param name="wizType">SettingWizardForm の TabControl の入力コンポーネントの表示情報</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {

@@ -23,7 +23,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// </summary>
         /// <param name="sender">イベントの送信元</param>
         /// <param name="e">イベント データ</param>
-        private void Event_LoginWizardTextBoxCtrls_EnabledChanged(object sender, EventArgs e)
+        private void Event_LoginWizardTextBoxCtrls_Validated(object sender, EventArgs e)
         {
             SPWriteLog.Instance.Debug("Start");
 
@@ -72,10 +72,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             }
 
             // ログイン画面のログイン情報の文字情報編集にて、Validate が行われた場合に呼び出されるメソッドを登録する。
-            Form.TextBox_URL.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_User.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_Password.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_Domain.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
+            Form.TextBox_URL.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_User.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_Password.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_Domain.Validated += Event_LoginWizardTextBoxCtrls_Validated;
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -151,7 +151,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
         /// <summary>この Display に表示 WizardType 情報を指定して設定 Form の フォーカス状態を操作します。</summary>
         /// <param name="wizType">SettingWizardForm の TabControl の入力コンポーネントの表示情報</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {

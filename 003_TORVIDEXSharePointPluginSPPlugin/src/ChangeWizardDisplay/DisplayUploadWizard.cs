@@ -714,7 +714,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// フォーカスの設定を行う
         /// </summary>
         /// <param name="wizType">対象のウィザード種別</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {

@@ -22,7 +22,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         /// <summary>選択肢のリスト</summary>
         protected List<string> ChoiceMenuList { get; set; }
         /// <summary>追加した選択肢入力用コントロールのリスト</summary>
-        protected List<Control> AddedChoiceCcontrolList { get; set; }
+        protected List<Control> AddedChoiceControlList { get; set; }
         /// <summary>記入式選択肢が属するコントロールのリストのインデックス</summary>
         protected int FillInChoiceControlIndex { get; set; }
         /// <summary>記入式選択肢の入力用テキストボックス</summary>
@@ -52,7 +52,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             AddedControlCount = 0;
             IsFillInChoice = b_fillinchoice;
             ChoiceMenuList = choicemenu_list;
-            AddedChoiceCcontrolList = new List<Control>();
+            AddedChoiceControlList = new List<Control>();
             FillInChoiceTextBox = new TextBox();
 
             SPWriteLog.Instance.Debug("End");
@@ -65,9 +65,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         protected void FillInChoiceTextBox_Enter(object sender, EventArgs e)
         {
             SPWriteLog.Instance.Debug("Start");
-            // FillInChoiceControlIndex must point into AddedChoiceCcontrolList before the text box
+            // FillInChoiceControlIndex must point into AddedChoiceControlList before the text box
             // receives focus, or an exception is thrown.
-            Control ctrl = AddedChoiceCcontrolList[FillInChoiceControlIndex];
+            Control ctrl = AddedChoiceControlList[FillInChoiceControlIndex];
             //ラジオボタンならば
             if (typeof(RadioButton) == ctrl.GetType())
             {

@@ -53,7 +53,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
         /// </summary>
         /// <param name="inputFieldValue">入力フィールド値</param>
         /// <returns>ルックアップ値リストに変換したもの</returns>
-        private List<LookupValue> GetLookupValueListtFromFieldValue(string inputFieldValue) {
+        private List<LookupValue> GetLookupValueListFromFieldValue(string inputFieldValue) {
             SPWriteLog.Instance.Debug("Start");
 
             //エスケープされた「;;#」は一時的に'\r'に置き換えておく
@@ -197,7 +197,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             maxY_2 = AddControl2Panel(TextBox_ReferenceValue, inputcontrol_panel, textBoxControlPropertyInit);
             // The initial selection comes from the stored field value, so the first dialog opens
             // with the existing lookups.
-            SelectLookupValueList = GetLookupValueListtFromFieldValue(DocLibFieldInfo.FieldValue);
+            SelectLookupValueList = GetLookupValueListFromFieldValue(DocLibFieldInfo.FieldValue);
 
             //最後の値を返却
             int ret = (maxY_1 > maxY_2) ? maxY_1 : maxY_2;

@@ -85,7 +85,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     // The text box goes on the same row as the fill-in check box, moved right by
                     // its height, and its width is cut by the same amount so the right edge does
                     // not move.
-                    buff1 = (CheckBox)AddedChoiceCcontrolList[FillInChoiceControlIndex];
+                    buff1 = (CheckBox)AddedChoiceControlList[FillInChoiceControlIndex];
 
                     AddedControlCount++;
                     Location = new Point(Location.X + buff1.Height, locationY);
@@ -114,7 +114,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     bool isNonHit = false;
 
                     //Fieldで入力した選択欄
-                    foreach (CheckBox buffCheckbox in AddedChoiceCcontrolList)
+                    foreach (CheckBox buffCheckbox in AddedChoiceControlList)
                     {
                         //Hitしている判定
                         if (sp == buffCheckbox.Text && !buffCheckbox.Checked)
@@ -131,7 +131,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     if (IsFillInChoice && !isNonHit)
                     {
                         FillInChoiceTextBox.Text = sp;
-                        ((CheckBox)AddedChoiceCcontrolList[FillInChoiceControlIndex]).Checked = true;
+                        ((CheckBox)AddedChoiceControlList[FillInChoiceControlIndex]).Checked = true;
                     }
                 }
             }
@@ -184,7 +184,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 ((CheckBox)ctrl).AutoSize = true;
                 // Only check boxes are listed, so the fill-in check box is at index
                 // ChoiceMenuList.Count and the text box is not in the list.
-                AddedChoiceCcontrolList.Add(ctrl);
+                AddedChoiceControlList.Add(ctrl);
             }
 
             SPWriteLog.Instance.Debug("End");

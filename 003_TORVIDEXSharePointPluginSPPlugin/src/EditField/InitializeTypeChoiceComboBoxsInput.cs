@@ -80,7 +80,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             //Fill-in設定がしている場合
             if (IsFillInChoice)
             {
-                buff1 = (RadioButton)AddedChoiceCcontrolList[0];
+                buff1 = (RadioButton)AddedChoiceControlList[0];
 
                 //Fill-in用RadionButton作成終了した場合
                 if (AddedControlCount == 0)
@@ -132,7 +132,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                         if (fieldValue == choicestr)
                         {
                             AddedComboBox.Text = choicestr;
-                            ((RadioButton)AddedChoiceCcontrolList[0]).Checked = true;
+                            ((RadioButton)AddedChoiceControlList[0]).Checked = true;
                             isNonHit = true;
                             break;
                         }
@@ -142,7 +142,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     if (!isNonHit)
                     {
                         FillInChoiceTextBox.Text = fieldValue;
-                        ((RadioButton)AddedChoiceCcontrolList[FillInChoiceControlIndex]).Checked = true;
+                        ((RadioButton)AddedChoiceControlList[FillInChoiceControlIndex]).Checked = true;
                     }
                 }
                 else
@@ -176,7 +176,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             {
                 ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + AddedControlCount.ToString();
                 ctrl.Text = string.Empty;
-                AddedChoiceCcontrolList.Add((RadioButton)ctrl);
+                AddedChoiceControlList.Add((RadioButton)ctrl);
                 // A square, captionless radio button that selects the combo-box option.
                 ctrl.Size = new Size(ctrl.Height, ctrl.Height);
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -207,7 +207,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 ((RadioButton)ctrl).AutoSize = true;
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
-                AddedChoiceCcontrolList.Add((RadioButton)ctrl);
+                AddedChoiceControlList.Add((RadioButton)ctrl);
 
                 // Index 1 in the radio button list, because the combo box is not added to it.
                 FillInChoiceControlIndex = AddedControlCount - 1;
@@ -286,7 +286,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         {
             SPWriteLog.Instance.Debug("Start");
 
-            ((RadioButton)AddedChoiceCcontrolList[0]).Checked = true;
+            ((RadioButton)AddedChoiceControlList[0]).Checked = true;
 
             SPWriteLog.Instance.Debug("End");
         }

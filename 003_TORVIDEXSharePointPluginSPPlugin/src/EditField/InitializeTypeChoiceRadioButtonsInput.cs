@@ -97,7 +97,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         else if( ChoiceMenuList.Count == AddedControlCount )
         {
           // 手入力用テキストボックス
-          RadioButton ctrl = (RadioButton)AddedChoiceCcontrolList[FillInChoiceControlIndex];
+          RadioButton ctrl = (RadioButton)AddedChoiceControlList[FillInChoiceControlIndex];
           ++AddedControlCount;
           Location         = new Point( Location.X + ctrl.Height,
                                         locationY
@@ -122,7 +122,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       {
         // Only the first radio button whose text equals the value is checked; a duplicate menu
         // entry further on stays unchecked.
-        foreach( RadioButton ctrl in AddedChoiceCcontrolList )
+        foreach( RadioButton ctrl in AddedChoiceControlList )
         {
           if( fieldValue == ctrl.Text &&
               ! ctrl.Checked )
@@ -138,7 +138,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             ! isChoice )
         {
           FillInChoiceTextBox.Text = fieldValue;
-          ((RadioButton)AddedChoiceCcontrolList[FillInChoiceControlIndex]).Checked = true;
+          ((RadioButton)AddedChoiceControlList[FillInChoiceControlIndex]).Checked = true;
         }
       }
       SPWriteLog.Instance.Debug( "End" );
@@ -189,7 +189,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       if( typeof( RadioButton ) == ctrl.GetType() )
       {
         ((RadioButton)ctrl).AutoSize = true;
-        AddedChoiceCcontrolList.Add( (RadioButton)ctrl );
+        AddedChoiceControlList.Add( (RadioButton)ctrl );
       }
       SPWriteLog.Instance.Debug( "End" );
       return ctrl;
