@@ -264,9 +264,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 if (Form.InitializeWizardPanelType == WizardType.Checkin)
                 {
                     // 初期化ウィザードがこの画面から開始された場合は、選択中のフォルダのドキュメントライブラリ情報を取得する。
-                    var asfis = new SPAccessFieldInformationService(Form.GetAccountInformationFromSettingWizardForm());
-                    asfis.SetSelectedFileUploadTreeNodeInfo(Form.SelectedTreeNodeInfo);
-                    Form.DocLibInfo = asfis.GetDocLibInfo();
+                    var fieldInfoService = new SPAccessFieldInformationService(Form.GetAccountInformationFromSettingWizardForm());
+                    fieldInfoService.SetSelectedFileUploadTreeNodeInfo(Form.SelectedTreeNodeInfo);
+                    Form.DocLibInfo = fieldInfoService.GetDocLibInfo();
                 }
 
                 // The list is rebuilt on the first display or after a folder change. Other times

@@ -231,19 +231,19 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     try
                     {
-                        ProgressDialog ld = null;
+                        ProgressDialog progress = null;
                         try
                         {
                             // URL : ユーザ名 が指定されている場合のみ、"サイトに接続中..." ダイアログを表示する。
                             if (Form.TextBox_URL.Text != string.Empty
                              && Form.TextBox_User.Text != string.Empty)
                             {
-                                ld = new ProgressDialog();
-                                ld.Message = Localizer.Instance.Loc("Connecting to site...");
-                                ld.Title = Localizer.Instance.Loc("Connection confirmation");
-                                ld.CancelButtonVisible = false;
+                                progress = new ProgressDialog();
+                                progress.Message = Localizer.Instance.Loc("Connecting to site...");
+                                progress.Title = Localizer.Instance.Loc("Connection confirmation");
+                                progress.CancelButtonVisible = false;
 
-                                ld.Show(Form);
+                                progress.Show(Form);
                             }
 
                             // All buttons are disabled during the connection so Next cannot be
@@ -276,19 +276,19 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                         {
                             // The progress dialog is closed before any error form appears, so it
                             // does not stay on screen behind the error.
-                            if (ld != null)
+                            if (progress != null)
                             {
-                                ld.Close();
+                                progress.Close();
                             }
                         }
                     }
                     catch (SPAccessLibException se)
                     {
-                        ErrorMessageForm ex = new ErrorMessageForm(se);
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(se);
                         // The wizard is brought to the front first, so the error form opens over
                         // it and not over the closing progress dialog.
                         Form.Activate();
-                        ex.ShowDialog();
+                        errorMessageForm.ShowDialog();
 
                         SPWriteLog.Instance.Error(se);
                         return false;
@@ -297,9 +297,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     {
                         // Any other exception is wrapped with code 4104 and only its message, so
                         // the original exception type is shown only in the log.
-                        ErrorMessageForm ex = new ErrorMessageForm(new SPAccessLibException(et.Message, SPAccessLibException.SPACCESS_ERROR_CONNECT_FAILED));
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(new SPAccessLibException(et.Message, SPAccessLibException.SPACCESS_ERROR_CONNECT_FAILED));
                         Form.Activate();
-                        ex.ShowDialog();
+                        errorMessageForm.ShowDialog();
 
                         SPWriteLog.Instance.Error(et);
                         return false;

@@ -48,9 +48,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 
             // The dialog is modal, so Execute does not return to the caller until the user closes
             // it.
-            ErrorMessageForm windowCommunication = new ErrorMessageForm(e);
-            windowCommunication.ShowDialog();
-            windowCommunication.Dispose();
+            ErrorMessageForm errorMessageForm = new ErrorMessageForm(e);
+            errorMessageForm.ShowDialog();
+            errorMessageForm.Dispose();
 
             SPWriteLog.Instance.Debug("End");
         }

@@ -122,17 +122,17 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             if (typeInfo.Percentage == "TRUE")
             {
                 //ラベルコントロールの初期化を行う
-                int write_labelV = GetLabelWidthSize("%");
+                int percentLabelWidth = GetLabelWidthSize("%");
 
                 // Six pixels are added as a gap. For a "%" 12 wide, the text box narrows by 18,
                 // and with maxWidth 300 the label starts at x 285.
-                write_labelV = write_labelV + 6;
+                percentLabelWidth = percentLabelWidth + 6;
                 // This must run after AddTextBoxInputForms, because that call sets the width to
                 // maxWidth and would undo the narrowing.
-                NumberTextBox.Size = new Size(NumberTextBox.Width - write_labelV, NumberTextBox.Height);
+                NumberTextBox.Size = new Size(NumberTextBox.Width - percentLabelWidth, NumberTextBox.Height);
 
                 // Y is 3 so the label text lines up with the text inside the text box.
-                int inputControlY1 = AddLabelInputForms("%", maxWidth, new Point(maxWidth - (write_labelV) + 3, 3), inputcontrol_panel);
+                int inputControlY1 = AddLabelInputForms("%", maxWidth, new Point(maxWidth - (percentLabelWidth) + 3, 3), inputcontrol_panel);
                 // The larger bottom coordinate is returned so the next field is placed below both
                 // controls.
                 inputControlY = (inputControlY > inputControlY1) ? inputControlY : inputControlY1;

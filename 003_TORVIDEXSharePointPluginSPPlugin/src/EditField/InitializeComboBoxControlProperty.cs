@@ -62,9 +62,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             ((System.Windows.Forms.ComboBox)ctrl).Items.Add(string.Empty);
             // A null list throws here; an empty list leaves only the blank entry, so the box can
             // still be cleared.
-            foreach (string buff1 in DropDownMenuList)
+            foreach (string choice in DropDownMenuList)
             {
-                ((System.Windows.Forms.ComboBox)ctrl).Items.Add(buff1);
+                ((System.Windows.Forms.ComboBox)ctrl).Items.Add(choice);
             }
 
             SPWriteLog.Instance.Debug("End");

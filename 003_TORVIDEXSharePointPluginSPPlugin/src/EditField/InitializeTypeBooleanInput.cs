@@ -38,14 +38,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             // check box unnamed and unchecked.
             if (typeof(SPAccessLib.SPObject.SPField.TypeBooleanInfo) == DocLibFieldInfo.GetType())
             {
-                SPAccessLib.SPObject.SPField.TypeBooleanInfo buff1 = (SPAccessLib.SPObject.SPField.TypeBooleanInfo)DocLibFieldInfo;
+                SPAccessLib.SPObject.SPField.TypeBooleanInfo booleanInfo = (SPAccessLib.SPObject.SPField.TypeBooleanInfo)DocLibFieldInfo;
                 // Only the string "1" counts as checked; any other value, including an empty one,
                 // leaves the box unchecked.
-                if (buff1.FieldValue == "1")
+                if (booleanInfo.FieldValue == "1")
                 {
                     ((System.Windows.Forms.CheckBox)ctrl).Checked = true;
                 }
-                ctrl.Name = buff1.FieldName;
+                ctrl.Name = booleanInfo.FieldName;
                 ctrl.Text = string.Empty;
                 // The tag marks the control as a Boolean input for the code that reads the values
                 // back.

@@ -57,7 +57,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         {
             SPWriteLog.Instance.Debug("Start");
 
-            CheckBox buff1;
+            CheckBox fillInCheckBox;
 
             //余分なコントロール作成中の場合
             if (ChoiceMenuList.Count - 1 > AddedControlCount)
@@ -85,11 +85,11 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     // The text box goes on the same row as the fill-in check box, moved right by
                     // its height, and its width is cut by the same amount so the right edge does
                     // not move.
-                    buff1 = (CheckBox)AddedChoiceControlList[FillInChoiceControlIndex];
+                    fillInCheckBox = (CheckBox)AddedChoiceControlList[FillInChoiceControlIndex];
 
                     AddedControlCount++;
-                    Location = new Point(Location.X + buff1.Height, locationY);
-                    MaxWidth = TextBoxWidth - buff1.Height;
+                    Location = new Point(Location.X + fillInCheckBox.Height, locationY);
+                    MaxWidth = TextBoxWidth - fillInCheckBox.Height;
 
                     return true;
                 }
@@ -111,7 +111,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 {
 
                     //Non Hit判定用
-                    bool isNonHit = false;
+                    bool isHit = false;
 
                     //Fieldで入力した選択欄
                     foreach (CheckBox buffCheckbox in AddedChoiceControlList)
@@ -121,14 +121,14 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                         {
                             buffCheckbox.Checked = true;
 
-                            isNonHit = true;
+                            isHit = true;
 
                             break;
                         }
                     }
 
                     //Hitしてない場合「指定値：」で設定
-                    if (IsFillInChoice && !isNonHit)
+                    if (IsFillInChoice && !isHit)
                     {
                         FillInChoiceTextBox.Text = sp;
                         ((CheckBox)AddedChoiceControlList[FillInChoiceControlIndex]).Checked = true;

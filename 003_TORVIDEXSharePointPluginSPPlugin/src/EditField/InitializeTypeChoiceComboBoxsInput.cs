@@ -74,13 +74,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         {
             SPWriteLog.Instance.Debug("Start");
 
-            RadioButton buff1;
-            int locationXOffs;
+            RadioButton firstRadioButton;
+            int locationYOffset;
 
             //Fill-in設定がしている場合
             if (IsFillInChoice)
             {
-                buff1 = (RadioButton)AddedChoiceControlList[0];
+                firstRadioButton = (RadioButton)AddedChoiceControlList[0];
 
                 //Fill-in用RadionButton作成終了した場合
                 if (AddedControlCount == 0)
@@ -88,9 +88,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     AddedControlCount++;
                     // The combo box is moved down by half the height difference so it lines up
                     // with the radio button, for example (24 - 16) / 2 = 4.
-                    locationXOffs = (Math.Abs(buff1.Height - (new ComboBox().Height))) / 2;
-                    Location = new Point(buff1.Location.X + buff1.Height, buff1.Location.Y + locationXOffs);
-                    MaxWidth = TextBoxWidth - buff1.Height;
+                    locationYOffset = (Math.Abs(firstRadioButton.Height - (new ComboBox().Height))) / 2;
+                    Location = new Point(firstRadioButton.Location.X + firstRadioButton.Height, firstRadioButton.Location.Y + locationYOffset);
+                    MaxWidth = TextBoxWidth - firstRadioButton.Height;
                     return true;
                 }
                 //ComboBox作成終了した場合
@@ -98,7 +98,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 {
                     AddedControlCount++;
                     // The "Specify value:" button goes below the first radio button.
-                    Location = new Point(buff1.Location.X, buff1.Location.Y + buff1.Height);
+                    Location = new Point(firstRadioButton.Location.X, firstRadioButton.Location.Y + firstRadioButton.Height);
                     // -1 is passed on as the width for the "Specify value:" button, which sizes
                     // itself through AutoSize.
                     MaxWidth = -1;
@@ -110,8 +110,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     AddedControlCount++;
                     // The text box row uses the given Y, so the caller must pass it; X moves right
                     // by the radio button height.
-                    Location = new Point(Location.X + buff1.Height, locationY);//必ずlocationYで引数渡すようにしてください。
-                    MaxWidth = TextBoxWidth - buff1.Height;
+                    Location = new Point(Location.X + firstRadioButton.Height, locationY);//必ずlocationYで引数渡すようにしてください。
+                    MaxWidth = TextBoxWidth - firstRadioButton.Height;
                     return true;
                 }
             }
@@ -119,7 +119,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             //========= フィールドの値 =========
             string fieldValue = DocLibFieldInfo.FieldValue;
 
-            bool isNonHit = false;
+            bool isHit = false;
             // The value is compared whole; if it exactly matches a choice, that choice is selected
             // and the first radio button is checked.
             if (fieldValue.Length > 0)
@@ -133,13 +133,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                         {
                             AddedComboBox.Text = choicestr;
                             ((RadioButton)AddedChoiceControlList[0]).Checked = true;
-                            isNonHit = true;
+                            isHit = true;
                             break;
                         }
                     }
 
                     //選択肢の中に存在していない場合Fill-in側に設定
-                    if (!isNonHit)
+                    if (!isHit)
                     {
                         FillInChoiceTextBox.Text = fieldValue;
                         ((RadioButton)AddedChoiceControlList[FillInChoiceControlIndex]).Checked = true;
@@ -188,9 +188,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 
                 //Add 「①blank＋②ChoiceMenuList」 to ComboBox
                 ((ComboBox)ctrl).Items.Add(string.Empty);
-                foreach (string buff1 in ChoiceMenuList)
+                foreach (string choice in ChoiceMenuList)
                 {
-                    ((ComboBox)ctrl).Items.Add(buff1);
+                    ((ComboBox)ctrl).Items.Add(choice);
                 }
 
                 AddedComboBox = ((ComboBox)ctrl);
@@ -237,9 +237,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 
             //Add 「①blank＋②ChoiceMenuList」 to ComboBox
             ((ComboBox)ctrl).Items.Add(string.Empty);
-            foreach (string buff1 in ChoiceMenuList)
+            foreach (string choice in ChoiceMenuList)
             {
-                ((ComboBox)ctrl).Items.Add(buff1);
+                ((ComboBox)ctrl).Items.Add(choice);
             }
 
             AddedComboBox = ((ComboBox)ctrl);

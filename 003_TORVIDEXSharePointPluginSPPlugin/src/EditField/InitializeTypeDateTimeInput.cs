@@ -52,7 +52,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 
       string fieldValue = DocLibFieldInfo.FieldValue;
 
-      DateTime it_is = new DateTime( 1900, 1, 1, 0, 0, 0 );
+      DateTime minimumDate = new DateTime( 1900, 1, 1, 0, 0, 0 );
 
       // Each limit is set in its own try, so a rejected MaxDate does not stop MinDate from being
       // set; a rejection is logged and the control keeps its default range.
@@ -103,7 +103,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       // the parsed value was; this runs after the parse, so it overrides it.
       if( DocLibFieldInfo.isDefaultFormula == true )
       {
-        ((DateTimePicker)ctrl).Value = it_is;
+        ((DateTimePicker)ctrl).Value = minimumDate;
       }
 
       ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.DateTime.ToString();

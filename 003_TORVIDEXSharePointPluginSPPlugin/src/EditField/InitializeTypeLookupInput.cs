@@ -61,19 +61,19 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 
       string[]      select_item  = fieldValue.Split( '\n' );
       List<string> ret         = new List<string>();
-      bool         skip1        = true;
+      bool         skip         = true;
 
       // Items alternate between ID and display value, so the odd positions are kept; an unpaired
       // trailing ID is dropped.
       foreach( string it in select_item )
       {
-        if( skip1 )
+        if( skip )
         {
-          skip1 = false;
+          skip = false;
         }
         else
         {
-          skip1 = true;
+          skip = true;
           ret.Add( it );
         }
       }
