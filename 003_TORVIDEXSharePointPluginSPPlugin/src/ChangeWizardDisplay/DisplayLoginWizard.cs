@@ -264,8 +264,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                             if (!isGotTreeViewFolder)
                             {
                                 // フォルダ一覧の取得に失敗しました。ドキュメント ライブラリかフォルダが存在しません。
-                                SPControlException ae = new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY), SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
-                                throw ae;
+                                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY), SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
                             }
                         }
                         catch

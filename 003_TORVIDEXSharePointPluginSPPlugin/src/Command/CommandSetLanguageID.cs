@@ -54,7 +54,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 
             // The requested ID is converted to a standard LCID first, and that value becomes the
             // display locale.
-            Localizer.Instance.SetLocaleID(Localizer.GetStandardLCID((int)requestParam.LanguageID));
+            Localizer.Instance.SetLocaleID(Localizer.GetStandardLCID(requestParam.LanguageID));
 
             SPWriteLog.Instance.Debug("End");
         }

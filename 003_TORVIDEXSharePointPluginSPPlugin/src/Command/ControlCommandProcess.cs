@@ -231,7 +231,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
 
 			// Both null and empty paths count as unset here, although Init sets the path to empty
 			// rather than null.
-			string strFileListPath   = (FileListPath == null || FileListPath == string.Empty) ? string.Empty : "FileListPath:" + FileListPath.ToString();
+			string strFileListPath   = (FileListPath == null || FileListPath == string.Empty) ? string.Empty : "FileListPath:" + FileListPath;
 			strResult += (strResult == string.Empty || strFileListPath == string.Empty) ? strFileListPath : " / " + strFileListPath;
 
 			string strIsFileDelete   = IsFileDelete == true ? "IsFileDelete:On" : string.Empty;

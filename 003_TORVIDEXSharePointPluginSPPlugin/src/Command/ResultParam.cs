@@ -104,7 +104,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             string guid = Guid.Empty != this.GUID ? "Guid:" + this.GUID.ToString() : string.Empty;
             string pathSelect = string.IsNullOrEmpty(this.SelectFolderPath)
                 ? string.Empty
-                : "SelectFolderPath:" + this.SelectFolderPath.ToString();
+                : "SelectFolderPath:" + this.SelectFolderPath;
             // " / " is added only when both sides are non-empty. For example, a GUID plus
             // ErrorCode 5 gives "{ Guid:<guid> / ErrorCode:5 }", and all defaults give "{  }".
             string result = guid + ((string.Empty != guid) && (string.Empty != pathSelect) ? " / " + pathSelect : pathSelect);

@@ -35,10 +35,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             var controlPropertyInit = new InitializeTypeCurrencyInput(maxWidth, new Point(0, 0), DocLibFieldInfo);
 
             //入力フォーム作成
-            int height = this.AddControl2Panel(new TextBox(), inputcontrol_panel, controlPropertyInit);
+            int ret = this.AddControl2Panel(new TextBox(), inputcontrol_panel, controlPropertyInit);
 
             // Because the text box sits at Y 0, the returned bottom edge equals its height.
-            int ret = height;
             SPWriteLog.Instance.Trace("ret:" + ret);
             SPWriteLog.Instance.Debug("End");
 

@@ -34,11 +34,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             var controlPropertyInit = new InitializeLabelControlProperty(DocLibFieldInfo.FieldValue, maxWidth, new Point(0, 3));
 
             //入力フォーム作成
-            int height = AddControl2Panel(new Label(), panel, controlPropertyInit);
+            int ret = AddControl2Panel(new Label(), panel, controlPropertyInit);
 
             // The file field shows the current value as a read-only label, so no input control is
             // created.
-            int ret = height;
 
             SPWriteLog.Instance.Trace("ret:" + ret);
             SPWriteLog.Instance.Debug("End");

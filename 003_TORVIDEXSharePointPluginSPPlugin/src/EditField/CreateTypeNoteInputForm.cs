@@ -34,10 +34,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField {
             var controlPropertyInit = new InitializeTypeNoteInput(maxWidth, new Point(0, 0), DocLibFieldInfo);
 
             //入力フォーム作成
-            int height = AddControl2Panel(new TextBox(), panel, controlPropertyInit);
+            int ret = AddControl2Panel(new TextBox(), panel, controlPropertyInit);
 
             // Because the box sits at Y 0, the returned bottom edge equals its height.
-            int ret = height;
 
             SPWriteLog.Instance.Trace("ret:" + ret);
             SPWriteLog.Instance.Debug("End");

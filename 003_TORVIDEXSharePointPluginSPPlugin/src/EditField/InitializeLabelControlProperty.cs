@@ -81,8 +81,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             ctrl.Text = Text;
 
             // Three pixels are added below the measured height, for example 28 becomes 31.
-            Size buff1 = new Size(ctrl.Width, GetLabelPreferredHeight(ctrl) + 3);
-            ctrl.Size = buff1;
+            ctrl.Size = new Size(ctrl.Width, GetLabelPreferredHeight(ctrl) + 3);
 
             SPWriteLog.Instance.Debug("End");
 

@@ -176,7 +176,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             {
                 ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + AddedControlCount.ToString();
                 ctrl.Text = string.Empty;
-                AddedChoiceControlList.Add((RadioButton)ctrl);
+                AddedChoiceControlList.Add(ctrl);
                 // A square, captionless radio button that selects the combo-box option.
                 ctrl.Size = new Size(ctrl.Height, ctrl.Height);
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -207,7 +207,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                 ((RadioButton)ctrl).AutoSize = true;
                 ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
-                AddedChoiceControlList.Add((RadioButton)ctrl);
+                AddedChoiceControlList.Add(ctrl);
 
                 // Index 1 in the radio button list, because the combo box is not added to it.
                 FillInChoiceControlIndex = AddedControlCount - 1;

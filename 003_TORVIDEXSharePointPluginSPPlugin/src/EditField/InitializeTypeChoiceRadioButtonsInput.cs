@@ -177,7 +177,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       {
         // 手入力用データ入力ボックス(テキストボックス)
         ((TextBox)ctrl).MaxLength = 255;
-        ((TextBox)ctrl).Tag       = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + "TB";
+        ctrl.Tag                  = SPAccessLib.SPObject.SPField.FieldType.Choice.ToString() + "TB";
 
         FillInChoiceTextBox       = (TextBox)ctrl;
         FillInChoiceTextBox.Enter += new System.EventHandler( FillInChoiceTextBox_Enter );
@@ -189,7 +189,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       if( typeof( RadioButton ) == ctrl.GetType() )
       {
         ((RadioButton)ctrl).AutoSize = true;
-        AddedChoiceControlList.Add( (RadioButton)ctrl );
+        AddedChoiceControlList.Add( ctrl );
       }
       SPWriteLog.Instance.Debug( "End" );
       return ctrl;

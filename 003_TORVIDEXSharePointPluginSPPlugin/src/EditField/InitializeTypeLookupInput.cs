@@ -151,13 +151,13 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                                                               ";;#")
                                                     .Split( '\n' )
                                                     );
-          ((TextBox)ctrl).Tag = SPAccessLib.SPObject.SPField.FieldType.MultiLookup.ToString() + "\r\n";
+          ctrl.Tag = SPAccessLib.SPObject.SPField.FieldType.MultiLookup.ToString() + "\r\n";
 
           for( int i = 0; i < result.Count; i += 2 )
           {
             if( i + 1 < result.Count )
             {
-              ((TextBox)ctrl).Tag += result[i] + ";#" + result[i + 1] + "\r\n";
+              ctrl.Tag += result[i] + ";#" + result[i + 1] + "\r\n";
             }
           }
         }

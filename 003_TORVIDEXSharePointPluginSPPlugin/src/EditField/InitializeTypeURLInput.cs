@@ -55,7 +55,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       if( typeof( TypeURLInfo ) == DocLibFieldInfo.GetType() )
       {
         ((TextBox)ctrl).MaxLength         = 255;
-        ((TextBox)ctrl).Tag               = Tag;
+        ctrl.Tag                          = Tag;
 
         /* 値の変更:SPListItem["URL"] から入ってくる値についてメモ
           URL, 説明 の形で入っている。

@@ -45,7 +45,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
       {
         // 表示の表記にユーザーフィールド名を設定する
         ((TextBox)ctrl).MaxLength     = 32767;
-        ((TextBox)ctrl).Tag            = SPAccessLib.SPObject.SPField.FieldType.User.ToString();
+        ctrl.Tag                       = SPAccessLib.SPObject.SPField.FieldType.User.ToString();
 
         // 独自仕様のため?[; ]を区切り文字にしている
         string fieldValue = string.Empty;
