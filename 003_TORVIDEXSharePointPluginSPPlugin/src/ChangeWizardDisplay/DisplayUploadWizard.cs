@@ -165,10 +165,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             }
             catch (SPAccessLibException exc)
             {
-                ErrorMessageForm form = new ErrorMessageForm(exc);
+                ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                 Form.Activate();
-                form.ShowDialog();
+                errorMessageForm.ShowDialog();
                 listview.Items.Clear();
                 // A folder that fails to load is grayed out and marked as checked, so the user
                 // cannot pick it again as an upload destination.
@@ -421,10 +421,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             {
                 // 展開を取り消し、仮のサブノードを表示しない
                 e.Cancel = true;
-                ErrorMessageForm form = new ErrorMessageForm(exc);
+                ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                 Form.Activate();
-                form.ShowDialog();
+                errorMessageForm.ShowDialog();
 
                 SPWriteLog.Instance.Error( exc);
             }
@@ -580,10 +580,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 }
                 catch (SPAccessLibException exc)
                 {
-                    ErrorMessageForm form = new ErrorMessageForm(exc);
+                    ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                     Form.Activate();
-                    form.ShowDialog();
+                    errorMessageForm.ShowDialog();
 
                     // 各ボタン活性化設定を戻す
                     Form.Button_Back.Enabled = true;
@@ -830,9 +830,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     {
                         ret = false;
 
-                        ErrorMessageForm form = new ErrorMessageForm(exc);
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
                         Form.Activate();
-                        form.ShowDialog();
+                        errorMessageForm.ShowDialog();
                     }
                 }
                 

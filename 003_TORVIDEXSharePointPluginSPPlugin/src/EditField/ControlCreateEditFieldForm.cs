@@ -43,7 +43,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         /// <param name="panel">編集画面を表示するパネル</param>
         /// <param name="doclibInfo">ドキュメントライブラリ情報</param>
         /// <param name="accountInfo">ログインアカウント情報</param>
-        /// <param name="is_autooindexinput">自動フィールド入力かどうか</param>
+        /// <param name="is_autoindexinput">自動フィールド入力かどうか</param>
         /// <returns>無し</returns>
         public ControlCreateEditFieldForm(
             Font font, 
@@ -51,7 +51,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             Panel panel, 
             DocLibInformation doclibInfo,
             LoginAccountInformation accountInfo,
-            bool is_autooindexinput)
+            bool is_autoindexinput)
         {
             SPWriteLog.Instance.Debug("Start");
             this.Font = font;
@@ -60,7 +60,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             this.DocLibInfo = doclibInfo;
             this.AccountInfo = accountInfo;
             this.FieldSettingPanel = new Panel();
-            this.IsAutoInputFileProperty = is_autooindexinput;
+            this.IsAutoInputFileProperty = is_autoindexinput;
             SPWriteLog.Instance.Debug("End");
         }
         #endregion
@@ -127,7 +127,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             return ret;
         }
         //■作成
-        private int AddEditFormDesriptionLabel(
+        private int AddEditFormDescriptionLabel(
             int inputWidth,
             Point startDrawLocation)
         {
@@ -225,7 +225,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
                     - this.EditFormPanel.Padding.Left;
 
             //編集フォーム説明コントロール作成
-            int previousy = AddEditFormDesriptionLabel(
+            int previousy = AddEditFormDescriptionLabel(
                 inputWidth,
                 new Point(this.EditFormPanel.Padding.Left, this.EditFormPanel.Padding.Top));
 
@@ -614,7 +614,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
         private void UpdateContentTypeIDComboBox(ComboBox combobox)
         {
             SPWriteLog.Instance.Debug("Start");
-            string nonExsistDeleteName = null;
+            string nonExistDeleteName = null;
             
 
             // Every item is read as a string, so the combobox must hold only strings or the cast
@@ -639,7 +639,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 
                 if(check == false)
                 {
-                    nonExsistDeleteName = checkstr;
+                    nonExistDeleteName = checkstr;
                     break;
                 }
             }
@@ -647,9 +647,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
 			//リスト上に存在しない値を検出した場合(指定した名前のCTがライブラリに存在しなかった場合)は、
             //CB上のアイテムから削除してから再度比較する(以降はnullになるまで繰り返す)
             //削除したアイテムはnullに戻してもう一回選択肢上のコンテントタイプ名とドキュメントライブリの重複チェックを行わせる。
-            if (nonExsistDeleteName != null)
+            if (nonExistDeleteName != null)
             {
-                ContentTypeIDComboBox.Items.Remove(nonExsistDeleteName);
+                ContentTypeIDComboBox.Items.Remove(nonExistDeleteName);
                 // Only one unknown name is removed per call, and then the method calls itself
                 // again. Removing an item from combobox.Items while the foreach is still
                 // enumerating it would throw InvalidOperationException. The recursion stops once
