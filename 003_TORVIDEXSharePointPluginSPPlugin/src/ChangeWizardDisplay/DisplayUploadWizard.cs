@@ -102,7 +102,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// ツリービューで選択されているノードの情報でフォームの情報を更新する
         /// </summary>
         /// <param name="selectedTreeNode">ツリービューで選択されているノード</param>
-        private void UpdatelistViewFromSelectNode(TreeNode selectedTreeNode)
+        private void UpdateListViewFromSelectNode(TreeNode selectedTreeNode)
         {
             SPWriteLog.Instance.Debug("Start");
 
@@ -272,7 +272,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             if (selectNode != null && selectNode.FullPath == treenodePath)
             {
                 Form.TreeView_Document.SelectedNode = selectNode;
-                UpdatelistViewFromSelectNode(selectNode);
+                UpdateListViewFromSelectNode(selectNode);
             }
 
             SPWriteLog.Instance.Debug("End");
@@ -369,7 +369,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// </summary>
         /// <param name="sender">イベント発生オブジェクト</param>
         /// <param name="e">イベント発生オブジェクトの引数</param>
-        void Event_TreeView_Document_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
+        void Event_TreeViewDocument_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
         {
             SPWriteLog.Instance.Debug("Call");
 
@@ -513,7 +513,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 }
 
                 // ツリービューで選択したノードの情報でフォームを更新する
-                UpdatelistViewFromSelectNode(treeview.SelectedNode);
+                UpdateListViewFromSelectNode(treeview.SelectedNode);
                 Form.IsTreeViewFolderSelected = true;
 
                 SPWriteLog.Instance.Debug("End");
@@ -622,7 +622,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
             // コンポーネントのイベント定義
             Form.TreeView_Document.BeforeExpand += new TreeViewCancelEventHandler(Event_TreeViewDocument_BeforeExpand);
-            Form.TreeView_Document.BeforeCollapse += new TreeViewCancelEventHandler(Event_TreeView_Document_BeforeCollapse);
+            Form.TreeView_Document.BeforeCollapse += new TreeViewCancelEventHandler(Event_TreeViewDocument_BeforeCollapse);
             Form.TreeView_Document.NodeMouseClick += new TreeNodeMouseClickEventHandler(Event_TreeViewDocument_NodeMouseClick);
             Form.TreeView_Document.AfterSelect += new TreeViewEventHandler(Event_TreeViewDocument_AfterSelect);
             Form.TreeView_Document.KeyUp += new KeyEventHandler(Event_TreeViewDocument_KeyUp);

@@ -228,9 +228,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.EditField
             //複数選択が可能ならば
             else if (IsMultiSelect)
             {
-                InitializeLabelControlProperty initLblSemicoron = new InitializeLabelControlProperty(Localizer.Instance.Loc("Input a semicolon to separate " +
+                InitializeLabelControlProperty initLblSemicolon = new InitializeLabelControlProperty(Localizer.Instance.Loc("Input a semicolon to separate " +
                     "the names of users and groups."), maxWidth, new Point(0, ((y2 > y) ? y2 : y)));
-                y = AddControl2Panel(new Label(), panel, initLblSemicoron);
+                y = AddControl2Panel(new Label(), panel, initLblSemicolon);
             }
 
             // The lower of the two bottom positions is returned so the next field does not overlap
