@@ -101,8 +101,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     continue;
                 }
-                SPAccessLib.SPObject.SPField.FieldInformation temp = new SPAccessLib.SPObject.SPField.FieldInformation(info);
-                serverFieldinfoList.Add(temp);
+                serverFieldinfoList.Add(new SPAccessLib.SPObject.SPField.FieldInformation(info));
             }
             docLibField.FieldInfoList = serverFieldinfoList;
             settingInfo.DocLibFieldInfo = docLibField;
