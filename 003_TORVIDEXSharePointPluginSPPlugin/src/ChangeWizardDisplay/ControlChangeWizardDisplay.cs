@@ -101,8 +101,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     continue;
                 }
-                SPAccessLib.SPObject.SPField.FieldInformation temp = new SPAccessLib.SPObject.SPField.FieldInformation(info);
-                serverFieldinfoList.Add(temp);
+                serverFieldinfoList.Add(new SPAccessLib.SPObject.SPField.FieldInformation(info));
             }
             docLibField.FieldInfoList = serverFieldinfoList;
             settingInfo.DocLibFieldInfo = docLibField;
@@ -363,8 +362,8 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             else if (Form.InitializeWizardPanelType != WizardType.Login)
             {
                 throw new SPControlException(
-                    SPControlException.ToErrorMessage(8202),
-                        8202);
+                    SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY),
+                        SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
             }
             SPWriteLog.Instance.Debug("End");
             return retValue;

@@ -236,7 +236,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
         /// <summary>この Display に表示 WizardType 情報を指定して設定 Form の フォーカス状態を操作します。</summary>
         /// <param name="wizType">SettingWizardForm の TabControl の入力コンポーネントの表示情報</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {
@@ -264,9 +264,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 if (Form.InitializeWizardPanelType == WizardType.Checkin)
                 {
                     // 初期化ウィザードがこの画面から開始された場合は、選択中のフォルダのドキュメントライブラリ情報を取得する。
-                    var asfis = new SPAccessFieldInformationService(Form.GetAccountInformationFromSettingWizardForm());
-                    asfis.SetSelectedFileUploadTreeNodeInfo(Form.SelectedTreeNodeInfo);
-                    Form.DocLibInfo = asfis.GetDocLibInfo();
+                    var fieldInfoService = new SPAccessFieldInformationService(Form.GetAccountInformationFromSettingWizardForm());
+                    fieldInfoService.SetSelectedFileUploadTreeNodeInfo(Form.SelectedTreeNodeInfo);
+                    Form.DocLibInfo = fieldInfoService.GetDocLibInfo();
                 }
 
                 // The list is rebuilt on the first display or after a folder change. Other times

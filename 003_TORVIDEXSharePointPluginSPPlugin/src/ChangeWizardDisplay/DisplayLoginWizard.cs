@@ -23,7 +23,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// </summary>
         /// <param name="sender">イベントの送信元</param>
         /// <param name="e">イベント データ</param>
-        private void Event_LoginWizardTextBoxCtrls_EnabledChanged(object sender, EventArgs e)
+        private void Event_LoginWizardTextBoxCtrls_Validated(object sender, EventArgs e)
         {
             SPWriteLog.Instance.Debug("Start");
 
@@ -72,10 +72,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             }
 
             // ログイン画面のログイン情報の文字情報編集にて、Validate が行われた場合に呼び出されるメソッドを登録する。
-            Form.TextBox_URL.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_User.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_Password.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
-            Form.TextBox_Domain.Validated += Event_LoginWizardTextBoxCtrls_EnabledChanged;
+            Form.TextBox_URL.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_User.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_Password.Validated += Event_LoginWizardTextBoxCtrls_Validated;
+            Form.TextBox_Domain.Validated += Event_LoginWizardTextBoxCtrls_Validated;
 
             SPWriteLog.Instance.Debug("End");
         }
@@ -151,7 +151,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
         /// <summary>この Display に表示 WizardType 情報を指定して設定 Form の フォーカス状態を操作します。</summary>
         /// <param name="wizType">SettingWizardForm の TabControl の入力コンポーネントの表示情報</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {
@@ -231,19 +231,19 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 {
                     try
                     {
-                        ProgressDialog ld = null;
+                        ProgressDialog progress = null;
                         try
                         {
                             // URL : ユーザ名 が指定されている場合のみ、"サイトに接続中..." ダイアログを表示する。
                             if (Form.TextBox_URL.Text != string.Empty
                              && Form.TextBox_User.Text != string.Empty)
                             {
-                                ld = new ProgressDialog();
-                                ld.Message = Localizer.Instance.Loc("Connecting to site...");
-                                ld.Title = Localizer.Instance.Loc("Connection confirmation");
-                                ld.CancelButtonVisible = false;
+                                progress = new ProgressDialog();
+                                progress.Message = Localizer.Instance.Loc("Connecting to site...");
+                                progress.Title = Localizer.Instance.Loc("Connection confirmation");
+                                progress.CancelButtonVisible = false;
 
-                                ld.Show(Form);
+                                progress.Show(Form);
                             }
 
                             // All buttons are disabled during the connection so Next cannot be
@@ -264,8 +264,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                             if (!isGotTreeViewFolder)
                             {
                                 // フォルダ一覧の取得に失敗しました。ドキュメント ライブラリかフォルダが存在しません。
-                                SPControlException ae = new SPControlException(SPControlException.ToErrorMessage(8202), 8202);
-                                throw ae;
+                                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY), SPControlException.SPCTRL_ERROR_LOGINACCOUNT_EMPTY);
                             }
                         }
                         catch
@@ -276,19 +275,19 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                         {
                             // The progress dialog is closed before any error form appears, so it
                             // does not stay on screen behind the error.
-                            if (ld != null)
+                            if (progress != null)
                             {
-                                ld.Close();
+                                progress.Close();
                             }
                         }
                     }
                     catch (SPAccessLibException se)
                     {
-                        ErrorMessageForm ex = new ErrorMessageForm(se);
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(se);
                         // The wizard is brought to the front first, so the error form opens over
                         // it and not over the closing progress dialog.
                         Form.Activate();
-                        ex.ShowDialog();
+                        errorMessageForm.ShowDialog();
 
                         SPWriteLog.Instance.Error(se);
                         return false;
@@ -297,9 +296,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     {
                         // Any other exception is wrapped with code 4104 and only its message, so
                         // the original exception type is shown only in the log.
-                        ErrorMessageForm ex = new ErrorMessageForm(new SPAccessLibException(et.Message, 4104));
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(new SPAccessLibException(et.Message, SPAccessLibException.SPACCESS_ERROR_CONNECT_FAILED));
                         Form.Activate();
-                        ex.ShowDialog();
+                        errorMessageForm.ShowDialog();
 
                         SPWriteLog.Instance.Error(et);
                         return false;

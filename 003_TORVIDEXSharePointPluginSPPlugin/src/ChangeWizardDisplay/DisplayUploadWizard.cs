@@ -102,7 +102,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// ツリービューで選択されているノードの情報でフォームの情報を更新する
         /// </summary>
         /// <param name="selectedTreeNode">ツリービューで選択されているノード</param>
-        private void UpdatelistViewFromSelectNode(TreeNode selectedTreeNode)
+        private void UpdateListViewFromSelectNode(TreeNode selectedTreeNode)
         {
             SPWriteLog.Instance.Debug("Start");
 
@@ -165,10 +165,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             }
             catch (SPAccessLibException exc)
             {
-                ErrorMessageForm form = new ErrorMessageForm(exc);
+                ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                 Form.Activate();
-                form.ShowDialog();
+                errorMessageForm.ShowDialog();
                 listview.Items.Clear();
                 // A folder that fails to load is grayed out and marked as checked, so the user
                 // cannot pick it again as an upload destination.
@@ -272,7 +272,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             if (selectNode != null && selectNode.FullPath == treenodePath)
             {
                 Form.TreeView_Document.SelectedNode = selectNode;
-                UpdatelistViewFromSelectNode(selectNode);
+                UpdateListViewFromSelectNode(selectNode);
             }
 
             SPWriteLog.Instance.Debug("End");
@@ -369,7 +369,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// </summary>
         /// <param name="sender">イベント発生オブジェクト</param>
         /// <param name="e">イベント発生オブジェクトの引数</param>
-        void Event_TreeView_Document_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
+        void Event_TreeViewDocument_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
         {
             SPWriteLog.Instance.Debug("Call");
 
@@ -421,10 +421,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
             {
                 // 展開を取り消し、仮のサブノードを表示しない
                 e.Cancel = true;
-                ErrorMessageForm form = new ErrorMessageForm(exc);
+                ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                 Form.Activate();
-                form.ShowDialog();
+                errorMessageForm.ShowDialog();
 
                 SPWriteLog.Instance.Error( exc);
             }
@@ -513,7 +513,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 }
 
                 // ツリービューで選択したノードの情報でフォームを更新する
-                UpdatelistViewFromSelectNode(treeview.SelectedNode);
+                UpdateListViewFromSelectNode(treeview.SelectedNode);
                 Form.IsTreeViewFolderSelected = true;
 
                 SPWriteLog.Instance.Debug("End");
@@ -562,7 +562,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 		            {
 		                // A library with no subfolders is reported as an error, because a folder
 		                // below the root is required as the destination.
-		                throw new SPControlException(SPControlException.ToErrorMessage(8203), 8203);
+		                throw new SPControlException(SPControlException.ToErrorMessage(SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND), SPControlException.SPCTRL_ERROR_DOCLIB_NOTFOUND);
 		            }
 
                     Form.RootNodesTreeView = treenodelist;
@@ -580,10 +580,10 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                 }
                 catch (SPAccessLibException exc)
                 {
-                    ErrorMessageForm form = new ErrorMessageForm(exc);
+                    ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
 
                     Form.Activate();
-                    form.ShowDialog();
+                    errorMessageForm.ShowDialog();
 
                     // 各ボタン活性化設定を戻す
                     Form.Button_Back.Enabled = true;
@@ -622,7 +622,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
 
             // コンポーネントのイベント定義
             Form.TreeView_Document.BeforeExpand += new TreeViewCancelEventHandler(Event_TreeViewDocument_BeforeExpand);
-            Form.TreeView_Document.BeforeCollapse += new TreeViewCancelEventHandler(Event_TreeView_Document_BeforeCollapse);
+            Form.TreeView_Document.BeforeCollapse += new TreeViewCancelEventHandler(Event_TreeViewDocument_BeforeCollapse);
             Form.TreeView_Document.NodeMouseClick += new TreeNodeMouseClickEventHandler(Event_TreeViewDocument_NodeMouseClick);
             Form.TreeView_Document.AfterSelect += new TreeViewEventHandler(Event_TreeViewDocument_AfterSelect);
             Form.TreeView_Document.KeyUp += new KeyEventHandler(Event_TreeViewDocument_KeyUp);
@@ -714,7 +714,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
         /// フォーカスの設定を行う
         /// </summary>
         /// <param name="wizType">対象のウィザード種別</param>
-        protected override void SetFoucus(WizardType wizType)
+        protected override void SetFocus(WizardType wizType)
         {
             if (wizType == WizType)
             {
@@ -830,9 +830,9 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.ChangeWizardDisplay
                     {
                         ret = false;
 
-                        ErrorMessageForm form = new ErrorMessageForm(exc);
+                        ErrorMessageForm errorMessageForm = new ErrorMessageForm(exc);
                         Form.Activate();
-                        form.ShowDialog();
+                        errorMessageForm.ShowDialog();
                     }
                 }
                 
