@@ -13,7 +13,7 @@ public class DocLibInformationTests
         var lib = new DocLibInformation();
         lib.DocLibFieldInfoList.Add(doc);
         lib.DocLibFieldInfoList.Add(form);
-        lib.DefalutContentTypeInfo = doc.ContentTypeInfo;
+        lib.DefaultContentTypeInfo = doc.ContentTypeInfo;
         return lib;
     }
 

@@ -86,7 +86,7 @@ public class SPServicesTests
         {
             DocLibInformation lib = FieldService(sp, "Documents\\Invoices").GetDocLibInfo();
             Assert.Equal(new[] { "Scanned Document", "Document" }, lib.DocLibFieldInfoList.Select(d => d.ContentTypeInfo.Name));
-            Assert.Equal("Scanned Document", lib.DefalutContentTypeInfo.Name);
+            Assert.Equal("Scanned Document", lib.DefaultContentTypeInfo.Name);
 
             List<FieldInformation> scanned = lib.FindFieldInfoListFromName("Scanned Document");
             var contentType = Assert.IsType<TypeChoiceInfo>(scanned[0]);
@@ -165,7 +165,7 @@ public class SPServicesTests
         string local = Path.Combine(sp.Dir, name);
         File.WriteAllText(local, "scanned " + name);
 
-        var service = new SPAccessFileUplaoadAndUpdateService(sp.Account());
+        var service = new SPAccessFileUploadAndUpdateService(sp.Account());
         service.FileUpload(local, url);
         service.CheckOutFile(url);
         ContentInformation item = fieldService.GetFileTypeContentInfoList().Single(c => Path.GetFileName(c.DecodedAbsUrl) == name);
@@ -200,7 +200,7 @@ public class SPServicesTests
                         row.GetAttribute("ows__CheckinComment"), row.GetAttribute("ows_CheckoutUser") });
 
             // An existing file is overwritten, after its check-out (FileUpload always overwrites).
-            var service = new SPAccessFileUplaoadAndUpdateService(sp.Account());
+            var service = new SPAccessFileUploadAndUpdateService(sp.Account());
             string url = sp.SiteUrl + "/Shared Documents/Invoices/2026/scan 1.pdf";
             File.WriteAllText(Path.Combine(sp.Dir, "again"), "second scan");
             service.CheckOutFile(url);
@@ -217,7 +217,7 @@ public class SPServicesTests
         {
             Assert.Equal(4105, ErrorCode(() => UploadNew(sp, "no-number.pdf", "Scanned Document", fields => Set(fields, "DocNumber", ""), "")));
 
-            var service = new SPAccessFileUplaoadAndUpdateService(sp.Account());
+            var service = new SPAccessFileUploadAndUpdateService(sp.Account());
             string contract = sp.SiteUrl + "/Shared Documents/Contracts/contract-a.txt";
             Assert.Equal(4100, ErrorCode(() => service.CheckOutFile(contract)));
             Assert.Equal(4100, ErrorCode(() => service.FileUpload(Path.Combine(sp.Dir, "no-number.pdf"), contract)));

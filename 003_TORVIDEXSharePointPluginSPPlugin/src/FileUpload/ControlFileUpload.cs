@@ -301,7 +301,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             string upload_filename = System.IO.Path.GetFileName(uploadFilePath);
 
             //アップロード
-            SPAccessFileUplaoadAndUpdateService fileUploadAndUpdateService = new SPAccessFileUplaoadAndUpdateService(fileUploadSetting.AccountInfo);
+            SPAccessFileUploadAndUpdateService fileUploadAndUpdateService = new SPAccessFileUploadAndUpdateService(fileUploadSetting.AccountInfo);
             string uploadDocLibName = fileUploadSetting.SelectedFileUploadTreeNodeInfo.GetDocLibName();
             // An existing file is checked out before its content is replaced.
             if( isOverWrite ) {

@@ -826,7 +826,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             else
             {
                 //選択していないときはデフォルトを返す
-                selectContentType = this.DocLibInfo.DefalutContentTypeInfo;
+                selectContentType = this.DocLibInfo.DefaultContentTypeInfo;
             }
 
             // The validation rules come from the fields of the chosen content type, looked up by

@@ -94,7 +94,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib
             // 先頭のコンテンツタイプが既定
             if (contentTypeInfoList.Count > 0)
             {
-                docLibInfo.DefalutContentTypeInfo = contentTypeInfoList[0];
+                docLibInfo.DefaultContentTypeInfo = contentTypeInfoList[0];
             }
             SPWriteLog.Instance.Debug("End");
             return docLibInfo;

@@ -624,7 +624,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
             string subTransLines = string.Empty;
             // First pass: collects ;@DEFINE to ;@ENDDEFINE blocks so a reference can appear before
             // its definition. Marker lines are kept bare, inner lines prefixed "N行目:".
-            bool isDefineing = false;
+            bool isDefining = false;
             int lineNum = 0;
             using (var sr = new StringReader(this.locSource))
             {
@@ -636,18 +636,18 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                     //定義開始行か
                     if (line.StartsWith(";@DEFINE"))
                     {
-                        isDefineing = true;
+                        isDefining = true;
                         subTransLines = subTransLines + line + "\r\n";
                     }
                     else if (line.StartsWith(";@ENDDEFINE"))
                     {
                         subTransLines = subTransLines + line + "\r\n";
-                        isDefineing = false;
+                        isDefining = false;
                         // Stored whole; a reference finds it by the prefix of its first line.
                         defineTrans.Add(subTransLines);
                         subTransLines = string.Empty;
                     }
-                    else if (isDefineing)
+                    else if (isDefining)
                     {
                         subTransLines = subTransLines + lineNum + "行目:" + line + "\r\n";
                     }
@@ -748,7 +748,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                     {
                         //安定性アップのため、locValidateLineに登録してある翻訳文のみ
                         //  - 埋設されているダミー翻訳文は1つのKeyが複数言語の翻訳文が登録されているパターンもある模様。
-                        bool containtError = false;
+                        bool containsError = false;
                         // At ;@END the section's lines are compared language by language; only
                         // lines with a key after their first '&' take part; a trailing '&' gives
                         // none.
@@ -816,7 +816,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                                         ret += errMsgHeader;
                                         ret = ret + "ただし " + accessKeys + "はすでに使用されています。\r\n";
                                         ret += tmpMessage;
-                                        containtError = true;
+                                        containsError = true;
                                     }
                                 }
                                 // Cleared per language so lines of different languages are never
@@ -825,7 +825,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                             }
                         }
 
-                        if (!containtError)
+                        if (!containsError)
                             ret += "チェックOK!\r\n";
 
                         chkTarget = false;

@@ -79,7 +79,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
         /// </summary>
         /// <param name="methodBase">MethodBaseオブジェクト</param>
         /// <returns>クラス名とメソッド名</returns>
-        private string GetClassNameAndoMethodName(MethodBase methodBase)
+        private string GetClassNameAndMethodName(MethodBase methodBase)
         {
             String methodName = methodBase.Name;
             String className = methodBase.DeclaringType.Name;
@@ -145,7 +145,7 @@ namespace TORVIDEX.SharePointPlugin.SPStandardLib
                     // Frame 0 is Output, frame 1 the level method, frame 2 its caller, which is
                     // the name logged; adding a wrapper layer shifts it.
                     logFormat = String.Format(
-                        " {0} >>> {1}", GetClassNameAndoMethodName(new StackFrame(2).GetMethod()), message
+                        " {0} >>> {1}", GetClassNameAndMethodName(new StackFrame(2).GetMethod()), message
                     );
                 }
                 catch

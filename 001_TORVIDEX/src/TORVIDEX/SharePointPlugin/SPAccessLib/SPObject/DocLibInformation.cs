@@ -12,7 +12,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject
         public List<DocLibFieldInformation> DocLibFieldInfoList { get; set; }
 
         /// <summary> 既定のコンテンツタイプ情報 </summary>
-        public ContentTypeInformation DefalutContentTypeInfo { get; set; }
+        public ContentTypeInformation DefaultContentTypeInfo { get; set; }
 
         /// <summary> 選択されたコンテンツタイプ情報（未選択の場合は null） </summary>
         private ContentTypeInformation SelectContentTypeInfo { get; set; }
@@ -23,7 +23,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject
         public DocLibInformation()
         {
             this.DocLibFieldInfoList = new List<DocLibFieldInformation>();
-            this.DefalutContentTypeInfo = new ContentTypeInformation();
+            this.DefaultContentTypeInfo = new ContentTypeInformation();
             this.SelectContentTypeInfo = null;
         }
 
@@ -98,11 +98,11 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib.SPObject
         /// <returns>コンテンツタイプ別フィールド情報（見つからない場合は null）</returns>
         public DocLibFieldInformation FindDefaultContentTypeDocLibFieldInfo()
         {
-            if (this.DefalutContentTypeInfo == null)
+            if (this.DefaultContentTypeInfo == null)
             {
                 return null;
             }
-            return FindDocLibFieldInfoFromID(this.DefalutContentTypeInfo.ID);
+            return FindDocLibFieldInfoFromID(this.DefaultContentTypeInfo.ID);
         }
 
         /// <summary>

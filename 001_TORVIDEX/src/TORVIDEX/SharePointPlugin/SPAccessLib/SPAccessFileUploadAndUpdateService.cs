@@ -14,7 +14,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib
     /// <summary>
     /// ファイルのアップロード、プロパティ更新、チェックアウト／チェックインを行うクラス。
     /// </summary>
-    public class SPAccessFileUplaoadAndUpdateService
+    public class SPAccessFileUploadAndUpdateService
     {
         private LoginAccountInformation accountInfo;
 
@@ -22,7 +22,7 @@ namespace TORVIDEX.SharePointPlugin.SPAccessLib
         /// コンストラクタ
         /// </summary>
         /// <param name="accountInfo">ログインアカウント情報</param>
-        public SPAccessFileUplaoadAndUpdateService(LoginAccountInformation accountInfo)
+        public SPAccessFileUploadAndUpdateService(LoginAccountInformation accountInfo)
         {
             this.accountInfo = accountInfo;
         }
