@@ -37,7 +37,7 @@ namespace Scan2GoogleDocs
                     msg += Localizer.Instance.Loc("Server error.");
                     msg += Localizer.Instance.Loc("Specified folder does not exist.");
                 }
-                else if (gexcp.IsDocumentCoundNotConvert)
+                else if (gexcp.IsDocumentCouldNotConvert)
                 {
                     msg += Localizer.Instance.Loc("Server error.");
                     msg += Localizer.Instance.Loc("Try again after a few moments.");

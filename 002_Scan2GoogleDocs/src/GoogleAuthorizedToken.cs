@@ -31,7 +31,7 @@ namespace Scan2GoogleDocs
         protected DateTime _IssuedDate = new DateTime(0);
         #endregion
 
-        #region properies
+        #region properties
         public String SID
         { 
             get

@@ -100,7 +100,7 @@ namespace Scan2GoogleDocs
                     // ユーザ情報要素を探す
                     if (reader.NodeType == XmlNodeType.Element && reader.LocalName.Equals(XML_ELEM_USER))
                     {
-                        string acont = string.Empty;
+                        string account = string.Empty;
                         string passwd = string.Empty;
                         string targ_id = string.Empty;
                         string targ_name = string.Empty;
@@ -112,7 +112,7 @@ namespace Scan2GoogleDocs
                             reader.MoveToAttribute(i);
                             switch (reader.Name)
                             {
-                                case XML_PROP_ACCOUNT: acont = reader.Value; break;
+                                case XML_PROP_ACCOUNT: account = reader.Value; break;
                                 case XML_PROP_PASSWORD: passwd = reader.Value; break;
                                 case XML_PROP_TARG_ID: targ_id = reader.Value; break;
                                 case XML_PROP_TARG_NAME: targ_name = reader.Value; break;
@@ -123,7 +123,7 @@ namespace Scan2GoogleDocs
                             }
                         }
                         GoogleDocUser gdu = new GoogleDocUser();
-                        gdu.Account = acont;
+                        gdu.Account = account;
                         // Throws CryptographicException when the attribute is missing, because an empty
                         // string is not valid input for the password decryption.
                         gdu.Password = StringCrypto.DecryptString(passwd);
@@ -197,7 +197,7 @@ namespace Scan2GoogleDocs
                     // ユーザ情報要素を探す
                     if (reader.NodeType == XmlNodeType.Element && reader.LocalName.Equals(XML_ELEM_USER))
                     {
-                        string acont = string.Empty;
+                        string account = string.Empty;
                         string passwd = string.Empty;
                         string targ_id = string.Empty;
                         string targ_name = string.Empty;
@@ -210,7 +210,7 @@ namespace Scan2GoogleDocs
                             reader.MoveToAttribute(i);
                             switch (reader.Name)
                             {
-                                case XML_PROP_ACCOUNT: acont = reader.Value; break;
+                                case XML_PROP_ACCOUNT: account = reader.Value; break;
                                 case XML_PROP_PASSWORD: passwd = reader.Value; break;
                                 case XML_PROP_TARG_ID: targ_id = reader.Value; break;
                                 case XML_PROP_TARG_NAME: targ_name = reader.Value; break;
@@ -220,7 +220,7 @@ namespace Scan2GoogleDocs
                         }
 
                         GoogleDocUser gdu = new GoogleDocUser();
-                        gdu.Account = acont;
+                        gdu.Account = account;
                         gdu.Password = StringCrypto.DecryptString(passwd);
                         gdu.SetTarget(targ_id, targ_name);
                         gdu.Id = id;

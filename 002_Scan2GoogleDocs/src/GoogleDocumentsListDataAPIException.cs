@@ -34,7 +34,7 @@ namespace Scan2GoogleDocs
         ///<remarks>
         /// document could not convert exception.
         ///</remarks>
-        public bool IsDocumentCoundNotConvert
+        public bool IsDocumentCouldNotConvert
         {
             get
             {

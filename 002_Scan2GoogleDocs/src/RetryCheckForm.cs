@@ -76,18 +76,18 @@ namespace Scan2GoogleDocs
                     if (item.SendSucceeded==false)
                     {
                         FileInfo fileinfo = new FileInfo(item.FilePath);
-                        string DestinationFIlePath = Destination;
+                        string DestinationFilePath = Destination;
                         // A separator is added only when missing. "D:\out" gives
                         // "D:\out\scan.pdf", and a root "C:\" gives "C:\scan.pdf".
-                        if (DestinationFIlePath.EndsWith("\\") == false)
+                        if (DestinationFilePath.EndsWith("\\") == false)
                         {
-                            DestinationFIlePath = DestinationFIlePath + "\\";
+                            DestinationFilePath = DestinationFilePath + "\\";
                         }
-                        DestinationFIlePath =DestinationFIlePath+ fileinfo.Name;
+                        DestinationFilePath =DestinationFilePath+ fileinfo.Name;
                         // Without overwrite, a same-named file already in the folder throws. The
                         // catch shows the message and keeps the dialog open, and files copied
                         // before it stay copied.
-                        File.Copy(fileinfo.FullName, DestinationFIlePath);
+                        File.Copy(fileinfo.FullName, DestinationFilePath);
                     }
                 }
                 //ファイルのコピーがうまくいったらそれでdialogresult.OKで閉じる。

@@ -326,7 +326,7 @@ namespace Scan2GoogleDocs
             SendToGoogleDocsForm f = new SendToGoogleDocsForm();
             f.StartPosition = FormStartPosition.CenterParent;
             f.Client = Client;
-            f.Operaton = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles;
+            f.Operation = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles;
             DialogResult ret = f.ShowDialog();
 
             // Check if the dialog has been done successfully.
@@ -383,7 +383,7 @@ namespace Scan2GoogleDocs
             gf.Client = Client;
             gf.CreateFolderName = createdCollectionName;
             gf.ParentFolderId = targetId;
-            gf.Operaton = SendToGoogleDocsForm.GDocOperation.CreateFolder;
+            gf.Operation = SendToGoogleDocsForm.GDocOperation.CreateFolder;
             gf.StartPosition = FormStartPosition.CenterParent;
             DialogResult gret = gf.ShowDialog();
             if (gret == DialogResult.OK)

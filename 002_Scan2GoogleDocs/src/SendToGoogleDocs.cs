@@ -98,7 +98,7 @@ namespace Scan2GoogleDocs
             Form.StartPosition = FormStartPosition.CenterParent;
             Form.Client = client;
             Form.SendFileList = sendfilelist;
-            Form.Operaton = SendToGoogleDocsForm.GDocOperation.SendToFiles;
+            Form.Operation = SendToGoogleDocsForm.GDocOperation.SendToFiles;
             DialogResult res = Form.ShowDialog(new WindowWrapper(hWindow));
 
             // Any result other than OK, including cancel, is treated as failure and inspected.

@@ -280,7 +280,7 @@ namespace Scan2GoogleDocs
             return ret;
         }
 
-        public GDocOperation Operaton
+        public GDocOperation Operation
         {
             get { return _Operaton; }
             set { _Operaton = value; }
@@ -622,8 +622,8 @@ namespace Scan2GoogleDocs
             // Folder operations never check abort after login, so the progress bar and Cancel
             // button are hidden. The form is shrunk to the picture box. With the designer layout,
             // the height is 12 + 55 plus padding and margin.
-            if(Operaton == GDocOperation.CreateFolder ||
-                Operaton == GDocOperation.RetrieveFoldersAndFiles)
+            if(Operation == GDocOperation.CreateFolder ||
+                Operation == GDocOperation.RetrieveFoldersAndFiles)
             {
                 progressBar_Progress.Visible = false;
                 button_Abort.Enabled = false;

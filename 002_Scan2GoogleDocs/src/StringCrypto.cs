@@ -10,10 +10,10 @@ namespace Scan2GoogleDocs
         // 文字列の暗号化
         static public string EncryptString(string str)
         {
-            byte[] planData = Encoding.Unicode.GetBytes(str);
+            byte[] plainData = Encoding.Unicode.GetBytes(str);
 
             // Protected for the current user, so a later process of the same user reads it back.
-            byte[] cipherData = ProtectedData.Protect(planData, null, DataProtectionScope.CurrentUser);
+            byte[] cipherData = ProtectedData.Protect(plainData, null, DataProtectionScope.CurrentUser);
 
             return Convert.ToBase64String(cipherData);
         }
@@ -24,9 +24,9 @@ namespace Scan2GoogleDocs
             byte[] cipherData = Convert.FromBase64String(str);
 
             // Throws on invalid Base64 or data protected for another user.
-            byte[] planData = ProtectedData.Unprotect(cipherData, null, DataProtectionScope.CurrentUser);
+            byte[] plainData = ProtectedData.Unprotect(cipherData, null, DataProtectionScope.CurrentUser);
 
-            return Encoding.Unicode.GetString(planData);
+            return Encoding.Unicode.GetString(plainData);
         }
 
     }

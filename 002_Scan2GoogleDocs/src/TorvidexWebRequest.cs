@@ -262,7 +262,7 @@ namespace Scan2GoogleDocs
                 long tmpleng = fsread.Length;
                 int l = 1048576;
                 int rl = 0;
-                using (Stream writesteram = request.GetRequestStream())
+                using (Stream writeStream = request.GetRequestStream())
                 {
                     while ( tmpleng > 0 )
                     {
@@ -277,7 +277,7 @@ namespace Scan2GoogleDocs
                         byte[] fileData = new byte[rl];
 
                         fsread.Read(fileData, 0, fileData.Length);                   
-                        PostData(writesteram, fileData);
+                        PostData(writeStream, fileData);
                         tmpleng -= rl;
                     }                          
                 }

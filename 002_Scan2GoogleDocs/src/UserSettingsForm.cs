@@ -42,7 +42,7 @@ namespace Scan2GoogleDocs
         protected String _CustomDescriptionMessage = String.Empty;
         /// <summary>
         /// フォームで選択通知する保存先フォルダ名
-        /// SendToGoogleDocsForm.Operaton = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles
+        /// SendToGoogleDocsForm.Operation = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles
         /// で表示したフォルダリストで選択したフォルダ名
         /// </summary>
         protected String textBox_Sendto_Id = String.Empty;
@@ -569,7 +569,7 @@ namespace Scan2GoogleDocs
 
             // 送信中フォームに送信情報オブジェクト、動作プロセスを設定
             sendToForm.Client = user;
-            sendToForm.Operaton = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles;
+            sendToForm.Operation = SendToGoogleDocsForm.GDocOperation.RetrieveFoldersAndFiles;
 
             // 送信中フォームをモーダルで表示し、通信開始
             DialogResult sendToDialog = sendToForm.ShowDialog();
@@ -598,8 +598,8 @@ namespace Scan2GoogleDocs
             selSendCollectionForm.Files.AddRange(fileList);
             // アカウント情報を渡す
             selSendCollectionForm.Client = user;
-            DialogResult selColelctionDialog = selSendCollectionForm.ShowDialog();
-            if (selColelctionDialog == DialogResult.OK)
+            DialogResult selCollectionDialog = selSendCollectionForm.ShowDialog();
+            if (selCollectionDialog == DialogResult.OK)
             {
                 // 選択した保存先
                 textBox_SendTo.Text = selSendCollectionForm.SelectedCollectionName;
