@@ -57,7 +57,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.Command
             // returns without a dialog.
             if (controlFileUpload.IsExecutable())
             {
-                controlFileUpload.ExecuteFileUplaod();
+                controlFileUpload.ExecuteFileUpload();
             }
             else
             {

@@ -15,7 +15,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
         //はじめから上書きを常に選択するフラグ
         protected bool IsAllOverWriteSelect { get; set; }
         //はじめからアップロードしないを常に選択するフラグ
-        protected bool IsAllNotUplaodSelect { get; set; }
+        protected bool IsAllNotUploadSelect { get; set; }
         //処理結果
         public ConfirmOverWriteDialogResultType ResultType { get; protected set; }
         //アップロードする名前
@@ -27,7 +27,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
         /// form.
         /// </summary>
         public ControlConfirmOverWriteDialog() {
-            this.IsAllNotUplaodSelect = false;
+            this.IsAllNotUploadSelect = false;
             this.IsAllOverWriteSelect = false;
         }
 
@@ -42,17 +42,17 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             if( this.IsAllOverWriteSelect ) {
                 this.ResultType = ConfirmOverWriteDialogResultType.OverWrite;//上書きする
                 SPWriteLog.Instance.Trace("IsAllOverWriteSelect:" + this.IsAllOverWriteSelect);
-                SPWriteLog.Instance.Trace("IsAllNotUplaodSelect:" + this.IsAllNotUplaodSelect);
+                SPWriteLog.Instance.Trace("IsAllNotUploadSelect:" + this.IsAllNotUploadSelect);
                 SPWriteLog.Instance.Trace("ResultType:" + this.ResultType);
                 SPWriteLog.Instance.Debug("End");
                 return;
             }
 
             //常にアップロードしないが選択されているか
-            if( this.IsAllNotUplaodSelect ) {
+            if( this.IsAllNotUploadSelect ) {
                 this.ResultType = ConfirmOverWriteDialogResultType.Skip;//アップロードしない
                 SPWriteLog.Instance.Trace("IsAllOverWriteSelect:" + this.IsAllOverWriteSelect);
-                SPWriteLog.Instance.Trace("IsAllNotUplaodSelect:" + this.IsAllNotUplaodSelect);
+                SPWriteLog.Instance.Trace("IsAllNotUploadSelect:" + this.IsAllNotUploadSelect);
                 SPWriteLog.Instance.Trace("ResultType:" + this.ResultType);
                 SPWriteLog.Instance.Debug("End");
                 return;
@@ -70,7 +70,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
                 // The checkbox is honoured only for Yes and No. Rename and Cancel always apply to
                 // this file alone.
                 if( confirmForm.IsCheckBoxAllSameProcessChecked() ) {
-                    this.IsAllNotUplaodSelect = true;
+                    this.IsAllNotUploadSelect = true;
                 }
                 this.ResultType = ConfirmOverWriteDialogResultType.Skip;//アップロードしない
 
@@ -93,7 +93,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
 
             // Any other DialogResult leaves ResultType as it was after the previous file.
             SPWriteLog.Instance.Trace("IsAllOverWriteSelect:" + this.IsAllOverWriteSelect);
-            SPWriteLog.Instance.Trace("IsAllNotUplaodSelect:" + this.IsAllNotUplaodSelect);
+            SPWriteLog.Instance.Trace("IsAllNotUploadSelect:" + this.IsAllNotUploadSelect);
             SPWriteLog.Instance.Trace("ResultType:" + this.ResultType);
             SPWriteLog.Instance.Debug("End");
             return;

@@ -38,7 +38,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
         }
 
         /// <summary>
-        /// Static, so it covers every instance. ExecuteFileUplaod sets it for the whole run and
+        /// Static, so it covers every instance. ExecuteFileUpload sets it for the whole run and
         /// clears it in finally, so IsExecutable refuses a second concurrent run.
         /// </summary>
         public static bool IsFileUploading {
@@ -390,7 +390,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.FileUpload {
             return !IsFileUploading;
         }
 
-        public void ExecuteFileUplaod() {
+        public void ExecuteFileUpload() {
             SPWriteLog.Instance.Debug("Start");
             // Set before any work, and reset in finally even when an exception is thrown.
             IsFileUploading = true;

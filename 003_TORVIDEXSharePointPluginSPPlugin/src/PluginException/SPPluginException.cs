@@ -148,7 +148,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.PluginException
 		/// <summary>
 		/// Error code of Win32Exception
 		/// </summary>
-		public const int PLUGIN_ERROR_WIN32EXEPTION = unchecked((int)0x8FFC2100);
+		public const int PLUGIN_ERROR_WIN32EXCEPTION = unchecked((int)0x8FFC2100);
 
 		/// <summary>
 		/// OK value for HRESULT: 0
@@ -630,7 +630,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.PluginException
 		/// <summary>
 		/// Error code of Win32Exception
 		/// </summary>
-		protected override int COT_HResult { get { return PLUGIN_ERROR_WIN32EXEPTION; } }
+		protected override int COT_HResult { get { return PLUGIN_ERROR_WIN32EXCEPTION; } }
 
 		/// <summary>
 		/// Uses code 0x8FFC2100 for any wrapped Win32 failure; the original Win32 error number is

@@ -265,30 +265,30 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // appends its time, and a checked check box replaces the whole value.
             string value = date;
 
-            foreach (Control cntrol in all)
+            foreach (Control control in all)
             {
-                if (cntrol.Name == fieldname)
+                if (control.Name == fieldname)
                 {
-                    if (typeof(DateTimePicker) == cntrol.GetType())
+                    if (typeof(DateTimePicker) == control.GetType())
                     {
-                        DateTimePicker dateTimePicker = (DateTimePicker)cntrol;
+                        DateTimePicker dateTimePicker = (DateTimePicker)control;
                         if (dateTimePicker.Format == DateTimePickerFormat.Custom)
                         {
                             // Example: date text "D" with time text "09:30" gives "D 09:30:00".
                             // This match does not end the loop, so a later checked check box with
                             // the same name still overrides it.
-                            value = date + " " + cntrol.Text + ":00";
+                            value = date + " " + control.Text + ":00";
                         }
                     }
-                    else if (typeof(CheckBox) == cntrol.GetType())
+                    else if (typeof(CheckBox) == control.GetType())
                     {
-                        CheckBox checkbox = (CheckBox)cntrol;
+                        CheckBox checkbox = (CheckBox)control;
                         if (checkbox.Checked)
                         {
                             // A checked box tagged exactly "DateTime" clears the value. Any other
                             // checked box of this name makes the value the literal "DateTimeToday"
                             // instead of a date.
-                            if ((string)cntrol.Tag == FieldType.DateTime.ToString())
+                            if ((string)control.Tag == FieldType.DateTime.ToString())
                             {
                                 value = string.Empty;
                             }
@@ -318,24 +318,24 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // The result is empty when no radio button of the field is checked.
             string value = string.Empty;
 
-            foreach (Control cntrol in all)
+            foreach (Control control in all)
             {
-                if (cntrol.Name == fieldname)
+                if (control.Name == fieldname)
                 {
-                    if (typeof(RadioButton) == cntrol.GetType())
+                    if (typeof(RadioButton) == control.GetType())
                     {
-                        if (cntrol.Tag != null)
+                        if (control.Tag != null)
                         {
-                            string data = (string)(cntrol.Tag);
+                            string data = (string)(control.Tag);
                             if (data.Contains(FieldType.Choice.ToString()))
                             {
-                                RadioButton radioButton = (RadioButton)cntrol;
+                                RadioButton radioButton = (RadioButton)control;
                                 if (radioButton.Checked)
                                 {
                                     // The fill-in radio button ("ChoiceFC") takes its value from
                                     // the group's "ChoiceTB" text box, even when that box is
                                     // empty.
-                                    if ((string)cntrol.Tag == FieldType.Choice.ToString() + "FC")
+                                    if ((string)control.Tag == FieldType.Choice.ToString() + "FC")
                                     { 
                                         value = FindFillInChoiceCheckBoxFieldValue(fieldname, all);
                                         break;
@@ -382,17 +382,17 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             string value = string.Empty;
             string fieldType = FieldType.Choice.ToString();
 
-            foreach (Control cntrol in all)
+            foreach (Control control in all)
             {
-                if (cntrol.Name == fieldname)
+                if (control.Name == fieldname)
                 {
-                    if (cntrol.Tag != null)
+                    if (control.Tag != null)
                     {
                         // Only the text box tagged "ChoiceTB" under this field name holds the
                         // fill-in value, and the first one found is used.
-                        if ((string)cntrol.Tag == fieldType + "TB")
+                        if ((string)control.Tag == fieldType + "TB")
                         {
-                            value = cntrol.Text;
+                            value = control.Text;
                             break;
                         }
                     }
@@ -409,17 +409,17 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             string value = string.Empty;
             string fieldType = FieldType.Choice.ToString();
 
-            foreach (Control cntrol in all)
+            foreach (Control control in all)
             {
-                if (cntrol.Name == fieldname)
+                if (control.Name == fieldname)
                 {
-                    if (cntrol.Tag != null)
+                    if (control.Tag != null)
                     {
                         // The lookup is the same for the combo box tagged "ChoiceCB"; the result
                         // is empty when the field has none.
-                        if ((string)cntrol.Tag == fieldType + "CB")
+                        if ((string)control.Tag == fieldType + "CB")
                         {
-                            value = cntrol.Text;
+                            value = control.Text;
                             break;
                         }
                     }
@@ -441,21 +441,21 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             string value = string.Empty;
             string fieldType = FieldType.Choice.ToString();
 
-            foreach (Control cntrol in all)
+            foreach (Control control in all)
             {
-                if (cntrol.Name == fieldname)
+                if (control.Name == fieldname)
                 {
-                    if (typeof(CheckBox) == cntrol.GetType())
+                    if (typeof(CheckBox) == control.GetType())
                     {
-                        if (cntrol.Tag != null)
+                        if (control.Tag != null)
                         {
-                            string data = (string)(cntrol.Tag);
+                            string data = (string)(control.Tag);
                             if (data.Contains(fieldType))
                             {
-                                CheckBox checkbox = (CheckBox)cntrol;
+                                CheckBox checkbox = (CheckBox)control;
                                 if (checkbox.Checked)
                                 {
-                                    if ((string)cntrol.Tag == fieldType + "FC")
+                                    if ((string)control.Tag == fieldType + "FC")
                                     {
                                         string fillInChoiceValue = FindFillInChoiceCheckBoxFieldValue(fieldname, all);
                                         if (fillInChoiceValue != string.Empty)
@@ -468,7 +468,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                     }
                                     else
                                     {
-                                        value += cntrol.Text + ";#";
+                                        value += control.Text + ";#";
                                     }
                                 }
                                 else
@@ -506,15 +506,15 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
             // An empty URL is returned as empty even when a description was typed.
             if (url != string.Empty)
             {
-                foreach (Control cntrol in all)
+                foreach (Control control in all)
                 {
-                    if (cntrol.Name == fieldname)
+                    if (control.Name == fieldname)
                     {
-                        if (typeof(TextBox) == cntrol.GetType())
+                        if (typeof(TextBox) == control.GetType())
                         {
-                            if ((string)cntrol.Tag == "Description")
+                            if ((string)control.Tag == "Description")
                             {
-                                if (cntrol.Text == null)
+                                if (control.Text == null)
                                 {
                                     break;
                                 }
@@ -523,7 +523,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
                                     // The description is joined with ", ", so URL "U" with an
                                     // empty description gives "U, ". The required check splits on
                                     // the first ',' to isolate the URL part.
-                                    value = url + ", " + cntrol.Text;
+                                    value = url + ", " + control.Text;
                                     break;
                                 }
                             }

@@ -20,7 +20,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
     /// <summary>
     /// 詳細パネルが表示されているか
     /// </summary>
-    private bool IsOpendDetailPanel { get; set; }
+    private bool IsOpenedDetailPanel { get; set; }
 
     /// <summary>
     /// コンストラクタ
@@ -43,7 +43,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       Size size = Size;
       // The dialog opens collapsed; the details row takes up the height removed here.
       Size = new Size(size.Width, size.Height - DetailPanelHeight);
-      IsOpendDetailPanel = false;
+      IsOpenedDetailPanel = false;
 
       // 
       // イベントハンドラ始
@@ -137,7 +137,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
       SPWriteLog.Instance.Debug("Start");
 
       Size size = Size;
-      if (IsOpendDetailPanel)
+      if (IsOpenedDetailPanel)
       {
         button_Detail.Text = Localizer.Instance.Loc("&Details") + " >>";
         // Same amount added and removed, so repeated toggling returns to the original size.
@@ -149,7 +149,7 @@ namespace TORVIDEX.SharePointPlugin.SPPlugin.UI
         Size = new Size(size.Width, size.Height + DetailPanelHeight);
       }
       // Flipped after resizing, so the branch above reads the old state.
-      IsOpendDetailPanel = !IsOpendDetailPanel;
+      IsOpenedDetailPanel = !IsOpenedDetailPanel;
 
       SPWriteLog.Instance.Debug("End");
     }
