@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""Stand-in for Google's ClientLogin and Documents List (v3) servers, for 002_Scan2GoogleDocs.
+"""Stand-in for Google's ClientLogin and Documents List (v3) servers, for Scan2GoogleDocs.
 
 A small working replacement written from the plug-in's own client code (GoogleClientLoginService.cs,
 GoogleDocumentsListDataAPI.cs, TorvidexWebRequest.cs, GoogleDocItem.cs): it answers those requests

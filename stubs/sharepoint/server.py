@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""Stand-in for a SharePoint site's classic SOAP web services, for SPAccessLib (001_TORVIDEX).
+"""Stand-in for a SharePoint site's classic SOAP web services, for SPAccessLib (TORVIDEX).
 
 A small working replacement written from SPAccessLib's client code and the plug-in's call sites,
 on 127.0.0.1 only, with Python 3's standard library. It is not SharePoint: it answers the calls

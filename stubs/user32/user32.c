@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Windows user32/kernel32 focus calls that
- * 003_TORVIDEXSharePointPluginSPPlugin/src/BringToFrontAndActivate.cs imports.
+ * TORVIDEXSharePointPluginSPPlugin/src/BringToFrontAndActivate.cs imports.
  * Linux has no Win32 windows to attach input to or bring forward, and Mono's
  * Windows Forms activates its own forms, so each call does nothing and reports
  * success. SPPlugin.dll.config maps user32.dll/User32.dll/kernel32.dll here.

@@ -3,7 +3,7 @@ using TORVIDEX.SharePointPlugin.SPStandardLib;
 namespace Scan2GoogleDocs
 {
     /// <summary>
-    /// The plug-in's trace log: 001's WriteLog under the names this plug-in calls. It keeps its own
+    /// The plug-in's trace log: TORVIDEX's WriteLog under the names this plug-in calls. It keeps its own
     /// instance and leaves WriteLog's shared instance to whoever owns it (e.g. SPWriteLog), so both
     /// plug-ins can log in one process. Silent until EnableTrace; writes every line at once.
     /// </summary>
